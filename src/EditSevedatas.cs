@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityStandardAssets.ImageEffects;
+
+public class EditSevedatas : MonoBehaviour {
+	public EditSevedatas () {
+	}
+}

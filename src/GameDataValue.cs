@@ -1,0 +1,7 @@
+using System.Runtime.Serialization;
+
+// Save Data - CommonValues
+[DataContract]
+public class GameDataValue : GameDatasDataBase<GameDatasValues>
+{
+}

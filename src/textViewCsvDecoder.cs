@@ -1,0 +1,111 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class textViewCsvDecoder {
+	public string loadPath;
+
+	/// <summary>
+	/// Ready-made position strings in splitPositions' "x" format, from 440 down to -440.
+	/// </summary>
+	string[] initPos = {
+		"440x0x0x1x1x1",
+		"340x0x0x1x1x1",
+		"240x0x0x1x1x1",
+		"140x0x0x1x1x1",
+		"0x0x0x1x1x1",
+		"-140x0x0x1x1x1",
+		"-240x0x0x1x1x1",
+		"-340x0x0x1x1x1",
+		"-440x0x0x1x1x1"
+	};
+
+	public void setDecode(List<textViewControlData> ar, string fn, string id) {
+		Debug.Log ("setDecode(" + fn + ")= " + id);
+		bool findSection = false;
+		TextAsset csv = Resources.Load(fn) as TextAsset; 
+		char[] splitString = {'\r','\n'};
+		// Splitting on both '\r' and '\n' leaves empty entries between CRLF pairs; they are
+		// skipped below.
+		string[] array = csv.text.Split(splitString);  // 改行ごとに区切り、区切ったものを配列に代入
+		string nou = string.Empty;
+		for (var j = 0; j < array.Length; j++)
+		{
+			var s = array[j];
+			if (string.IsNullOrEmpty(s))
+			{
+				continue;
+			}
+			// A line holding "//" anywhere is skipped, even inside a field.
+			if (s.IndexOf("//") != -1) {
+				continue;
+			}
+			string[] args = s.Split(',');
+			// Lines with an empty first column continue the current section; a new non-empty id
+			// after the wanted one ends it.
+			string idc = args[0].Replace("\"", string.Empty);
+			if(!string.IsNullOrEmpty(idc)) {
+				Debug.Log ("idc " + idc + " = " + id);
+				if(idc == id) {
+					if(!findSection) {
+						nou = idc;
+						findSection = true;
+					}
+				} else {
+					if(nou != idc) {
+						if(findSection) {
+							// Only the first block with the id is read; later blocks with that id
+							// are ignored.
+							break;
+						}
+					}
+				}
+			}
+			if(!findSection) {
+				continue;
+			}
+			ar.Add(setDecodeLine (s));
+		}
+	}
+
+	public textViewControlData setDecodeLine(string ln) {
+		textViewControlData d = new textViewControlData ();
+		string setting = ln.Replace("\"", string.Empty);
+
+		// Needs at least ten columns: image, layout for three slots, then sound, name and text.
+		string[] arg = setting.Split(',');
+		d.image[0].image = arg[1];
+
+		if(!string.IsNullOrEmpty(arg[2])) {
+			splitPositions(d.image[0], arg[2]);
+		}
+		d.image[1].image = arg[3];
+
+		if(!string.IsNullOrEmpty(arg[4])) {
+			splitPositions(d.image[1], arg[4]);
+		}
+
+		d.image[2].image = arg[5];
+
+		if(!string.IsNullOrEmpty(arg[6])) {
+			splitPositions(d.image[2], arg[6]);
+		}
+
+		d.sound = arg[7];
+
+		d.name = arg[8];
+		
+		d.text = arg[9];
+
+		return d;
+		
+	}
+
+	private void splitPositions(textViewControlData.textViewControlDataImage p, string s) {
+		// Layout is "x y sx sy rot", e.g. "440x0x1x1x0" puts the image at x 440, scale 1, no turn.
+		string[] args = s.Split('x');
+		p.pos = new Vector3 (float.Parse (args [0]), float.Parse (args [1]), 0f);
+		p.scale = new Vector3 (float.Parse (args [2]), float.Parse (args [3]), 0f);
+		p.rot = float.Parse (args [4]);
+		p.posover = true;
+	}
+}
