@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using System.IO;
 using CoreSystem.RootManagers;
-using CoreSystem.UILoader;
 using CoreSystem.AdvSystem;
 
 

@@ -79,7 +79,7 @@ public class AudioManagerDatas
 	/// サウンドの再生
 	/// </summary>
 	/// <param name="fn">Fn.</param>
-	public void Play( string fn, float dl, bool lp, bool nx ){
+	public void Play( string fn, float dl, bool lp, bool nx = false ){
 		// Each Play overload stops the current sound first, which clears file and next.
 		this.Stop();
 		this.Play( fn, dl, lp, nx, 0.0f, 0 );
@@ -134,7 +134,7 @@ public class AudioManagerDatas
 		this.Source.time = this.Source.clip.length * tm;
 		this.Source.Play();
 	}
-	public void Play( AudioClip fn, float dl, bool lp, bool nx ){
+	public void Play( AudioClip fn, float dl, bool lp, bool nx = false ){
 		this.Stop();
 
 		Debug.Log( "Play(" + name + "/" + nx + ")= " + fn );

@@ -326,7 +326,7 @@ public abstract class ComponentsBase : MonoBehaviour
     /// Always returns 20 slots, with unused ones left null; more than 20 pieces throws
     /// IndexOutOfRangeException. Example: "a, b" with ',' gives ["a","b",null,...].
     /// </summary>
-    public static string[] GetParse(string s, char c)
+    public static string[] GetParse(string s, char c = ' ')
     {
         string[] tw = s.Split(c);
         string[] tv = new string[20];

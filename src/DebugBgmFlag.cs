@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using CoreSystem.Audio;
 using CoreSystem.RootManagers;
 
 public class DebugBgmFlag : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CoreSystem;
-using CoreSystem.ScriptParsers;
 using CoreSystem.RootManagers;
 using CoreSystem.AdvSystem;
 

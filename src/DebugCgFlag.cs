@@ -1,12 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using CoreSystem.UILoader;
 using UnityEngine.SceneManagement;
 
 using CoreSystem.RootManagers;
-using CoreSystem.UI;
-using CoreSystem.Audio;
 
 using CoreSystem.AdvSystem;
 

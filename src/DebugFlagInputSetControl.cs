@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CoreSystem.UILoader;
 using CoreSystem.AdvSystem;
 using System;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using CoreSystem.RootManagers;
 using UnityEngine.UI;
-using CoreSystem.UILoader;
 
 
 public class DebugGameSceneControl : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CoreSystem.ScriptParsers;
 using UnityEngine.SceneManagement;
 
 public class DebugLevelDropdown : MonoBehaviour {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using MsgPack.Serialization;
-using CoreSystem.ScriptParsers;
 
 /// <summary>
 ///エラー回避暫定用

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using CoreSystem;
 using CoreSystem.RootManagers;
-using CoreSystem.SaveSystem;
 using DG.Tweening;
 using CoreSystem.AdvSystem;
 

@@ -7,7 +7,6 @@ using CoreSystem;
 
 using DG.Tweening;
 
-using  Status = TitleStatusControl.Status;
 
 /// <summary>
 /// Banner view picked by its token "cut1". InformationCutinControl matches a queued class name

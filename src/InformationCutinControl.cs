@@ -8,7 +8,6 @@ using CoreSystem;
 
 using DG.Tweening;
 
-using Status = TitleStatusControl.Status;
 
 [DataContract]
 public class InformationCutinQueueData

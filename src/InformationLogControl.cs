@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 using CoreSystem;
 
-using  Status = TitleStatusControl.Status;
 
 
 public class InformationLogControl: ComponentsBase {

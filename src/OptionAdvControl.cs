@@ -8,7 +8,6 @@ using CoreSystem;
 using CoreSystem.AdvSystem;
 using UnityEngine.Video;
 
-using Status = TitleStatusControl.Status;
 
 public class OptionAdvControl:ControlBase,IOptionHandler {
 	

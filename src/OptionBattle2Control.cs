@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using CoreSystem;
-using GameSystem;
 using System.Collections.Generic;
-using CoreSystem.Data;
-using Kayac;
 using CoreSystem.RootManagers;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using CoreSystem;
-using CoreSystem.Data;
-using GameSystem;
 using CoreSystem.RootManagers;
 using DG.Tweening;
 

@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using Kayac;
 using UnityEngine.Events;
 using DG.Tweening;
 using CoreSystem;
 using CoreSystem.RootManagers;
-using GameSystem;
-using CoreSystem.Data;
 
 
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using CoreSystem;
 using System.Collections.Generic;
-using GameSystem;
-using CoreSystem.Data;
 using CoreSystem.RootManagers;
 
 	/// <summary>

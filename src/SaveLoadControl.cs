@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 using CoreSystem;
 using CoreSystem.RootManagers;
-using CoreSystem.CutSceneManagers;
 
 public class SaveLoadControl : ControlBase
 {

@@ -5,7 +5,6 @@ using System.Collections;
 using DG.Tweening;
 using CoreSystem;
 using CoreSystem.RootManagers;
-using CoreSystem.CutSceneManagers;
 
 public class SaveLoadView : ViewBase
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CoreSystem;
-using CoreSystem.CutSceneManagers;
 
 public class SaveloadButtonHandler : ComponentsBase {
 

@@ -599,7 +599,7 @@ public class SoundManager5 : MonoBehaviour
       }
    }
 
-   public void PlaySystem(string n, string fn, float dl)
+   public void PlaySystem(string n, string fn, float dl = 0f)
    {
       AudioManagerDatas c = null;
       for (int i = 0; i < SystemCountMax; i++)
@@ -618,7 +618,7 @@ public class SoundManager5 : MonoBehaviour
 
       c.Play(fn, dl, false);
    }
-   public void PlaySystem(string n, AudioClip cp, float dl)
+   public void PlaySystem(string n, AudioClip cp, float dl = 0f)
    {
       AudioManagerDatas c = null;
       for (int i = 0; i < SystemCountMax; i++)

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using CoreSystem.RootManagers;
-using XInputDotNetPure;
 using DG.Tweening;
 
 /// <summary>

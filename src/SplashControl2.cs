@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using XInputDotNetPure;
 using UnityEngine.UI;
 using CoreSystem.RootManagers;
 using DG.Tweening;

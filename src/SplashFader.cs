@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using CoreSystem.RootManagers;
-using XInputDotNetPure;
 using DG.Tweening;
 
 /// <summary>

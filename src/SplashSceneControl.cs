@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using System.Collections;
 using System.Collections.Generic;
 using CoreSystem.RootManagers;
-using XInputDotNetPure;
 using DG.Tweening;
 
 /// <summary>

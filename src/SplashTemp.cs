@@ -1,4 +1,3 @@
-using CoreSystem.ModalSystem;
 using CoreSystem.RootManagers;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using CoreSystem.RootManagers;
 using CoreSystem;
-using CoreSystem.SaveSystem;
-using CoreSystem.LogSystem;
 using CoreSystem.AdvSystem;
 
 public class TitleControl : ControlBase

@@ -3,8 +3,6 @@ using UnityEngine;
 using System.Runtime.Serialization;
 using CoreSystem.RootManagers;
 using CoreSystem.AdvSystem;
-using CoreSystem.UILoader;
-using CoreSystem.UILoader.Control;
 
 [DataContract]
 public class UserDataSet : UserDataSetBase{

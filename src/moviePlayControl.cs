@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using CoreSystem;
 using CoreSystem.RootManagers;
-using CoreSystem.ModalSystem;
 
 public class moviePlayControl : ControlBase {
 	//ムービー

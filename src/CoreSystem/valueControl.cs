@@ -505,7 +505,7 @@ namespace CoreSystem
             return GetString(fix, v1, v2, v3, v4);
         }
 
-        public string GetString(string fix, double v1, double v2, double v3, double v4)
+        public string GetString(string fix, double v1, double v2, double v3 = 0, double v4 = 0)
         {
             string ret = string.Empty;
             if (string.IsNullOrEmpty(fix)) { return string.Empty; }

@@ -2,6 +2,7 @@ using CoreSystem;
 using CoreSystem.AdvSystem;
 using DataSet;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace CoreSystem.AdvSystem
 {

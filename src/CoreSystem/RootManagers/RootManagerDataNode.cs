@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.Serialization;
 using DG.Tweening;
-using CoreSystem.NovelScenarioEditor;
 
 
 namespace CoreSystem.RootManagers {

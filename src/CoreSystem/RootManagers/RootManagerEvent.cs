@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using CoreSystem.RootManagers;
-using CoreSystem.ScreenManagers;
 
 using NCalc;
 

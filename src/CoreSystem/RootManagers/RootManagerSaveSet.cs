@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.Serialization;
-using CoreSystem.ScreenManagers;
 
 namespace CoreSystem.RootManagers{
 	/// <summary>

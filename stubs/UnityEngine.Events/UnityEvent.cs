@@ -1,0 +1,48 @@
+// Stand-in for UnityEngine.Events (Unity): UnityAction delegates and UnityEvents with run-time listeners only (no persistent ones).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized] List<Delegate> m_Calls;
+
+        internal void Add(Delegate call) { (m_Calls ??= new List<Delegate>()).Add(call); }
+        internal void Remove(Delegate call) { m_Calls?.RemoveAll(c => c.Equals(call)); }
+        // A copy, so a listener may add or remove listeners while the event runs.
+        internal Delegate[] Calls() { return m_Calls == null ? Array.Empty<Delegate>() : m_Calls.ToArray(); }
+
+        public void RemoveAllListeners() { m_Calls?.Clear(); }
+        public int GetPersistentEventCount() { return 0; }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { Add(call); }
+        public void RemoveListener(UnityAction call) { Remove(call); }
+        public void Invoke() { foreach (UnityAction a in Calls()) { a(); } }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Calls()) { a(arg0); } }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1> call) { Add(call); }
+        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
+        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in Calls()) { a(arg0, arg1); } }
+    }
+}
