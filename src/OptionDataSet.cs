@@ -226,3 +226,68 @@ public class DungeonOptionDataSet : IOptionDataSetBase{
 		RootSearch = true;
 	}
 }
+
+namespace CoreSystem.AdvSystem
+{
+	/// <summary>
+	/// アドベンチャーのオプション
+	/// </summary>
+	[DataContract]
+	public class AdvOptionDataSet : IOptionDataSetBase{
+		[DataMember]
+		public float textSpeeds;
+		[DataMember]
+		public float autoModeTime;
+		[DataMember]
+		public bool skipModeType;
+		[DataMember]
+		public bool skipModeColor;
+		[DataMember]
+		public bool skipModeSelect;
+		[DataMember]
+		public bool skipModeScene;
+		[DataMember]
+		public float windowAlpha;
+		[DataMember]
+		public bool sceneJump;
+		[DataMember]
+		public int sceneSkipS;
+		[DataMember]
+		public int sceneSkipH;
+		[DataMember]
+		public bool sceneSkipT;
+		[DataMember]
+		public bool VoiceCutEnable;
+		[DataMember]
+		public bool backVoiceEnable;
+		[DataMember]
+		public bool MoveActionEnable;
+		/// <summary>
+		/// Folder under StreamingAssets that holds the scenario files; not saved.
+		/// </summary>
+		public string loadDataDir = "scenario";
+		/// <summary>
+		/// Background images whose path holds this folder are recorded as seen CG; not saved.
+		/// </summary>
+		public string savedImageDir = "advEvents";
+		public AdvOptionDataSet(){
+			ResetValue();
+		}
+		public void ResetValue(){
+			textSpeeds = 5;
+			autoModeTime = 3;
+			skipModeType = false;
+			skipModeColor = true;
+			skipModeSelect = true;
+			skipModeScene = false;
+			windowAlpha = 0.8f;
+			sceneJump = false;
+			sceneSkipS = 0;
+			sceneSkipH = 0;
+			sceneSkipT = false;
+			VoiceCutEnable = true;
+			backVoiceEnable = true;
+			MoveActionEnable = true;
+		}
+	}
+}

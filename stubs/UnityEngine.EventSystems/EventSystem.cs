@@ -52,5 +52,6 @@ namespace UnityEngine.EventSystems
         public InputButton button { get; set; }
         public bool dragging { get; set; }
         public Vector2 scrollDelta { get; set; }
+        public Vector2 position { get; set; }
     }
 }

@@ -82,5 +82,7 @@ namespace UnityEngine
     {
         public Color color { get; set; } = Color.white;
         public Sprite sprite { get; set; }
+        public bool flipX { get; set; }
+        public int sortingOrder { get; set; }
     }
 }

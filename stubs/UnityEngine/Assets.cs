@@ -173,7 +173,7 @@ namespace UnityEngine
                 0, 0, 0, 0, 0, 0, 0 };
         }
 
-        void Resize(int w, int h) { width = w; height = h; pixels = null; }
+        internal void Resize(int w, int h) { width = w; height = h; pixels = null; }
 
         static int BigEndian(byte[] d, int at, int count)
         {
@@ -260,5 +260,6 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
+        public bool blocksRaycasts { get; set; } = true;
     }
 }

@@ -51,9 +51,9 @@ namespace CoreSystem.AdvSystem
 
         [SerializeField]
         [SetComponent("./AdvMain/CanvasLogControl3")]
-        private CanvasLogControl3 _AdvCanvasLogHandler;
+        private CanvasLogControl _AdvCanvasLogHandler;
 
-        public CanvasLogControl3 AdvCanvasLogHandler
+        public CanvasLogControl AdvCanvasLogHandler
         {
             get
             {
