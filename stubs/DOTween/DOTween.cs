@@ -8,7 +8,12 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutQuad, InCubic, OutCubic, InQuart, OutQuart }
+    public enum Ease
+    {
+        Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InQuart, OutQuart, InOutQuart,
+        InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic,
+        InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce
+    }
     public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast }
     public enum ScrambleMode { None }
@@ -128,12 +133,37 @@ namespace DG.Tweening
         internal override void Set(float x, bool cb)
         {
             float p = duration > 0 ? x / duration : 1;
-            int n = ((int)ease + 3) / 2; // the power: Quad 2, Cubic 3, Quart 4; In* are odd, Out* even
             if (ease != Ease.Linear)
             {
-                p = (int)ease % 2 == 1 ? (float)Math.Pow(p, n) : 1 - (float)Math.Pow(1 - p, n);
+                // Each family's In curve; Out mirrors it and InOut joins the two halves.
+                int family = ((int)ease - 1) / 3, kind = ((int)ease - 1) % 3;
+                p = kind == 0 ? In(family, p) : kind == 1 ? 1 - In(family, 1 - p) : p < 0.5f ? In(family, 2 * p) / 2 : 1 - In(family, 2 - 2 * p) / 2;
             }
             set(p);
+        }
+
+        static float In(int family, float p)
+        {
+            switch (family)
+            {
+                case 0: return 1 - (float)Math.Cos(p * Math.PI / 2);
+                case 1: case 2: case 3: case 4: return (float)Math.Pow(p, family + 1);
+                case 5: return p == 0 ? 0 : (float)Math.Pow(2, 10 * p - 10);
+                case 6: return 1 - (float)Math.Sqrt(1 - p * p);
+                case 7: return p == 0 || p == 1 ? p : -(float)(Math.Pow(2, 10 * p - 10) * Math.Sin((10 * p - 10.75) * 2 * Math.PI / 3));
+                case 8: return 2.70158f * p * p * p - 1.70158f * p * p;
+                default: return 1 - Bounce(1 - p);
+            }
+        }
+
+        static float Bounce(float p)
+        {
+            const float n = 7.5625f, d = 2.75f;
+            if (p < 1 / d) { return n * p * p; }
+            if (p < 2 / d) { p -= 1.5f / d; return n * p * p + 0.75f; }
+            if (p < 2.5f / d) { p -= 2.25f / d; return n * p * p + 0.9375f; }
+            p -= 2.625f / d;
+            return n * p * p + 0.984375f;
         }
     }
 
@@ -452,6 +482,42 @@ namespace DG.Tweening
                 Vector3 a = target.eulerAngles;
                 Vector3 b = new Vector3(Turn(a.x, endValue.x), Turn(a.y, endValue.y), Turn(a.z, endValue.z));
                 return p => target.eulerAngles = L(a, b, p);
+            });
+        }
+
+        public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
+        {
+            return new Tweener(target, duration, () =>
+            {
+                Color a = target.color;
+                return p => target.color = Color.Lerp(a, endValue, p);
+            });
+        }
+
+        // Swings around the start position along alternating diagonals, dying out and ending where it began.
+        public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10)
+        {
+            return Swing(target, duration, vibrato, k => new Vector3(k % 2 == 0 ? strength.x : -strength.x, k / 2 % 2 == 0 ? strength.y : -strength.y, k % 2 == 0 ? strength.z : -strength.z));
+        }
+
+        // Swings back and forth along the punch, dying out and ending where it began.
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10)
+        {
+            return Swing(target, duration, vibrato, k => k % 2 == 0 ? punch : punch * -1f);
+        }
+
+        static Tweener Swing(Transform target, float duration, int vibrato, Func<int, Vector3> at)
+        {
+            return new Tweener(target, duration, () =>
+            {
+                Vector3 a = target.localPosition;
+                return p =>
+                {
+                    float step = p * vibrato;
+                    int k = Math.Min((int)step, vibrato - 1);
+                    float swing = (float)Math.Sin((step - k) * Math.PI);
+                    target.localPosition = p >= 1 ? a : a + at(k) * (swing * (1 - p));
+                };
             });
         }
 

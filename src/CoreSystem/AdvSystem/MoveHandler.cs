@@ -17,22 +17,21 @@ namespace CoreSystem.AdvSystem
         private SpriteRenderer[] m_addSprites = new SpriteRenderer[2];
 
         /// <summary>
-        /// XmlDecoder.typeString by value. DOTween here offers only the quad, cubic and quart
-        /// eases, so the other curves take the nearest of those and in-out curves run linear.
+        /// XmlDecoder.typeString by value; spring, which DOTween lacks, overshoots as OutBack.
         /// </summary>
         private static readonly Ease[] m_eases =
         {
-            Ease.InQuad, Ease.OutQuad, Ease.Linear,     // Quad
-            Ease.InCubic, Ease.OutCubic, Ease.Linear,   // Cubic
-            Ease.InQuart, Ease.OutQuart, Ease.Linear,   // Quart
-            Ease.InQuart, Ease.OutQuart, Ease.Linear,   // Quint
-            Ease.InQuad, Ease.OutQuad, Ease.Linear,     // Sine
-            Ease.InQuart, Ease.OutQuart, Ease.Linear,   // Expo
-            Ease.InQuad, Ease.OutQuad, Ease.Linear,     // Circ
-            Ease.Linear, Ease.OutQuad,                  // linear, spring
-            Ease.InQuad, Ease.OutQuad, Ease.Linear,     // Bounce
-            Ease.InCubic, Ease.OutCubic, Ease.Linear,   // Back
-            Ease.InQuart, Ease.OutQuart, Ease.Linear,   // Elastic
+            Ease.InQuad, Ease.OutQuad, Ease.InOutQuad,
+            Ease.InCubic, Ease.OutCubic, Ease.InOutCubic,
+            Ease.InQuart, Ease.OutQuart, Ease.InOutQuart,
+            Ease.InQuint, Ease.OutQuint, Ease.InOutQuint,
+            Ease.InSine, Ease.OutSine, Ease.InOutSine,
+            Ease.InExpo, Ease.OutExpo, Ease.InOutExpo,
+            Ease.InCirc, Ease.OutCirc, Ease.InOutCirc,
+            Ease.Linear, Ease.OutBack,
+            Ease.InBounce, Ease.OutBounce, Ease.InOutBounce,
+            Ease.InBack, Ease.OutBack, Ease.InOutBack,
+            Ease.InElastic, Ease.OutElastic, Ease.InOutElastic,
         };
 
         private Light _lights;
@@ -55,25 +54,6 @@ namespace CoreSystem.AdvSystem
         /// The last move has next set: the moves go on past the click into the next cut.
         /// </summary>
         private bool _moveNext;
-
-        // DOTween has no sprite colour tween here, so Update fades the colour of the current step.
-        private Color _colorStart;
-        private Color _colorEnd;
-        private float _colorTime;
-        private float _colorLength;
-
-        private void Update()
-        {
-            if (_colorLength > 0)
-            {
-                _colorTime += Time.deltaTime;
-                spriteRenderer.color = Color.Lerp(_colorStart, _colorEnd, _colorTime / _colorLength);
-                if (_colorTime >= _colorLength)
-                {
-                    _colorLength = 0;
-                }
-            }
-        }
 
         public void moveInit()
         {
@@ -173,7 +153,6 @@ namespace CoreSystem.AdvSystem
         {
             _sequence.Kill();
             _sequence = null;
-            _colorLength = 0;
         }
 
         /// <summary>
@@ -226,7 +205,6 @@ namespace CoreSystem.AdvSystem
             _moveTrans = trans;
             _sequence = DOTween.Sequence();
 
-            Vector3 pos = transform.localPosition;
             ViewImageMoveData last = null;
             foreach (var m in d.moveData)
             {
@@ -236,37 +214,29 @@ namespace CoreSystem.AdvSystem
                 {
                     _sequence.AppendInterval(m.moveDelay);
                 }
-                if (color && !shake)
-                {
-                    Color c = m.color.ToColor();
-                    float time = m.moveTime;
-                    _sequence.AppendCallback(() =>
-                    {
-                        _colorStart = spriteRenderer.color;
-                        _colorEnd = c;
-                        _colorTime = 0;
-                        _colorLength = time;
-                        if (time <= 0)
-                        {
-                            spriteRenderer.color = c;
-                        }
-                    });
-                }
                 if (!trans)
                 {
                     _sequence.AppendInterval(m.moveTime);
                 }
                 else if (shake)
                 {
-                    appendShake(m, pos);
+                    // The move's pos is the strength; z holds the stage depth offset and is left out.
+                    Vector3 v = m.transform.position.ToVector3();
+                    v.z = 0;
+                    _sequence.Append(m.moveMode == (int)XmlDecoder.typeString.punch
+                        ? transform.DOPunchPosition(v, m.moveTime)
+                        : transform.DOShakePosition(m.moveTime, v));
                 }
                 else
                 {
                     Ease ease = m_eases[m.moveMode];
-                    pos = m.transform.position.ToVector3();
-                    _sequence.Append(transform.DOLocalMove(pos, m.moveTime).SetEase(ease));
+                    _sequence.Append(transform.DOLocalMove(m.transform.position.ToVector3(), m.moveTime).SetEase(ease));
                     _sequence.Join(transform.DORotate(m.transform.rotation.ToVector3(), m.moveTime).SetEase(ease));
                     _sequence.Join(transform.DOScale(m.transform.scale.ToVector3(), m.moveTime).SetEase(ease));
+                }
+                if (color && !shake)
+                {
+                    _sequence.Join(spriteRenderer.DOColor(m.color.ToColor(), m.moveTime).SetEase(m_eases[m.moveMode]));
                 }
             }
 
@@ -275,27 +245,6 @@ namespace CoreSystem.AdvSystem
             {
                 _sequence.SetLoops(-1, last.moveLoop == (int)XmlDecoder.loopString.pingPong ? LoopType.Yoyo : LoopType.Restart);
             }
-        }
-
-        /// <summary>
-        /// Shake and punch: short moves around pos that fade out and end back on it. The move's pos
-        /// is the strength; only x and y are used, as z holds the stage depth offset.
-        /// </summary>
-        private void appendShake(ViewImageMoveData m, Vector3 pos)
-        {
-            const int steps = 10;
-            Vector3 v = m.transform.position.ToVector3();
-            v.z = 0;
-            float time = m.moveTime / steps;
-            for (int i = 1; i < steps; i++)
-            {
-                // A punch swings along the strength; a shake turns through the four diagonals.
-                Vector3 w = m.moveMode == (int)XmlDecoder.typeString.punch
-                    ? v * (i % 2 == 1 ? 1f : -1f)
-                    : new Vector3(i % 2 == 1 ? -v.x : v.x, i / 2 % 2 == 0 ? v.y : -v.y, 0);
-                _sequence.Append(transform.DOLocalMove(pos + w * ((steps - i) / (float)steps), time));
-            }
-            _sequence.Append(transform.DOLocalMove(pos, time));
         }
     }
 }
