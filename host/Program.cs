@@ -1,16 +1,72 @@
 // The start: plays Unity's part for the game's scripts. It creates what the first scene would hold,
 // runs the frame loop with the log on stdout, and stops on Application.Quit or the frame limit.
+// "import" remakes the binary data under Assets/StreamingAssets from the sources kept beside it.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using CoreSystem.AdvSystem;
+using CoreSystem.RootManagers;
+using DataSet;
+using UnityEngine;
+using UnityEngine.Audio;
 using UnityStandIn;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "import")
+        {
+            Import();
+            return 0;
+        }
         int frames = 600;
         foreach (string a in args) { int.TryParse(a, out frames); }
+        Boot();
         Engine.Run(frames);
         Console.WriteLine(Engine.HasQuit ? "[Host] quit at frame " + Engine.FrameCount : "[Host] stopped at the frame limit (" + Engine.FrameCount + ")");
         return 0;
+    }
+
+    /// <summary>What the first scene holds: the sound manager with its mixer, and the object that starts the flow.</summary>
+    public static void Boot()
+    {
+        // GameDatas keeps the saves under MyDocuments, which .NET reports only once the folder exists.
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
+        GameObject sound = new GameObject("SoundManager");
+        sound.SetActive(false);
+        sound.AddComponent<SoundManager5>().audioMixer = new AudioMixer("Master", "Master/Bgm", "Master/System", "Master/Fx",
+            "Master/Voice", "Master/Voice/v01", "Master/Voice/v02", "Master/test", "Master/test/testChild");
+        sound.SetActive(true);
+        new GameObject("RootManagerStart", typeof(RootManagerStart));
+    }
+
+    /// <summary>The editor's missing export: flow graphs and data sets from JSON, scenarios from XML.</summary>
+    public static void Import()
+    {
+        string system = Application.streamingAssetsPath + "/system";
+        Dictionary<string, NodeEditDataSave> flows = new Dictionary<string, NodeEditDataSave>();
+        foreach (string json in Directory.GetFiles(system, "*.json"))
+        {
+            string name = Path.GetFileNameWithoutExtension(json);
+            if (name == "nodesystem") { continue; }
+            flows[name] = BinaryLoad.LoadFromJson<NodeEditDataSave>(json);
+            BinaryLoad.SaveToBinaryFileZip(new NodeDataSave(flows[name]), system + "/" + name + ".dat");
+        }
+        NodeEditSystemData nodeSystem = BinaryLoad.LoadFromJson<NodeEditSystemData>(system + "/nodesystem.json");
+        nodeSystem.SetNodeDB(flows);
+        BinaryLoad.SaveToBinaryFileZip(nodeSystem, system + "/nodesystem.dat");
+
+        foreach (string json in Directory.GetFiles(Application.streamingAssetsPath + "/data", "*.json"))
+        {
+            BinaryLoad.SaveToBinaryFileZip(BinaryLoad.LoadFromJson<LDExtraDataSet>(json), Path.ChangeExtension(json, ".bytes"));
+        }
+
+        string scenarios = Application.dataPath + "/GameBundles/importTxt";
+        foreach (string xml in Directory.GetFiles(scenarios, "*.xml"))
+        {
+            ViewControlRoot root = new XmlDecoder().getDecodeExec(xml);
+            BinaryLoad.SaveToBinaryFileZip(root, Application.streamingAssetsPath + "/scenario/" + Path.GetFileNameWithoutExtension(xml) + ".bytes");
+        }
     }
 }

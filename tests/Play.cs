@@ -1,0 +1,43 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityStandIn;
+
+/// <summary>A fresh player for each test: the stand-in reset, the game's statics back to their first values, saves in a new temporary home.</summary>
+static class Play
+{
+    static readonly List<(FieldInfo field, object value, bool empty)> statics = typeof(GameDatas).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => { object v = f.GetValue(null); return (f, v, v is ICollection c && !(v is Array) && c.Count == 0); })
+        .ToList();
+
+    public static string Home { get; private set; }
+
+    public static void Reset()
+    {
+        Engine.Reset();
+        foreach (var (field, value, empty) in statics)
+        {
+            field.SetValue(null, value);
+            if (empty) { value.GetType().GetMethod("Clear").Invoke(value, null); }
+        }
+        Home = Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
+        Directory.CreateDirectory(Path.Combine(Home, "Documents"));
+        Environment.SetEnvironmentVariable("HOME", Home);
+    }
+
+    /// <summary>The first scene, as the host makes it, and one frame so the flow starts.</summary>
+    public static void Boot()
+    {
+        Reset();
+        Program.Boot();
+        Engine.Step();
+    }
+
+    public static string SaveDir { get { return Path.Combine(Home, "Documents", Engine.CompanyName, Engine.ProductName, "SaveDatas"); } }
+}
