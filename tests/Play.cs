@@ -18,7 +18,8 @@ static class Play
 
     public static string Home { get; private set; }
 
-    public static void Reset()
+    /// <summary>home: keep the saves of an earlier start.</summary>
+    public static void Reset(string home = null)
     {
         Engine.Reset();
         foreach (var (field, value, empty) in statics)
@@ -26,7 +27,7 @@ static class Play
             field.SetValue(null, value);
             if (empty) { value.GetType().GetMethod("Clear").Invoke(value, null); }
         }
-        Home = Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
+        Home = home ?? Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
         Directory.CreateDirectory(Path.Combine(Home, "Documents"));
         Environment.SetEnvironmentVariable("HOME", Home);
     }

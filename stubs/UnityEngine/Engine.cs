@@ -67,8 +67,17 @@ namespace UnityStandIn
         public static void SetAxis(string axis, float value) { Axes[axis] = value; }
         internal static void ResetInput() { HeldLast = new HashSet<string>(HeldNow); }
 
-        /// <summary>Makes an object that Resources.Load finds under the path (prefabs are engine assets and are not shipped).</summary>
-        public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
+        /// <summary>Makes an object that Resources.Load finds under the path (prefabs are engine assets and are not shipped).
+        /// A GameObject leaves the scene to become a prefab: active, but found, updated and awoken only in its copies.</summary>
+        public static void RegisterResource(string path, Object asset)
+        {
+            resources[path] = asset;
+            if (asset is GameObject go)
+            {
+                foreach (Component c in go.GetComponentsInChildren<Component>(true)) { Components.Remove(c); GameObjects.Remove(c.gameObject); }
+                go.active = true;
+            }
+        }
         internal static Object FindRegistered(string path) { return resources.TryGetValue(path, out Object o) && o ? o : null; }
 
         /// <summary>Forgets every object, coroutine, input and setting: a fresh player for the next test.</summary>

@@ -63,7 +63,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal string scene;
-        bool active = true;
+        internal bool active = true;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)

@@ -11,6 +11,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+        public GameObject[] GetRootGameObjects() { string n = name; return Engine.GameObjects.Where(g => g.transform.parent == null && g.scene == n).ToArray(); }
     }
 
     public class SceneManager
