@@ -32,8 +32,8 @@ public class ActiveLogControl
 
 	public void AddActiveLog(string s)
 	{
-		// Trimming only starts once the count exceeds MaxLine, and then removes the entry at index
-		// MaxLine.
+		// Newest first; past MaxLine the oldest goes.
+		_ActiveLog.Insert(0, s);
 		if (_ActiveLog.Count > MaxLine) 
 		{
 			_ActiveLog.RemoveAt(MaxLine);

@@ -30,9 +30,9 @@ public static class GetAllChildren{
     /// 子要素を格納するリスト
     /// </param>
     public static void GetChildren(GameObject obj,ref List<GameObject> allChildren){
-        // This returns obj's own Transform, so the loop walks direct children and the recursion
-        // reaches every descendant.
-        Transform children = obj.GetComponentInChildren<Transform>();
+        // obj's own Transform (GetComponentInChildren gave null for an inactive child), so the loop
+        // walks direct children and the recursion reaches every descendant.
+        Transform children = obj.transform;
         if(children.childCount == 0){
             return;//子オブジェクトを持っていない場合処理を終了する
         }

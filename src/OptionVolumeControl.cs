@@ -203,11 +203,11 @@ using CoreSystem.RootManagers;
 		/// </summary>
 		public void inOptionValueSet ()
 		{
-				soundManager.SetMixerVolume ("FxVolume", -80);
-				soundManager.SetMixerVolume ("VoiceVolume", -80);
+				soundManager.SetMixerVolume ("FxVolume", 0);
+				soundManager.SetMixerVolume ("VoiceVolume", 0);
 				for (int i=0; i< _SubVoiceSlider.Length; i++) {
 					string name =string.Format ("v{0:00}Volume",i );
-					soundManager.SetMixerVolume (name, -80);
+					soundManager.SetMixerVolume (name, 0);
 				}
 				SetOptionViewValue ();
 	

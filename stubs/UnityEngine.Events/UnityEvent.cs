@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.Events (Unity): UnityAction delegates and UnityEvents with run-time listeners only (no persistent ones).
+// Stand-in for UnityEngine.Events (Unity): UnityAction delegates and UnityEvents with run-time listeners and the persistent ones the editor wires.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -12,14 +13,17 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] List<Delegate> m_Calls;
+        // Listeners wired in the inspector (UnityEditor.Events.UnityEventTools); Instantiate does not copy them.
+        List<Delegate> m_Persistent;
 
         internal void Add(Delegate call) { (m_Calls ??= new List<Delegate>()).Add(call); }
+        internal void AddPersistent(Delegate call) { (m_Persistent ??= new List<Delegate>()).Add(call); }
         internal void Remove(Delegate call) { m_Calls?.RemoveAll(c => c.Equals(call)); }
-        // A copy, so a listener may add or remove listeners while the event runs.
-        internal Delegate[] Calls() { return m_Calls == null ? Array.Empty<Delegate>() : m_Calls.ToArray(); }
+        // Persistent listeners first, then run-time ones; a copy, so a listener may add or remove listeners while the event runs.
+        internal Delegate[] Calls() { return (m_Persistent ?? new List<Delegate>()).Concat(m_Calls ?? new List<Delegate>()).ToArray(); }
 
         public void RemoveAllListeners() { m_Calls?.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return m_Persistent == null ? 0 : m_Persistent.Count; }
     }
 
     [Serializable]

@@ -87,19 +87,17 @@ namespace UnityEngine
             Engine.ActivityChanged(this);
         }
 
+        /// <summary>An active object by name, or by path ("a/b" below any object a; "/a/b" from the root a).</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Engine.GameObjects.Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy))
-                {
-                    Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
-                    if (t != null && t.gameObject.activeInHierarchy) { return t.gameObject; }
-                }
-                return null;
-            }
-            return Engine.GameObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            string[] parts = name.TrimStart('/').Split('/');
+            return Engine.GameObjects.FirstOrDefault(g => g.activeInHierarchy && Matches(g.transform, parts, parts.Length - 1, name.StartsWith("/")));
+        }
+
+        static bool Matches(Transform t, string[] parts, int i, bool fromRoot)
+        {
+            if (t == null || t.name != parts[i]) { return false; }
+            return i == 0 ? !fromRoot || t.parent == null : Matches(t.parent, parts, i - 1, fromRoot);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

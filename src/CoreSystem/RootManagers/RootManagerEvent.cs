@@ -67,7 +67,8 @@ namespace CoreSystem.RootManagers{
 				this._tag = this._node.Tags;
 			}
 			// A trailing ';' is trimmed first so "a;b;" splits to two options, not three with an
-			// empty last one.
+			// empty last one. A node without options has none, rather than the previous node's.
+			this._option = null;
 			if ( this._node != null && !String.IsNullOrEmpty( this._node.sceneOption ) ){
 				this._option = this._node.sceneOption.TrimEnd( new char[]{ ';' } ).Split( new char[]{ ';' } );
 			}
