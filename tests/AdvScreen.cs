@@ -52,8 +52,6 @@ static class AdvScreen
         foreach (ControlBase c in main.GetComponentsInChildren<ControlBase>(true)) { Need<GraphicRaycaster>(c.gameObject); }
         main.gameObject.SetActive(true);
         Scene.Modals();
-        // The dialog's Awake centres its panels' RectTransforms, which Scene's made objects lack: not the game's fault.
-        UnityStandIn.Engine.Errors.RemoveAll(e => e.TargetSite?.DeclaringType == typeof(DialogControl));
         return main.UiBase;
     }
 }

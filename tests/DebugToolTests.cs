@@ -64,52 +64,48 @@ public class DebugToolTests
     [Fact]
     public void DebugWindowShowsTheNodeSetsLevelAndSwitchesAndMovesTheFlow()
     {
+        Play.Boot();
         Engine.IsDebugBuild = true;
-        try
-        {
-            Play.Boot();
-            DebugWindowControl prefab = Inactive<DebugWindowControl>("DebugCanvasPrefab");
-            Set(prefab, "_mainpanel", Add<RectTransform>("DebugCanvasPanel", prefab).gameObject);
-            Set(prefab, "_NodeID", Add<Text>("NodeID", prefab));
-            Set(prefab, "_debugLevel", Add<DebugLevelDropdown>("Level", prefab).gameObject.AddComponent<Dropdown>());
-            Set(prefab, "_debugSwitchs", Enumerable.Range(0, 8).Select(i => Add<Toggle>("Toggle" + i, prefab)).ToArray());
-            Engine.RegisterResource("DebugCanvasPrefab", prefab.gameObject);
-            Scene.Modals();
-            DebugWindowControl win = GameObject.Find("DebugCanvas").GetComponent<DebugWindowControl>();
-            GameObject panel = win.transform.Find("DebugCanvasPanel").gameObject;
-            Text nodeId = win.transform.Find("NodeID").GetComponent<Text>();
-            Dropdown level = win.transform.Find("Level").GetComponent<Dropdown>();
-            Toggle extras = win.transform.Find("Toggle0").GetComponent<Toggle>();
-            level.onValueChanged.AddListener(level.GetComponent<DebugLevelDropdown>().OnChengeLevel);
-            extras.onValueChanged.AddListener(win.SetDebugSwitch0);
-            void F12() { Engine.PressKey(KeyCode.F12); Engine.Run(2); }
-            Engine.Step();
-            Assert.False(panel.activeSelf);
+        DebugWindowControl prefab = Inactive<DebugWindowControl>("DebugCanvasPrefab");
+        Set(prefab, "_mainpanel", Add<RectTransform>("DebugCanvasPanel", prefab).gameObject);
+        Set(prefab, "_NodeID", Add<Text>("NodeID", prefab));
+        Set(prefab, "_debugLevel", Add<DebugLevelDropdown>("Level", prefab).gameObject.AddComponent<Dropdown>());
+        Set(prefab, "_debugSwitchs", Enumerable.Range(0, 8).Select(i => Add<Toggle>("Toggle" + i, prefab)).ToArray());
+        Engine.RegisterResource("DebugCanvasPrefab", prefab.gameObject);
+        Scene.Modals();
+        DebugWindowControl win = GameObject.Find("DebugCanvas").GetComponent<DebugWindowControl>();
+        GameObject panel = win.transform.Find("DebugCanvasPanel").gameObject;
+        Text nodeId = win.transform.Find("NodeID").GetComponent<Text>();
+        Dropdown level = win.transform.Find("Level").GetComponent<Dropdown>();
+        Toggle extras = win.transform.Find("Toggle0").GetComponent<Toggle>();
+        level.onValueChanged.AddListener(level.GetComponent<DebugLevelDropdown>().OnChengeLevel);
+        extras.onValueChanged.AddListener(win.SetDebugSwitch0);
+        void F12() { Engine.PressKey(KeyCode.F12); Engine.Run(2); }
+        Engine.Step();
+        Assert.False(panel.activeSelf);
 
-            GameDatas.debugLevel = 1;
-            F12();
-            Assert.True(panel.activeSelf);
-            Assert.Equal("splash", nodeId.text);
-            Assert.Equal(1, level.value);
-            level.value = 2;
-            extras.isOn = true;
-            Assert.Equal(2, GameDatas.debugLevel);
-            Assert.True(GameDatas.debugSwitch[0]);
-            F12();
-            Assert.False(panel.activeSelf);
-            F12();
+        GameDatas.debugLevel = 1;
+        F12();
+        Assert.True(panel.activeSelf);
+        Assert.Equal("splash", nodeId.text);
+        Assert.Equal(1, level.value);
+        level.value = 2;
+        extras.isOn = true;
+        Assert.Equal(2, GameDatas.debugLevel);
+        Assert.True(GameDatas.debugSwitch[0]);
+        F12();
+        Assert.False(panel.activeSelf);
+        F12();
 
-            Go(win.OnNext, "title", "TitleScene");
-            Assert.Equal("title", nodeId.text);
-            Go(() => win.OnJump("debug"), "debug", "DebugScene");
-            Go(win.OnJump, "chapter1", "AdvViews");
-            Go(() => win.OnJumpId("13"), "debug", "DebugScene");
-            Select("4");
-            Go(win.OnJumpName, "title", "TitleScene");
-            Select("tutorial");
-            Go(win.OnJumpNext, "tutorial", "AdvViews");
-        }
-        finally { Engine.IsDebugBuild = false; }
+        Go(win.OnNext, "title", "TitleScene");
+        Assert.Equal("title", nodeId.text);
+        Go(() => win.OnJump("debug"), "debug", "DebugScene");
+        Go(win.OnJump, "chapter1", "AdvViews");
+        Go(() => win.OnJumpId("13"), "debug", "DebugScene");
+        Select("4");
+        Go(win.OnJumpName, "title", "TitleScene");
+        Select("tutorial");
+        Go(win.OnJumpNext, "tutorial", "AdvViews");
     }
 
     [Fact]

@@ -56,7 +56,7 @@ public class MenuTests
         RootManager.Instance.GoToNodeGuid("chapter1", "rootnode");
         Engine.Step();
         Component splash = build();
-        ModalTests.Modals();
+        Scene.Modals();
         if (input == null)
         {
             return Until(node);
@@ -71,7 +71,7 @@ public class MenuTests
     {
         Play.Boot();
         SplashSceneControl splash = Scene.Make<SplashSceneControl>("SplashCanvas");
-        ModalTests.Modals();
+        Scene.Modals();
         Engine.Run(5);
         // The splash node's event gave "logo;2;se_logo": 1 s fade in, 2 s shown, 0.5 s fade out.
         Assert.Equal("logo", splash.transform.Find("MainImage").GetComponent<Image>().sprite.name);
@@ -124,7 +124,6 @@ public class MenuTests
     {
         SaveLoadControl saveLoad = Scene.Make<SaveLoadControl>("SaveLoad", null, false);
         SaveLoadView view = saveLoad.GetComponent<SaveLoadView>();
-        saveLoad.transform.Find("Panel").gameObject.AddComponent<RectTransform>();
         foreach (GameObject slot in view.pageButtons)
         {
             slot.AddComponent<Button>();
@@ -151,7 +150,7 @@ public class MenuTests
         Scene.Make<GameSettingControl>("SettingCanvas");
         SaveLoad();
         Scene.Make<OptionScene>("OptionScene");
-        ModalTests.Modals();
+        Scene.Modals();
         ModalTests.Settle();
         return title;
     }
@@ -247,7 +246,7 @@ public class MenuTests
         GameDatas.Instance.userData.Flg["scenarioRestriction"] = true;
         Scene.Make<HandoverControl>("HandoverCanvas");
         GameSettingControl setting = Scene.Make<GameSettingControl>("SettingCanvas");
-        ModalTests.Modals();
+        Scene.Modals();
         ModalTests.Settle();
         setting.OnReturn(null);
         ModalTests.Settle();
@@ -258,7 +257,7 @@ public class MenuTests
         // The next scene saves the carry-over, then goes home to the title.
         Scene.Make<HandoverSaveSceneControl>("HandoverSaveCanvas");
         SaveLoadControl saveLoad = SaveLoad();
-        ModalTests.Modals();
+        Scene.Modals();
         ModalTests.Settle();
         Assert.Equal((SaveLoadControl.ModeType.Save, true), (saveLoad.mode, saveLoad.IsHandOver));
         Assert.Equal(("start", "rootnode"), (Position.currentNode.guid, Position.currentNode.file));
@@ -286,7 +285,7 @@ public class MenuTests
     {
         Play.Reset();
         HelpControl help = Scene.Make<HelpControl>("HelpScene");
-        CoreModalControl modals = ModalTests.Modals();
+        CoreModalControl modals = Scene.Modals();
         ModalTests.Settle();
         help.SetData("help1;help2;");
         modals.activeModal("HelpScene");
@@ -315,7 +314,7 @@ public class MenuTests
             RootManager.Instance.GoToNodeGuid("movie", "rootnode");
             Engine.Step();
             moviePlayControl movie = Scene.Make<moviePlayControl>("MovieCanvas");
-            ModalTests.Modals();
+            Scene.Modals();
             Engine.Run(60);
             Assert.Equal("opening", movie.transform.Find("RawImage").GetComponent<RawImage>().texture.name);
             if (skip) { Engine.PressMouse(0); }
@@ -332,10 +331,8 @@ public class MenuTests
         GameObject stage = cutins.transform.Find("Stage").gameObject;
         Scene.Wire(stage.AddComponent<InfoCut1View>());
         Scene.Wire(stage.AddComponent<InfoCut2View>());
-        stage.transform.Find("cut1").gameObject.AddComponent<RectTransform>();
-        stage.transform.Find("cut2").gameObject.AddComponent<RectTransform>();
         cutins.SetControlComponents();
-        ModalTests.Modals();
+        Scene.Modals();
         Engine.Step();
         InformationCutinControl.QueueInfo("info Found 1 se_logo", "Found the key", "cut1");
         InformationCutinControl.QueueInfo("info Picture 1 logo se_logo", "", "cut2");

@@ -9,22 +9,6 @@ using Xunit;
 /// <summary>The modal system and its dialogs; the helpers here serve the menu screens' tests too.</summary>
 public class ModalTests
 {
-    /// <summary>Scene.Modals, with the dialog's buttons as its prefab has them: an image each, and wired to its answer.</summary>
-    public static CoreModalControl Modals()
-    {
-        CoreModalControl modals = Scene.Modals();
-        // The dialog's Awake centres its panels' RectTransforms, which Scene's made objects lack: not the game's fault.
-        Engine.Errors.RemoveAll(e => e.TargetSite?.DeclaringType == typeof(DialogControl));
-        DialogControl dialog = GameObject.Find("Dialog").GetComponent<DialogControl>();
-        foreach (var (name, answer) in new[] { ("yes", true), ("no", false), ("ok", true) })
-        {
-            GameObject b = dialog.transform.Find("Back/Panel/" + name + "Button").gameObject;
-            b.AddComponent<Image>();
-            b.GetComponent<Button>().onClick.AddListener(() => dialog.onButtonEvent(answer));
-        }
-        return modals;
-    }
-
     /// <summary>Frames until every queued open and close has run.</summary>
     public static void Settle()
     {
@@ -65,7 +49,7 @@ public class ModalTests
         help.firstSelected = new GameObject("Close", typeof(Button));
         GameSettingControl setting = Scene.Make<GameSettingControl>("SettingCanvas");
         setting.firstSelected = new GameObject("Start", typeof(Button));
-        CoreModalControl modals = Modals();
+        CoreModalControl modals = Scene.Modals();
         modals.startGameObject = "HelpScene";
         Settle();
         Assert.Equal(new[] { "Dialog", "HelpScene", "SettingCanvas" }, modals.controlList.Select(g => g.name).OrderBy(n => n));
@@ -101,7 +85,7 @@ public class ModalTests
     public void AModalNameNoObjectHasChangesNothing()
     {
         Play.Reset();
-        CoreModalControl modals = Modals();
+        CoreModalControl modals = Scene.Modals();
         Settle();
         modals.activeModal("NoSuchScreen");
         modals.callOpen("NoSuchScreen");
@@ -118,7 +102,7 @@ public class ModalTests
     {
         Play.Reset();
         Scene.Make<HelpControl>("HelpScene").SetData("logo");
-        CoreModalControl modals = Modals();
+        CoreModalControl modals = Scene.Modals();
         modals.startGameObject = "HelpScene";
         Settle();
         DialogControl dialog = modals.GetModal<DialogControl>("Dialog");
@@ -149,7 +133,7 @@ public class ModalTests
     public void QuittingAsksFirstAndQuitsOnlyOnYes()
     {
         Play.Reset();
-        Modals();
+        Scene.Modals();
         Settle();
         Engine.Press("Quit");
         Engine.Step();

@@ -14,7 +14,7 @@ public class OptionScreenTests
     /// <summary>The option screen as its scene holds it: the frame, its four pages, and the modal system.</summary>
     static OptionControl Build()
     {
-        SaveLoadScreenTests.Modals();
+        Scene.Modals();
         OptionControl options = Scene.Make<OptionControl>("OptionControl");
         SaveLoadScreenTests.Ui(options.gameObject);
         Page<OptionSystemControl>("OptionSystem", options);

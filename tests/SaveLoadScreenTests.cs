@@ -14,9 +14,10 @@ public class SaveLoadScreenTests
     static GameDatas Data { get { return GameDatas.Instance; } }
 
     /// <summary>A start (home: keep the saves of an earlier one) on to the prologue's ADV node; the start lists the slots.</summary>
-    static void AtStart(string home = null)
+    static void AtStart(string home = null, bool debugBuild = false)
     {
         Play.Reset(home);
+        Engine.IsDebugBuild = debugBuild;
         Program.Boot();
         Engine.Step();
         RootManager.Instance.GoNode();
@@ -36,7 +37,7 @@ public class SaveLoadScreenTests
     /// <summary>The save/load screen as its scene holds it, with the modal system.</summary>
     static SaveLoadControl Build()
     {
-        Modals();
+        Scene.Modals();
         SaveLoadControl screen = Scene.Make<SaveLoadControl>("SaveLoad", null, false);
         SaveLoadView view = screen.GetComponent<SaveLoadView>();
         GameObject info = new GameObject("Info");
@@ -60,22 +61,6 @@ public class SaveLoadScreenTests
         return screen;
     }
 
-    /// <summary>Scene.Modals(), with the dialog's buttons calling it back as the prefab's listeners did.</summary>
-    internal static void Modals()
-    {
-        Scene.Modals();
-        DialogControl dialog = GameObject.Find("Dialog").GetComponent<DialogControl>();
-        Ui(dialog.gameObject);
-        foreach (var (button, answer) in new[] { ("yes", true), ("no", false), ("ok", true) })
-        {
-            GameObject b = dialog.transform.Find("Back/Panel/" + button + "Button").gameObject;
-            b.AddComponent<Image>();
-            b.GetComponent<Button>().onClick.AddListener(() => dialog.onButtonEvent(answer));
-        }
-        // The dialog's Awake ran before its parts had their RectTransforms.
-        Engine.Errors.Clear();
-    }
-
     /// <summary>Waits for the Yes/No dialog, presses yes or no, lets the screens settle; returns the question.</summary>
     internal static string Answer(bool yes)
     {
@@ -93,10 +78,9 @@ public class SaveLoadScreenTests
         ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
     }
 
-    /// <summary>UI objects as the scene has them: RectTransforms, and every valueControl drawing into a Text on its object.</summary>
+    /// <summary>Every valueControl drawing into a Text on its object, as the scene has them.</summary>
     internal static void Ui(GameObject root)
     {
-        foreach (Transform t in root.GetComponentsInChildren<Transform>(true)) { t.gameObject.AddComponent<RectTransform>(); }
         foreach (valueControl v in root.GetComponentsInChildren<valueControl>(true)) { v.TextTarget = v.gameObject.AddComponent<Text>(); }
     }
 
@@ -247,17 +231,9 @@ public class SaveLoadScreenTests
             screen.OnSaveLoad(Slot(screen, n));
             Assert.False(Asks());
         }
-        try
-        {
-            Engine.IsDebugBuild = true;
-            AtStart(Play.Home);
-            Assert.Null(Data.savedataList[7]);
-            Assert.NotNull(Data.savedataList[8]);
-        }
-        finally
-        {
-            Engine.IsDebugBuild = false;
-        }
+        AtStart(Play.Home, true);
+        Assert.Null(Data.savedataList[7]);
+        Assert.NotNull(Data.savedataList[8]);
     }
 
     [Fact]
@@ -274,7 +250,7 @@ public class SaveLoadScreenTests
 
         RootManager.Instance.GoNode("start");
         Engine.Step();
-        Modals();
+        Scene.Modals();
         OptionControl options = Scene.Make<OptionControl>("OptionScene");
         Engine.Step();
         options.OnTitleGobback();

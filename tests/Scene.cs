@@ -15,7 +15,7 @@ static class Scene
     /// <summary>An object with the component, wired, then made active (so Awake sees the wired fields).</summary>
     public static T Make<T>(string name, Transform parent = null, bool active = true) where T : Component
     {
-        GameObject go = new GameObject(name);
+        GameObject go = new GameObject(name, typeof(RectTransform));
         go.SetActive(false);
         if (parent != null) { go.transform.SetParent(parent, false); }
         T c = (T)Wire(go.AddComponent(typeof(T)));
@@ -65,7 +65,7 @@ static class Scene
             Transform next = t != null ? t.Find(part) : SceneManager.GetActiveScene().GetRootGameObjects().FirstOrDefault(r => r.name == part)?.transform;
             if (next == null)
             {
-                next = new GameObject(part).transform;
+                next = new GameObject(part, typeof(RectTransform)).transform;
                 next.SetParent(t, false);
             }
             t = next;
@@ -77,11 +77,17 @@ static class Scene
     {
         if (type == typeof(GameObject)) { return go; }
         Component c = go.GetComponent(type);
-        if (c == null && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)) { c = Wire(go.AddComponent(type)); }
+        if (c == null && !type.IsAbstract && typeof(Component).IsAssignableFrom(type))
+        {
+            // A scene's buttons and toggles draw themselves with an image.
+            if (typeof(Selectable).IsAssignableFrom(type) && go.GetComponent<Graphic>() == null) { go.AddComponent<Image>(); }
+            c = Wire(go.AddComponent(type));
+        }
         return c;
     }
 
-    /// <summary>The modal system as the scenes hold it: an event system, the dialog prefab in Resources, and CoreModalControl.</summary>
+    /// <summary>The modal system as the scenes hold it: an event system, the dialog prefab in Resources (its buttons answering
+    /// through onButtonEvent, as the prefab's listeners did), and CoreModalControl.</summary>
     public static CoreModalControl Modals()
     {
         EventSystem events = new GameObject("EventSystem", typeof(EventSystem)).GetComponent<EventSystem>();
@@ -92,6 +98,11 @@ static class Scene
         CoreModalControl modals = go.AddComponent<CoreModalControl>();
         typeof(CoreModalControl).GetField("_EventSystemTarget", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(modals, events);
         go.SetActive(true);
+        DialogControl copy = GameObject.Find("Dialog").GetComponent<DialogControl>();
+        foreach (var (button, answer) in new[] { ("yes", true), ("no", false), ("ok", true) })
+        {
+            copy.transform.Find("Back/Panel/" + button + "Button").GetComponent<Button>().onClick.AddListener(() => copy.onButtonEvent(answer));
+        }
         return modals;
     }
 }

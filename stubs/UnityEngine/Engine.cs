@@ -80,14 +80,17 @@ namespace UnityStandIn
         }
         internal static Object FindRegistered(string path) { return resources.TryGetValue(path, out Object o) && o ? o : null; }
 
-        /// <summary>Forgets every object, coroutine, input and setting: a fresh player for the next test.</summary>
+        /// <summary>Forgets every object, coroutine, input and setting (debug build, names, data folder): a fresh player for the next test.</summary>
         public static void Reset()
         {
             foreach (GameObject go in GameObjects.ToList()) { if (go.transform.parent == null) { DestroyNow(go); } }
             GameObjects.Clear(); Components.Clear(); Coroutines.Clear(); pendingDestroy.Clear(); resources.Clear(); Errors.Clear();
             held.Clear(); heldBefore.Clear(); pressOnce.Clear(); Axes.Clear(); HeldNow.Clear(); HeldLast.Clear();
             MousePosition = Vector3.zero;
-            HasQuit = QuitAsked = QuitCancelled = false;
+            HasQuit = QuitAsked = QuitCancelled = IsDebugBuild = false;
+            CompanyName = "DefaultCompany";
+            ProductName = "Game";
+            dataPath = null;
             Time.realtimeSinceStartup = 0f; Time.deltaTime = 0f; FrameCount = 0;
             SceneManager.ResetScenes();
         }
