@@ -7,6 +7,7 @@ using System.IO;
 using CoreSystem.AdvSystem;
 using CoreSystem.RootManagers;
 using DataSet;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityStandIn;
@@ -44,6 +45,8 @@ public static class Program
     /// <summary>The editor's missing export: flow graphs and data sets from JSON, scenarios from XML.</summary>
     public static void Import()
     {
+        // A list the JSON gives replaces the one a constructor made (an extras record starts with 20 empty data slots).
+        JsonConvert.DefaultSettings = () => new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
         string system = Application.streamingAssetsPath + "/system";
         Dictionary<string, NodeEditDataSave> flows = new Dictionary<string, NodeEditDataSave>();
         foreach (string json in Directory.GetFiles(system, "*.json"))

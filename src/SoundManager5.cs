@@ -435,7 +435,6 @@ public class SoundManager5 : MonoBehaviour
       //初期化を行う
       BgmState = BGMState.stop;
 
-      bgm.Stop(true);
       BgmState = BGMState.play;
 
       bgm.PlayPause(tm);

@@ -9,11 +9,12 @@ using UnityStandIn;
 /// <summary>A fresh player for each test: the stand-in reset, the game's statics back to their first values, saves in a new temporary home.</summary>
 static class Play
 {
-    static readonly List<(FieldInfo field, object value, bool empty)> statics = typeof(GameDatas).Assembly.GetTypes()
+    // Each static field with its first value, a copy of the items where it holds an array, and whether it held an empty collection.
+    static readonly List<(FieldInfo field, object value, Array items, bool empty)> statics = typeof(GameDatas).Assembly.GetTypes()
         .Where(t => !t.ContainsGenericParameters)
         .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
         .Where(f => !f.IsLiteral && !f.IsInitOnly)
-        .Select(f => { object v = f.GetValue(null); return (f, v, v is ICollection c && !(v is Array) && c.Count == 0); })
+        .Select(f => { object v = f.GetValue(null); return (f, v, (v as Array)?.Clone() as Array, v is ICollection c && !(v is Array) && c.Count == 0); })
         .ToList();
 
     public static string Home { get; private set; }
@@ -22,9 +23,10 @@ static class Play
     public static void Reset(string home = null)
     {
         Engine.Reset();
-        foreach (var (field, value, empty) in statics)
+        foreach (var (field, value, items, empty) in statics)
         {
             field.SetValue(null, value);
+            if (items != null) { Array.Copy(items, (Array)value, items.Length); }
             if (empty) { value.GetType().GetMethod("Clear").Invoke(value, null); }
         }
         Home = home ?? Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
