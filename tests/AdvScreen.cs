@@ -8,15 +8,6 @@ using UnityEngine.UI;
 /// the UI, the choice list and the log, then the modal system, which opens the screen; the screen plays the scenario the flow set.</summary>
 static class AdvScreen
 {
-    static void Set(object o, string field, object value)
-    {
-        for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(o, value); return; }
-        }
-    }
-
     static T Need<T>(GameObject go) where T : Component
     {
         return go.GetComponent<T>() ?? go.AddComponent<T>();
@@ -31,11 +22,11 @@ static class AdvScreen
         foreach (MoveHandler m in new[] { main.BackStage.Pointlight, main.BackStage.SpotlightL, main.BackStage.SpotlightR, main.BackStage.DirectLight }) { Need<Light>(m.gameObject); }
         Need<Camera>(main.MainCamera.gameObject);
         Transform stage = main.transform.Find("Stage");
-        Set(stage.Find("FrontRawImage").GetComponent<MaterialHandler>(), "_image", Need<RawImage>(stage.Find("FrontRawImage").gameObject));
-        Set(stage.Find("FadeRawImage").GetComponent<MaterialHandler>(), "_image", Need<Image>(stage.Find("FadeRawImage").gameObject));
+        Scene.Set(stage.Find("FrontRawImage").GetComponent<MaterialHandler>(), "_image", Need<RawImage>(stage.Find("FrontRawImage").gameObject));
+        Scene.Set(stage.Find("FadeRawImage").GetComponent<MaterialHandler>(), "_image", Need<Image>(stage.Find("FadeRawImage").gameObject));
         Transform name = main.UiBase.CanvasWindow.transform.Find("windowImage/NameSize");
         Need<Text>(name.Find("NameImage/Name").gameObject);
-        Set(main.UiBase.CanvasWindow.CanvasName, "target", Need<RectTransform>(name.gameObject));
+        Scene.Set(main.UiBase.CanvasWindow.CanvasName, "target", Need<RectTransform>(name.gameObject));
         foreach (coreButtonExpander b in main.UiBase.CanvasSelect.GetComponentsInChildren<coreButtonExpander>(true))
         {
             b.LabelTarget = Scene.Make<Text>("Text", b.transform);
@@ -48,7 +39,7 @@ static class AdvScreen
             panels[i] = Scene.Make<LogPanelHandler>("Log" + i, log.transform.Find("logObject/logPanel/Panel")).gameObject;
             Need<RectTransform>(panels[i]).sizeDelta = new Vector2(1280, 80);
         }
-        Set(log, "m_logPanels", panels);
+        Scene.Set(log, "m_logPanels", panels);
         foreach (ControlBase c in main.GetComponentsInChildren<ControlBase>(true)) { Need<GraphicRaycaster>(c.gameObject); }
         main.gameObject.SetActive(true);
         Scene.Modals();

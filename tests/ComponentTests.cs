@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 using static DebugToolTests;
+using static Scene;
 
 /// <summary>The remaining components: marks and cameras that move with time, sprite effects and materials, stage prefabs, the modal starter.</summary>
 public class ComponentTests

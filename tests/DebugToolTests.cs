@@ -16,20 +16,6 @@ public class DebugToolTests
 {
     static RootManagerSaveSet Position { get { return GameDatas.Instance.rootManagerSave; } }
 
-    /// <summary>Sets a field the inspector would set (one without a [SetComponent] path).</summary>
-    internal static void Set(object o, string field, object value) { Field(o, field).SetValue(o, value); }
-
-    internal static T Get<T>(object o, string field) { return (T)Field(o, field).GetValue(o); }
-
-    static FieldInfo Field(object o, string name)
-    {
-        for (Type t = o.GetType(); ; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) { return f; }
-        }
-    }
-
     /// <summary>A component on a new object (under parent).</summary>
     internal static T Add<T>(string name, Component parent = null) where T : Component
     {
@@ -67,10 +53,10 @@ public class DebugToolTests
         Play.Boot();
         Engine.IsDebugBuild = true;
         DebugWindowControl prefab = Inactive<DebugWindowControl>("DebugCanvasPrefab");
-        Set(prefab, "_mainpanel", Add<RectTransform>("DebugCanvasPanel", prefab).gameObject);
-        Set(prefab, "_NodeID", Add<Text>("NodeID", prefab));
-        Set(prefab, "_debugLevel", Add<DebugLevelDropdown>("Level", prefab).gameObject.AddComponent<Dropdown>());
-        Set(prefab, "_debugSwitchs", Enumerable.Range(0, 8).Select(i => Add<Toggle>("Toggle" + i, prefab)).ToArray());
+        Scene.Set(prefab, "_mainpanel", Add<RectTransform>("DebugCanvasPanel", prefab).gameObject);
+        Scene.Set(prefab, "_NodeID", Add<Text>("NodeID", prefab));
+        Scene.Set(prefab, "_debugLevel", Add<DebugLevelDropdown>("Level", prefab).gameObject.AddComponent<Dropdown>());
+        Scene.Set(prefab, "_debugSwitchs", Enumerable.Range(0, 8).Select(i => Add<Toggle>("Toggle" + i, prefab)).ToArray());
         Engine.RegisterResource("DebugCanvasPrefab", prefab.gameObject);
         Scene.Modals();
         DebugWindowControl win = GameObject.Find("DebugCanvas").GetComponent<DebugWindowControl>();
@@ -131,7 +117,7 @@ public class DebugToolTests
         data.advDataUser.SetSceneLog("prologue");
 
         DebugCgFlag cg = Add<Toggle>("Cg").gameObject.AddComponent<DebugCgFlag>();
-        Set(cg, "_flagType", DebugCgFlag.FlagType.bgm);
+        Scene.Set(cg, "_flagType", DebugCgFlag.FlagType.bgm);
         Add<Text>("Label", cg);
         cg.SetInit("title");
         Assert.Equal("title", cg.transform.Find("Label").GetComponent<Text>().text);
@@ -140,21 +126,21 @@ public class DebugToolTests
         Assert.False(system.CheckBgmLog("title"));
 
         DebugBgmFlag bgm = Add<DebugBgmFlag>("ending");
-        Set(bgm, "_toggle", bgm.gameObject.AddComponent<Toggle>());
+        Scene.Set(bgm, "_toggle", bgm.gameObject.AddComponent<Toggle>());
         DebugNodeFlag node = Add<DebugNodeFlag>("cg01");
-        Set(node, "_toggle", node.gameObject.AddComponent<Toggle>());
+        Scene.Set(node, "_toggle", node.gameObject.AddComponent<Toggle>());
         DebugSystemScenarioFlag scenarios = Add<DebugSystemScenarioFlag>("Scenarios");
-        Set(scenarios, "_text", scenarios.gameObject.AddComponent<Text>());
+        Scene.Set(scenarios, "_text", scenarios.gameObject.AddComponent<Text>());
 
         // One scenario toggle per source file, named after it.
         DebugScenarioFlag prefab = Add<Toggle>("Flag").gameObject.AddComponent<DebugScenarioFlag>();
-        Set(prefab, "_toggle", prefab.GetComponent<Toggle>());
+        Scene.Set(prefab, "_toggle", prefab.GetComponent<Toggle>());
         Add<Text>("Label", prefab);
         Engine.RegisterResource("Flag", prefab.gameObject);
         DebugFlagSetControl files = Add<DebugFlagSetControl>("Files");
-        Set(files, "_prefab", prefab.gameObject);
-        Set(files, "_directory", "GameBundles/importTxt");
-        Set(files, "_files", "*.xml");
+        Scene.Set(files, "_prefab", prefab.gameObject);
+        Scene.Set(files, "_directory", "GameBundles/importTxt");
+        Scene.Set(files, "_files", "*.xml");
         files.CreatePrefabs();
         Engine.Step();
 
@@ -184,12 +170,12 @@ public class DebugToolTests
 
         // One number field per user flag, and one for a system flag.
         DebugSystemFlag prefab = Add<InputField>("Flag").gameObject.AddComponent<DebugSystemFlag>();
-        Set(prefab, "_inputField", prefab.GetComponent<InputField>());
+        Scene.Set(prefab, "_inputField", prefab.GetComponent<InputField>());
         Add<Text>("Index", prefab);
         Engine.RegisterResource("Flag", prefab.gameObject);
         DebugFlagInputSetControl userFlags = Add<DebugFlagInputSetControl>("UserFlags");
-        Set(userFlags, "_prefab", prefab.gameObject);
-        Set(userFlags, "_count", 3);
+        Scene.Set(userFlags, "_prefab", prefab.gameObject);
+        Scene.Set(userFlags, "_count", 3);
         userFlags.CreatePrefabs();
         DebugSystemFlag systemFlag = UnityEngine.Object.Instantiate(prefab.gameObject).GetComponent<DebugSystemFlag>();
         systemFlag.isSystem = true;
@@ -227,9 +213,9 @@ public class DebugToolTests
     static T MakeHander<T>(Text list) where T : Component
     {
         T h = Add<T>(typeof(T).Name);
-        Set(h, "_text", list);
-        Set(h, "_addInput", h.gameObject.AddComponent<InputField>());
-        Set(h, "_findInput", h.gameObject.AddComponent<InputField>());
+        Scene.Set(h, "_text", list);
+        Scene.Set(h, "_addInput", h.gameObject.AddComponent<InputField>());
+        Scene.Set(h, "_findInput", h.gameObject.AddComponent<InputField>());
         return h;
     }
 
@@ -364,7 +350,7 @@ public class DebugToolTests
         Play.Reset();
         textViewControl view = MakeTextView();
         testbt2 sample = Add<testbt2>("Sample");
-        Set(sample, "textview", view);
+        Scene.Set(sample, "textview", view);
         sample.filename = "textview";
         sample.idname = "missing";
         sample.onTestbt2();

@@ -10,6 +10,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 using static DebugToolTests;
+using static Scene;
 
 /// <summary>The extras: the menu's tabs, the CG gallery and its viewer, the music room, scene replay.</summary>
 public class ExtraTests

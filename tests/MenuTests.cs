@@ -35,15 +35,10 @@ public class MenuTests
         T c = Scene.Make<T>(typeof(T).Name, null, false);
         foreach (var (field, value) in fields)
         {
-            Set(c, field, value);
+            Scene.Set(c, field, value);
         }
         c.gameObject.SetActive(true);
         return c;
-    }
-
-    static void Set(Component c, string field, object value)
-    {
-        c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
     }
 
     static Image Img() { return new GameObject("Image", typeof(Image)).GetComponent<Image>(); }
@@ -101,7 +96,7 @@ public class MenuTests
         Func<Component> fader = () => Make<SplashFader>(("ImageDatas", new[] { new SplashFader.SplashFaderData { Images = Img() } }));
         Func<Component> waiting = () => Make<SplashFader>(("ImageDatas", new[] { new SplashFader.SplashFaderData { Images = Img() } }), ("clickWait", true));
         Func<Component> trial = () => Make<trial_capBtl>(("TrialImage", Img()), ("m_Image", Img()));
-        Action<Component> click = s => ModalTests.Click(s.gameObject);
+        Action<Component> click = s => Scene.Click(s.gameObject);
         Assert.InRange(Splash(camera, "title"), 13f, 13.2f);
         Assert.InRange(Splash(camera, "title", click), 0.9f, 1.1f);
         Assert.InRange(Splash(fader, "trial"), 3f, 3.2f);
@@ -129,7 +124,7 @@ public class MenuTests
             slot.AddComponent<Button>();
             Scene.Wire(slot.AddComponent<SaveloadButtonHandler>());
         }
-        Set(view, "m_saveloadInfoHandler", Scene.Make<SaveloadInfoHandler>("Info", saveLoad.transform));
+        Scene.Set(view, "m_saveloadInfoHandler", Scene.Make<SaveloadInfoHandler>("Info", saveLoad.transform));
         foreach (valueControl v in saveLoad.GetComponentsInChildren<valueControl>(true)) { v.TextTarget = v.gameObject.AddComponent<Text>(); }
         foreach (string name in new[] { "ButtonExec", "ButtonDel" })
         {
@@ -353,8 +348,8 @@ public class MenuTests
         line.AddComponent<InformationLogHandler>().SetControlComponents();
         Engine.RegisterResource("LogLine", line);
         Transform lines = new GameObject("Lines", typeof(RectTransform)).transform;
-        Set(log, "m_LogLine", line);
-        Set(log, "m_LogLines", lines.gameObject);
+        Scene.Set(log, "m_LogLine", line);
+        Scene.Set(log, "m_LogLines", lines.gameObject);
         log.TimeOut = 1f;
         log.QueueDialog("first");
         log.QueueDialog("second");

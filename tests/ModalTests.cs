@@ -21,11 +21,6 @@ public class ModalTests
         }
     }
 
-    public static void Click(GameObject go)
-    {
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
-    }
-
     /// <summary>Frames until the dialog is open and takes input.</summary>
     public static DialogControl Dialog()
     {
@@ -38,7 +33,7 @@ public class ModalTests
     public static GameObject Part(DialogControl dialog, string name) { return dialog.transform.Find("Back/Panel/" + name).gameObject; }
 
     /// <summary>Clicks a button of the dialog once it is open.</summary>
-    public static void Answer(string button) { Click(Part(Dialog(), button)); }
+    public static void Answer(string button) { Scene.Click(Part(Dialog(), button)); }
 
     [Fact]
     public void ModalsOpenInTurnLockInputWhileTheyMoveAndGiveTheSelectionBack()

@@ -29,7 +29,7 @@ public class OptionScreenTests
     static void Page<T>(string name, OptionControl options) where T : ControlBase, IOptionHandler
     {
         T page = Scene.Make<T>(name, null, false);
-        if (!(page is OptionVolumeControl)) { SaveLoadScreenTests.Field(page, "m_OptionControl", options); }
+        if (!(page is OptionVolumeControl)) { Scene.Set(page, "m_OptionControl", options); }
         ButtonSelectorEvent changed = new ButtonSelectorEvent();
         changed.AddListener(page.OnSetParam);
         foreach (SliderSelector s in page.GetComponentsInChildren<SliderSelector>(true))
@@ -37,26 +37,26 @@ public class OptionScreenTests
             Slider slider = s.gameObject.AddComponent<Slider>();
             slider.maxValue = 10f;
             slider.onValueChanged.AddListener(s.OnChanged);
-            SaveLoadScreenTests.Field(s, "_sliderButton", slider);
-            SaveLoadScreenTests.Field(s, "_OnChanged", changed);
+            Scene.Set(s, "_sliderButton", slider);
+            Scene.Set(s, "_OnChanged", changed);
         }
         foreach (ToggleSelector s in page.GetComponentsInChildren<ToggleSelector>(true))
         {
             s.select = new bool[5];
-            SaveLoadScreenTests.Field(s, "_toggleButton", Enumerable.Range(0, 5).Select(i =>
+            Scene.Set(s, "_toggleButton", Enumerable.Range(0, 5).Select(i =>
             {
                 Toggle t = Child(s, "Toggle" + i).AddComponent<Toggle>();
                 t.onValueChanged.AddListener(b => s.OnChanged(i, b));
                 return t;
             }).ToArray());
-            SaveLoadScreenTests.Field(s, "_OnChanged", changed);
+            Scene.Set(s, "_OnChanged", changed);
         }
         foreach (SideSelector s in page.GetComponentsInChildren<SideSelector>(true))
         {
-            SaveLoadScreenTests.Field(s, "_textSelect", new[] { "0", "1", "2", "3", "4", "5" });
-            SaveLoadScreenTests.Field(s, "_subSelect", Enumerable.Range(0, 6).Select(i => Child(s, "Mark" + i).AddComponent<Image>()).ToArray());
-            SaveLoadScreenTests.Field(s, "_ButtonText", s.gameObject.AddComponent<Text>());
-            SaveLoadScreenTests.Field(s, "_OnChanged", changed);
+            Scene.Set(s, "_textSelect", new[] { "0", "1", "2", "3", "4", "5" });
+            Scene.Set(s, "_subSelect", Enumerable.Range(0, 6).Select(i => Child(s, "Mark" + i).AddComponent<Image>()).ToArray());
+            Scene.Set(s, "_ButtonText", s.gameObject.AddComponent<Text>());
+            Scene.Set(s, "_OnChanged", changed);
             Child(s, "Left").AddComponent<Button>().onClick.AddListener(s.OnLeft);
             Child(s, "Right").AddComponent<Button>().onClick.AddListener(s.OnRight);
         }
@@ -81,7 +81,7 @@ public class OptionScreenTests
 
     static T Part<T>(Transform panel, string path) { return panel.Find(path).GetComponent<T>(); }
 
-    static void Press(Transform panel, string selector, string side) { SaveLoadScreenTests.Click(panel.Find(selector + "/" + side).gameObject); }
+    static void Press(Transform panel, string selector, string side) { Scene.Click(panel.Find(selector + "/" + side).gameObject); }
 
     static float Db(float v) { return 40f * Mathf.Log10(v); }
 
@@ -169,8 +169,8 @@ public class OptionScreenTests
         foreach (var (name, group, level, child) in new[] { ("SystemVolume", "test", Db(0.5f), 0f), ("Voice3", "testChild", 0f, Db(0.5f)) })
         {
             OptionTestPlay play = panel.Find(name).gameObject.AddComponent<OptionTestPlay>();
-            SaveLoadScreenTests.Field(play, "m_AudioMaster", mixer);
-            SaveLoadScreenTests.Field(play, "m_AudioClip", AudioClip.Create("test", 4410, 1, 44100, false));
+            Scene.Set(play, "m_AudioMaster", mixer);
+            Scene.Set(play, "m_AudioClip", AudioClip.Create("test", 4410, 1, 44100, false));
             play.testSoundPlay();
             Assert.True(test.isPlaying);
             Assert.Equal(group, test.outputAudioMixerGroup.name);

@@ -42,7 +42,7 @@ public class SaveLoadScreenTests
         SaveLoadView view = screen.GetComponent<SaveLoadView>();
         GameObject info = new GameObject("Info");
         info.transform.SetParent(screen.transform.Find("Panel"), false);
-        Field(view, "m_saveloadInfoHandler", Scene.Wire(info.AddComponent<SaveloadInfoHandler>()));
+        Scene.Set(view, "m_saveloadInfoHandler", Scene.Wire(info.AddComponent<SaveloadInfoHandler>()));
         foreach (GameObject slot in view.pageButtons)
         {
             slot.AddComponent<Button>();
@@ -68,25 +68,15 @@ public class SaveLoadScreenTests
         CoreModalControl modals = CoreModalControl.Instance;
         Assert.True(Engine.RunUntil(() => dialog.execQueue?.mode == DialogControl.Mode.YesNo && modals.IsStandby && modals.GetLock(), 60));
         string question = dialog.transform.Find("Back/Panel/Text").GetComponent<Text>().text;
-        Click(dialog.transform.Find(yes ? "Back/Panel/yesButton" : "Back/Panel/noButton").gameObject);
+        Scene.Click(dialog.transform.Find(yes ? "Back/Panel/yesButton" : "Back/Panel/noButton").gameObject);
         Engine.Run(60);
         return question;
-    }
-
-    internal static void Click(GameObject go)
-    {
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
     }
 
     /// <summary>Every valueControl drawing into a Text on its object, as the scene has them.</summary>
     internal static void Ui(GameObject root)
     {
         foreach (valueControl v in root.GetComponentsInChildren<valueControl>(true)) { v.TextTarget = v.gameObject.AddComponent<Text>(); }
-    }
-
-    internal static void Field(object o, string name, object value)
-    {
-        o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
     }
 
     /// <summary>A left click on slot button i, as the slot's expander reports it.</summary>

@@ -86,6 +86,26 @@ static class Scene
         return c;
     }
 
+    /// <summary>Sets a field the inspector would set (one without a [SetComponent] path).</summary>
+    public static void Set(object o, string field, object value) { Field(o, field).SetValue(o, value); }
+
+    public static T Get<T>(object o, string field) { return (T)Field(o, field).GetValue(o); }
+
+    static FieldInfo Field(object o, string name)
+    {
+        for (Type t = o.GetType(); ; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null) { return f; }
+        }
+    }
+
+    /// <summary>A left click on the object, as the event system sends it.</summary>
+    public static void Click(GameObject go)
+    {
+        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+    }
+
     /// <summary>The modal system as the scenes hold it: an event system, the dialog prefab in Resources (its buttons answering
     /// through onButtonEvent, as the prefab's listeners did), and CoreModalControl.</summary>
     public static CoreModalControl Modals()
@@ -96,7 +116,7 @@ static class Scene
         GameObject go = new GameObject("CoreModalControl");
         go.SetActive(false);
         CoreModalControl modals = go.AddComponent<CoreModalControl>();
-        typeof(CoreModalControl).GetField("_EventSystemTarget", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(modals, events);
+        Set(modals, "_EventSystemTarget", events);
         go.SetActive(true);
         DialogControl copy = GameObject.Find("Dialog").GetComponent<DialogControl>();
         foreach (var (button, answer) in new[] { ("yes", true), ("no", false), ("ok", true) })

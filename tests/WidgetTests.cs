@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 using static DebugToolTests;
+using static Scene;
 
 /// <summary>The widget library: expanders, lists and navigation, drag and drop, value controls, selectors.</summary>
 public class WidgetTests
