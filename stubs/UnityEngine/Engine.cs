@@ -52,7 +52,7 @@ namespace UnityStandIn
         }
 
         // Input: what is held in the coming frame and what was held in the last one.
-        static HashSet<string> held = new HashSet<string>(), heldBefore = new HashSet<string>();
+        static readonly HashSet<string> held = new HashSet<string>();
         static readonly HashSet<string> pressOnce = new HashSet<string>();
         internal static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
         internal static HashSet<string> HeldNow = new HashSet<string>(), HeldLast = new HashSet<string>();
@@ -85,7 +85,7 @@ namespace UnityStandIn
         {
             foreach (GameObject go in GameObjects.ToList()) { if (go.transform.parent == null) { DestroyNow(go); } }
             GameObjects.Clear(); Components.Clear(); Coroutines.Clear(); pendingDestroy.Clear(); resources.Clear(); Errors.Clear();
-            held.Clear(); heldBefore.Clear(); pressOnce.Clear(); Axes.Clear(); HeldNow.Clear(); HeldLast.Clear();
+            held.Clear(); pressOnce.Clear(); Axes.Clear(); HeldNow.Clear(); HeldLast.Clear();
             MousePosition = Vector3.zero;
             HasQuit = QuitAsked = QuitCancelled = IsDebugBuild = false;
             CompanyName = "DefaultCompany";
@@ -109,7 +109,7 @@ namespace UnityStandIn
             FrameCount++;
             Time.deltaTime = DeltaTime;
             Time.realtimeSinceStartup += DeltaTime;
-            HeldLast = heldBefore; HeldNow = new HashSet<string>(held); heldBefore = HeldNow;
+            HeldLast = HeldNow; HeldNow = new HashSet<string>(held);
             foreach (string p in pressOnce) { held.Remove(p); }
             pressOnce.Clear();
 
@@ -218,8 +218,6 @@ namespace UnityStandIn
             if (live && !c.enabledCalled) { c.enabledCalled = true; Send(c, "OnEnable"); }
             else if (!live && c.enabledCalled) { c.enabledCalled = false; Send(c, "OnDisable"); }
         }
-
-        internal static void LiveChanged(Component c, bool wasLive) { Refresh(c); }
 
         internal static void ActivityChanged(GameObject go)
         {

@@ -164,9 +164,8 @@ namespace UnityEngine
             set
             {
                 if (value == isEnabled) { return; }
-                bool was = Live;
                 isEnabled = value;
-                Engine.LiveChanged(this, was);
+                Engine.Refresh(this);
             }
         }
         public bool isActiveAndEnabled { get { return Live; } }
