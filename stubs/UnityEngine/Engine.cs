@@ -141,11 +141,11 @@ namespace UnityStandIn
             Coroutines.RemoveAll(co => co.Done);
         }
 
-        internal static void Send(Component c, string message, params object[] args)
+        internal static void Send(Component c, string message)
         {
             MethodInfo m = FindMessage(c.GetType(), message);
             if (m == null) { return; }
-            try { m.Invoke(c, args); }
+            try { m.Invoke(c, null); }
             catch (TargetInvocationException e) { LogError(e.InnerException); }
         }
 
@@ -161,7 +161,7 @@ namespace UnityStandIn
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == 0 || name == "OnApplicationFocus"));
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
             }
             return messages[(type, name)] = found;
         }
