@@ -162,7 +162,7 @@ public class WidgetTests
         GameObject go = list.gameObject;
         Set(list, "_selectedEventExpander", go.GetComponent<coreSelectedEventExpander>());
         Set(list, "_Prefab", prefab);
-        Set(list, "_ListCounts", new Vector2(1f, 3f));
+        Set(list, "_ListCounts", new Vector2(2f, 2f));
         Slider bar = Add<Slider>("Bar");
         Set(list, "_slider", bar);
         object chosen = null;
@@ -172,21 +172,24 @@ public class WidgetTests
         go.SetActive(true);
         object[] Shown() { return list.buff.Select(r => r.GetComponent<Row>().item).ToArray(); }
 
-        list.SetDatas(Enumerable.Range(0, 10).Select(i => (object)("item" + i)).ToList(), true);
-        Assert.Equal(new object[] { "item0", "item1", "item2" }, Shown());
-        Assert.Equal(7f, bar.maxValue);
-        Assert.Same(list.buff[1].GetComponent<Selectable>(), list.buff[0].GetComponent<Selectable>().navigation.selectOnDown);
-        list.buff[1].GetComponent<Selectable>().Select();
-        Assert.Equal("item1", chosen);
+        list.SetDatas(Enumerable.Range(0, 7).Select(i => (object)("item" + i)).ToList(), true);
+        Assert.Equal(new object[] { "item0", "item1", "item2", "item3" }, Shown());
+        Assert.Equal(2f, bar.maxValue);
+        Assert.Same(list.buff[2].GetComponent<Selectable>(), list.buff[0].GetComponent<Selectable>().navigation.selectOnDown);
+        list.buff[3].GetComponent<Selectable>().Select();
+        Assert.Equal("item3", chosen);
 
         list.OnScroll(new PointerEventData(EventSystem.current) { scrollDelta = new Vector2(0f, -1f) });
-        Assert.Equal(new object[] { "item1", "item2", "item3" }, Shown());
+        Assert.Equal(new object[] { "item2", "item3", "item4", "item5" }, Shown());
+        Assert.Equal("item5", list.ListData);
+        list.buff[2].GetComponent<Selectable>().Select();
+        Assert.Equal("item4", chosen);
         list.transform.Find("targetDown").GetComponent<Selectable>().Select();
-        Assert.Equal(new object[] { "item2", "item3", "item4" }, Shown());
+        Assert.Equal(new object[] { "item4", "item5", "item6", null }, Shown());
         Assert.Equal(2f, bar.value);
-        Assert.Equal(4, list.GetViewCount(list.buff[2]));
-        list.SetScrollIndex(9);
-        Assert.Equal(new object[] { "item7", "item8", "item9" }, Shown());
+        Assert.Equal(6, list.GetViewCount(list.buff[2]));
+        list.SetScrollIndex(5);
+        Assert.Same(list.buff[1].GetComponent<Selectable>(), list.selectedEventExpander.SelectSelectable);
         Assert.True(list.IsEnd);
     }
 

@@ -241,7 +241,7 @@ namespace CoreSystem
 
 		public void OnSelectReciever( coreButtonEventData e)
 		{
-			_viewCount = _viewLine + GetRecieverIndex( _selectedEventExpander.SelectSelectable);
+			_viewCount = GetRecieverIndex( _selectedEventExpander.SelectSelectable);
 
 			//呼出し先のMethodを実行させる
 			if( m_OnSelect.IsEvent)
@@ -465,8 +465,8 @@ namespace CoreSystem
 
 		public void SetScrollAbs( int n)
 		{
+			_viewCount = GetRecieverIndex( _selectedEventExpander.SelectSelectable) + ( n - _viewLine) * ( int)_ListCounts.x;
 			_viewLine = n;
-			_viewCount = _viewLine + GetRecieverIndex( _selectedEventExpander.SelectSelectable);
 
 			SetViewDatas();
 		}
@@ -499,7 +499,7 @@ namespace CoreSystem
 		{
 			int sl = n / ( int)_ListCounts.x;
 			sl = sl < MaxLine ? sl : MaxLine ;
-			int idx = n - sl;
+			int idx = n - sl * ( int)_ListCounts.x;
 			return _buff[ idx];
 		}
 
@@ -559,7 +559,7 @@ namespace CoreSystem
 
 		public object GetListData()
 		{
-			if( _viewCount < MaxCount)
+			if( _viewCount < _List.Count)
 			{
 				return _List[ _viewCount];
 			}
