@@ -206,6 +206,14 @@ public class WidgetTests
         Assert.Same(buttons[1], buttons[0].navigation.selectOnRight);
         Assert.Same(buttons[2], buttons[0].navigation.selectOnLeft);
 
+        // A matrix with its row count left at 0 (the inspector's default) sets up without an error.
+        coreNavigationSetExpander matrix = Inactive<coreNavigationSetExpander>("Matrix");
+        Button[] cells = Enumerable.Range(0, 2).Select(i => Add<Button>("C" + i, matrix)).ToArray();
+        Set(matrix, "_select", cells.Cast<Selectable>().ToArray());
+        Set(matrix, "_selectSide", coreNavigationSetExpander.PositionSides.Matrix);
+        matrix.gameObject.SetActive(true);
+        Assert.Empty(Engine.Errors);
+
         // A list made from a prefab: one row per entry, stacked and linked top to bottom.
         coreListHandler lists = Add<coreListHandler>("Lists");
         Set(lists, "m_ListPanel", Add<RectTransform>("ListPanel", lists).gameObject);

@@ -60,11 +60,11 @@ namespace CoreSystem
 
 		/// <summary>
 		/// A grid of cols items a row: links each item to its neighbours in all four directions; the
-		/// sides at the grid's edges are left empty for SideSetter.
+		/// sides at the grid's edges are left empty for SideSetter. With no columns it links nothing.
 		/// </summary>
 		public static void SetterSelectable( List<Selectable> list, int cols)
 		{
-			for( int i = 0; i < list.Count; ++i)
+			for( int i = 0; cols > 0 && i < list.Count; ++i)
 			{
 				Set( list[ i], PositionSide.Up, i >= cols ? list[ i - cols] : null);
 				Set( list[ i], PositionSide.Down, i + cols < list.Count ? list[ i + cols] : null);
