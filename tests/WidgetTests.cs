@@ -368,6 +368,9 @@ public class WidgetTests
         blocks.Set(2, 4);
         Assert.Equal(new[] { true, true, true, true, false }, cells.Select(c => c.gameObject.activeSelf));
         Assert.Equal(new[] { Color.white, Color.white, Color.black, Color.black }, cells.Take(4).Select(c => c.color));
+        blocks.SetAnimeted(4, 0.5f);
+        Engine.Run(10);
+        Assert.Equal(new[] { Color.white, Color.white, Color.white, Color.black }, cells.Take(4).Select(c => c.color));
         valueClassControl rank = Value<valueClassControl>();
         Set(rank, "m_ClassName", new List<string> { "C", "B", "A" });
         Set(rank, "m_ClassNum", new List<int> { 100, 50, 20 });

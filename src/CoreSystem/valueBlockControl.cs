@@ -32,8 +32,6 @@ namespace CoreSystem
 
         public override void drawValue()
         {
-            // viewValue is computed but the colors below use m_value1, so blocks ignore the
-            // animation offset.
             var viewValue = GetClamp(m_value1 - aniCount, m_min1, m_max1);
 
             for (var i = 0; i < _blocks.Length; i++)
@@ -42,7 +40,7 @@ namespace CoreSystem
                 {
                     // Blocks at or beyond max are hidden, so max sets how many blocks are visible.
                     _blocks[i].gameObject.SetActive(i < m_max1);
-                    _blocks[i].color = (i < m_value1) ? _enabledColor : _disabledColor;
+                    _blocks[i].color = (i < viewValue) ? _enabledColor : _disabledColor;
                 }
             }
         }
