@@ -42,9 +42,8 @@ public class WidgetTests
         List<string> heard = new List<string>();
         ok.AddClick(e => heard.Add("added"));
         Click(ok);
-        Assert.Empty(heard);
-
-        // As in Unity, listeners added from code run only along with the inspector's.
+        Assert.Equal(new[] { "added" }, heard);
+        heard.Clear();
         UnityEventTools.AddPersistentListener(ok.GetClick(), e => heard.Add("click " + e.selectTarget.name + e.buttonIndex));
         Click(ok);
         Assert.Equal(new[] { "click Ok2", "added" }, heard);

@@ -42,8 +42,7 @@ namespace CoreSystem {
 		public void RemoveClick( UnityAction<coreButtonEventData> ev ) { m_OnClick.RemoveListener( ev ); }
 		public coreButtonEvent GetClick() { return m_OnClick; }
 		/// <summary>
-		/// Drops both persistent and run-time listeners. After this IsEvent is false, so clicks no
-		/// longer invoke anything.
+		/// Drops both persistent and run-time listeners, so clicks no longer invoke anything.
 		/// </summary>
 		public void ResetClick() { m_OnClick = new coreButtonEvent(); }
 
@@ -197,11 +196,7 @@ namespace CoreSystem {
                 SoundManager5.Instance.PlaySystem( string.Empty, ClickSound );
             }
 
-			// IsEvent counts only listeners saved in the inspector. If the only listeners were
-			// added at run time through AddClick or SetClick, Invoke is skipped.
-			if( m_OnClick.IsEvent ) {
-                m_OnClick.Invoke( new coreButtonEventData(gameObject, null, eventData, buttonIndex ) );
-            }
+            m_OnClick.Invoke( new coreButtonEventData(gameObject, null, eventData, buttonIndex ) );
         }
 
         /// <summary>
