@@ -161,7 +161,7 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
         if(chk == string.Empty){
             ac(obj);
             if(cb != null){
-                cb.OnOpen();
+                cb.StartCoroutine(cb.OnOpen());
             }
         }else{
             dialogcontrol.QueueDialog(chk, null, DialogControl.Mode.Check);

@@ -634,9 +634,7 @@ public class CoreModalControl : MonoBehaviour  {
         return (avtiveGameObject == obj);
     }
     public bool IsActive(string str){
-        // First throws when no registered window has this name, so the null check below is never
-        // reached.
-        GameObject g = _controlList.First(a =>a.name == str);
+        GameObject g = _controlList.FirstOrDefault(a =>a.name == str);
         if (g != null){
             // Compares by name, and throws when no window is active.
             return (avtiveGameObject.name == g.name);

@@ -136,9 +136,7 @@ public class DialogControl : ControlBase
             c(true);
             if(cb != null)
             {
-                // OnOpen returns an IEnumerator, and calling it without StartCoroutine runs none
-                // of its body.
-                cb.OnOpen();
+                cb.StartCoroutine(cb.OnOpen());
             }
         }
 

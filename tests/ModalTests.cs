@@ -87,6 +87,7 @@ public class ModalTests
         modals.callClose("NoSuchScreen");
         Assert.Empty(modals.modalCue);
         Assert.Null(modals.GetModal("NoSuchScreen"));
+        Assert.False(modals.IsActive("NoSuchScreen"));
         Engine.Run(5);
         Assert.Null(modals.avtiveGameObject);
         Assert.Empty(Engine.Errors);
@@ -121,6 +122,16 @@ public class ModalTests
         Assert.Equal(new[] { "save True", "saved True" }, answers);
         Assert.False(dialog.IsShow);
         Assert.False(dialog.transform.Find("Back").gameObject.activeSelf);
+
+        // Asked to show nothing, it answers at once and reopens the caller, which takes its input back.
+        HelpControl help = modals.GetModal<HelpControl>("HelpScene");
+        modals.SetLock(false);
+        help.DialogFunction(() => answers.Add("unasked"), "Save?", false, help);
+        Assert.True(modals.GetLock());
+        modals.SetLock(false);
+        help.DialogFunction(string.Empty, "unchecked", o => answers.Add((string)o), help);
+        Assert.True(modals.GetLock());
+        Assert.Equal(new[] { "save True", "saved True", "unasked", "unchecked" }, answers);
         Assert.Empty(Engine.Errors);
     }
 
