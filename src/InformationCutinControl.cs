@@ -128,12 +128,15 @@ public class InformationCutinControl: ControlBase {
 	{
 		execQueue = eq;
 		Debug.Log("ShowDialog= "+execQueue.text);
-		// The view is chosen by a Token equal to className. If none matches, no modal is
-		// activated.
+		// The view is chosen by a Token equal to className. If none matches, the entry is
+		// dropped and the queue goes on.
 		_ViewBase = _cutins.Find((ViewBase a)=>a.Token == execQueue.className);
 		Debug.Log("ShowDialog.tr= "+_ViewBase);
 		if (_ViewBase != null) {
 			CoreModalControl.Instance.activeModal(gameObject);
+		} else {
+			execQueue = null;
+			IsShow = false;
 		}
 	}
 	

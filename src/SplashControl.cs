@@ -13,6 +13,7 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 	[SerializeField]
 	private Image m_Image;//フェード画像
 	public bool IsShow = false;
+	private Sequence mySequence2;
 
 	void Start () {
 		Show ();
@@ -28,7 +29,7 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 		m_Camera.localPosition = new Vector3 (0f, 0f, -5f);
 		m_Image.color = new Color (0f, 0f, 0f, 1f);
 		//スプラッシュ用シーケンス
-		Sequence mySequence2 = DOTween.Sequence ();
+		mySequence2 = DOTween.Sequence ();
 
 		//カメラを前に押し出す
 		mySequence2.Append (m_Camera.DOLocalMove(new Vector3( 0f, 0f, -17f), 2f).SetDelay(1f).SetEase(Ease.OutCubic));
@@ -50,8 +51,7 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 		mySequence2.AppendInterval (3f);
 		mySequence2.Append (m_Camera.transform.DOLocalMove(new Vector3( 0f, 0f, -200f), 2f).SetEase(Ease.InQuart));
 		mySequence2.Join(m_Image.DOFade(1f, 1f).SetDelay(0.5f).SetEase(Ease.Linear));
-		// The title is reached only through this callback or a click; a click does not kill the
-		// sequence, so ShowEnd can run twice.
+		// The title is reached through this callback or a click, which kills the sequence.
 		mySequence2.AppendCallback (ShowEnd);
 		//シーケンス起動
 		mySequence2.Play ();
@@ -62,6 +62,7 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 	}
 
 	public void OnPointerClick(PointerEventData eventData) {
+		mySequence2.Kill ();
 		ShowEnd ();
 	}
 }

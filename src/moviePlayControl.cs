@@ -81,9 +81,9 @@ public class moviePlayControl : ControlBase {
 	
 	IEnumerator CloseMotion() {
 		IsShow = false;
-		// CloseMotion uses movie without a null check, so it relies on a movie having been loaded
-		// in ShowMotion.
-		movie.Stop ();
+		if (movie != null) {
+			movie.Stop ();
+		}
 		yield return 0;
 		m_Image.DOFade (0, 0.5f).SetEase (Ease.Linear);
 		yield return new WaitForSecondsSkip (0.5f);

@@ -98,7 +98,11 @@ public class MenuTests
         Func<Component> trial = () => Make<trial_capBtl>(("TrialImage", Img()), ("m_Image", Img()));
         Action<Component> click = s => Scene.Click(s.gameObject);
         Assert.InRange(Splash(camera, "title"), 13f, 13.2f);
-        Assert.InRange(Splash(camera, "title", click), 0.9f, 1.1f);
+        int titles = 0;
+        Assert.InRange(Splash(camera, "title", s => { SceneManager.sceneLoaded += (scene, mode) => titles++; click(s); }), 0.9f, 1.1f);
+        // Its sequence, which would have gone to the title at 13 s, ended with the click.
+        Engine.Run(780);
+        Assert.Equal(1, titles);
         Assert.InRange(Splash(fader, "trial"), 3f, 3.2f);
         Assert.InRange(Splash(waiting, "trial", click), 1.8f, 2f);
         Assert.InRange(Splash(() => Make<SplashTemp>(), "trial"), 0f, 0.1f);
@@ -301,19 +305,23 @@ public class MenuTests
     }
 
     [Fact]
-    public void MovieNodePlaysItsMovieForItsTimeAndAClickSkipsIt()
+    public void MovieNodePlaysItsMovieForItsTimeAClickSkipsItAndAMissingOneIsPassedOver()
     {
-        foreach (bool skip in new[] { false, true })
+        foreach (var (play, from, to) in new[] { ("through", 3f, 3.2f), ("skip", 0.5f, 0.7f), ("missing", 0.5f, 0.7f) })
         {
             Play.Boot();
             RootManager.Instance.GoToNodeGuid("movie", "rootnode");
             Engine.Step();
+            if (play == "missing") { moviePlayControl.movieName = "missing"; }
             moviePlayControl movie = Scene.Make<moviePlayControl>("MovieCanvas");
             Scene.Modals();
-            Engine.Run(60);
-            Assert.Equal("opening", movie.transform.Find("RawImage").GetComponent<RawImage>().texture.name);
-            if (skip) { Engine.PressMouse(0); }
-            Assert.InRange(Until("chapter1"), skip ? 0.5f : 3f, skip ? 0.7f : 3.2f);
+            if (play != "missing")
+            {
+                Engine.Run(60);
+                Assert.Equal("opening", movie.transform.Find("RawImage").GetComponent<RawImage>().texture.name);
+            }
+            if (play == "skip") { Engine.PressMouse(0); }
+            Assert.InRange(Until("chapter1"), from, to);
             Assert.Equal("AdvViews", SceneManager.GetActiveScene().name);
         }
     }
@@ -329,6 +337,8 @@ public class MenuTests
         cutins.SetControlComponents();
         Scene.Modals();
         Engine.Step();
+        // A cut-in of a class no view shows is passed over.
+        InformationCutinControl.QueueInfo("info Lost 1 se_logo", "", "cut9");
         InformationCutinControl.QueueInfo("info Found 1 se_logo", "Found the key", "cut1");
         InformationCutinControl.QueueInfo("info Picture 1 logo se_logo", "", "cut2");
         valueControl text1 = stage.transform.Find("cut1/Text").GetComponent<valueControl>();
