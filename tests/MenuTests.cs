@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -110,14 +109,6 @@ public class MenuTests
         Assert.InRange(Splash(trial, "trial", click), 1.8f, 2f);
     }
 
-    /// <summary>The options screen is tested by its own issue: here only a modal of the name the title opens.</summary>
-    class OptionScene : ControlBase
-    {
-        public override IEnumerator OnOpen() { OnUnlockInput(); yield break; }
-        public override IEnumerator OnClose() { yield break; }
-        public override void OnKeyUpdate() { }
-    }
-
     /// <summary>The save/load screen with what its view reads below it (slot handlers, info panel, buttons).</summary>
     static SaveLoadControl SaveLoad()
     {
@@ -148,7 +139,7 @@ public class MenuTests
         title.firstSelected = new GameObject("NewGame", typeof(Button));
         Scene.Make<GameSettingControl>("SettingCanvas");
         SaveLoad();
-        Scene.Make<OptionScene>("OptionScene");
+        Scene.Make<OptionControl>("OptionScene");
         Scene.Modals();
         ModalTests.Settle();
         return title;
@@ -216,7 +207,8 @@ public class MenuTests
         modals.restorModal();
         title.OnOptionShow(null);
         ModalTests.Settle();
-        Assert.Equal("OptionScene", modals.avtiveGameObject.name);
+        OptionControl options = modals.GetModal<OptionControl>("OptionScene");
+        Assert.Equal((options.gameObject, true), (modals.avtiveGameObject, options.IsTitle));
         modals.restorModal(title.gameObject);
         ModalTests.Settle();
         Assert.Same(title.gameObject, modals.avtiveGameObject);
