@@ -297,9 +297,8 @@ public class SaveLoadControl : ControlBase
                 {
                     break;
                 }
-                // This checks the raw button index, not the save number as OnSaveLoad does, so the
-                // page is not taken into account here.
-                if (m_isProcessNumber > 100)
+                // Save numbers above 100 are refused, as in OnSaveLoad.
+                if (GetSaveNumber(m_isProcessNumber) > 100)
                 {
                     break;
                 }

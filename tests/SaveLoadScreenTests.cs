@@ -195,12 +195,14 @@ public class SaveLoadScreenTests
         Assert.Equal("セーブデータがありません", Shown(screen, 3, "TextTitle"));
         Assert.True(File.Exists(SaveFile(3)));
 
-        // Back from the first page wraps to the last, whose numbers above 100 take no saves.
+        // Back from the first page wraps to the last, whose numbers above 100 take no saves, asked or not.
         screen.OnPageMoveCount(-1);
         Assert.Equal("No. 3", Shown(screen, 3, "TextIndex"));
         screen.OnPageMoveCount(-1);
         Assert.Equal("No. 101", Shown(screen, 1, "TextIndex"));
         screen.OnSaveLoad(Slot(screen, 1));
+        Assert.False(Asks());
+        screen.OnSaveLoadSkip(Slot(screen, 1));
         Assert.False(Asks());
     }
 
