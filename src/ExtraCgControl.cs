@@ -143,9 +143,8 @@ public class ExtraCgControl : ControlBase
     }
     public void SetButtons()
     {
-        // Page buttons shown = Count / 36 + 1; exactly 36 entries gives 2 pages, the second one
-        // empty.
-        int n = _datas.Count / 36;
+        // Page buttons shown = (Count - 1) / 36 + 1: 36 entries give one page, and so does none.
+        int n = (_datas.Count - 1) / 36;
         _coreSelectedEvent.InvokeButtonGroup((a) =>
         {
             a.gameObject.SetActive(a.buttonIndex < n + 1);

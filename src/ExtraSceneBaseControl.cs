@@ -141,8 +141,8 @@ public class ExtraSceneBaseControl : ControlBase
 
     public void SetButtons()
     {
-        // Same rule as the CG list: Count / _pageMax + 1 page buttons.
-        int n = _datas.Count / _pageMax;
+        // Same rule as the CG list: (Count - 1) / _pageMax + 1 page buttons.
+        int n = (_datas.Count - 1) / _pageMax;
         _coreSelectedEvent.InvokeButtonGroup((a) =>
         {
             a.gameObject.SetActive(a.buttonIndex < n + 1);

@@ -66,6 +66,24 @@ public class ExtraTests
         return !image.enabled ? "" : (image.overrideSprite ? image.overrideSprite.name : "-") + (count.TextTarget.enabled ? " " + count.value1 + "/" + count.max1 : "");
     }
 
+    /// <summary>Which of the list's first two page buttons show once it holds n entries.</summary>
+    static bool[] PagesFor(Component screen, int n, Action setButtons)
+    {
+        coreSelectedEventExpander pages = screen.transform.Find("Panel/Pages").GetComponent<coreSelectedEventExpander>();
+        coreButtonExpander[] buttons = Enumerable.Range(0, 2).Select(i =>
+        {
+            Button b = Add<Button>("Page" + i, pages);
+            pages.AddSelect(b);
+            coreButtonExpander e = b.gameObject.AddComponent<coreButtonExpander>();
+            e.buttonIndex = i;
+            return e;
+        }).ToArray();
+        DataSet.LDExtraDataSet datas = Get<DataSet.LDExtraDataSet>(screen, "_datas");
+        while (datas.Count < n) { datas.Add(new DataSet.ExtraDataSet()); }
+        setButtons();
+        return buttons.Select(b => b.gameObject.activeSelf).ToArray();
+    }
+
     [Fact]
     public void MenuTabsLoadTheirScenesAndReturnGoesToTheTitle()
     {
@@ -163,6 +181,9 @@ public class ExtraTests
         viewer.OnPointerClick(null);
         ModalTests.Settle();
         Assert.False(viewer.IsShow);
+
+        // A list of exactly one page (36) has no button to a second, empty one.
+        Assert.Equal(new[] { true, false }, PagesFor(gallery, 36, gallery.SetButtons));
         Assert.Empty(Engine.Errors);
     }
 
@@ -235,6 +256,8 @@ public class ExtraTests
         scenes.SetPages(0);
         scenes.OnViewTitle(Cell(scenes, 0));
         Assert.Equal(("thum_ev01", "第一章"), (Shown(scenes, 0), title.text));
+        // As in the gallery, one whole page has one page button.
+        Assert.Equal(new[] { true, false }, PagesFor(scenes, 36, scenes.SetButtons));
         scenes.OnViewShow(Cell(scenes, 0));
         Assert.True(Engine.RunUntil(() => Node == "chapter1", 60));
         Engine.Step();
