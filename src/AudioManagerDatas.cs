@@ -109,8 +109,8 @@ public class AudioManagerDatas
 			this.Source.time = 0.0f;
 			break;
 		case 1:
-			// Throws if the clip failed to load, since the loader returns null on failure.
-			this.Source.time = this.Source.clip.length * tm;
+			// The loader returns null on failure, and a missing clip starts at 0.
+			this.Source.time = this.Source.clip != null ? this.Source.clip.length * tm : 0.0f;
 			break;
 		case 2:
 			if ( _stopTime.ContainsKey( file ) ){
@@ -192,8 +192,8 @@ public class AudioManagerDatas
 	/// </summary>
 	/// <returns></returns>
 	public float PlayPar(){
-		// Returns position as a 0 to 1 fraction; throws when no clip is loaded.
-		return this.Source.time/this.Source.clip.length;
+		// Returns position as a 0 to 1 fraction; 0 when no clip is loaded.
+		return this.Source.clip != null ? this.Source.time/this.Source.clip.length : 0.0f;
 	}
 
 	/// <summary>

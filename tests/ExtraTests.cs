@@ -233,6 +233,13 @@ public class ExtraTests
         Assert.Equal(1, room.tracks);
         room.BgmPlayStop(new coreButtonEventData(1));
         Assert.Equal(("", 0f), (Playing(), slider.value));
+
+        // A heard track the bundle lacks plays nothing, and its slider stays at the start.
+        Get<DataSet.LDExtraDataSet>(room, "_datas")[1].ident = "lost";
+        Logs.SetBgmLog("bgm/lost");
+        room.BgmPlayStop(new coreButtonEventData(1));
+        Engine.Run(2);
+        Assert.Equal(("町", 0f), (Playing(), slider.value));
         Assert.Empty(Engine.Errors);
     }
 
