@@ -89,10 +89,10 @@ using CoreSystem.RootManagers;
 		}
 	
 		/// <summary>
-		/// Not the inverse of par2db: 10^(y/10) against 40 * log10.
+		/// The inverse of par2db: 10^(y/40) against 40 * log10.
 		/// </summary>
 		public float db2par (float y)
 		{
-				return Mathf.Pow (10, y / 10);
+				return Mathf.Pow (10, y / 40);
 		}
 	}

@@ -182,8 +182,8 @@ public class SoundManager5 : MonoBehaviour
 
    public float db2par(float y)
    {
-      // Uses y/10, so this is not the inverse of par2db: -40 dB gives 0.0001 here, not 0.1.
-      return Mathf.Pow(10, y / 10f);
+      // The inverse of par2db: -40 dB gives 0.1.
+      return Mathf.Pow(10, y / 40f);
    }
 
    public void SetOptionValue(AudioDataSet o)

@@ -176,6 +176,8 @@ public class OptionScreenTests
             Assert.Equal(group, test.outputAudioMixerGroup.name);
             Assert.Equal((level, child), (Mixer("Test"), Mixer("TestChild")));
         }
+        // The page's level comes back from the mixer's dB.
+        Assert.Equal(0.5f, panel.Find("SystemVolume").GetComponent<OptionTestPlay>().db2par(Mixer("SystemVolume")), 5);
 
         options.Hide();
         Engine.Run(60);

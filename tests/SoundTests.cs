@@ -115,6 +115,7 @@ public class SoundTests
         AudioDataSet audio = GameDatas.Instance.optoinData.audioOption;
         Sound.SetOptionValue(audio);
         Assert.Equal(40f * Mathf.Log10(0.7f), Mixer("BgmVolume"));
+        Assert.Equal(0.7f, Sound.db2par(Mixer("BgmVolume")), 5);
         Assert.False(Sound.isMasterMute() || Sound.isMovieMute());
         audio.MasterVolume = 0f;
         GameObject second = new GameObject("SoundManager", typeof(SoundManager5));
