@@ -24,6 +24,7 @@ public class FlowTests
         Assert.Equal("logo", SplashSceneControl.imageFile);
         Assert.Equal(2f, SplashSceneControl.duration);
 
+        // The skip node leaves by its second out-link; the gate's pre-event picks "locked" and returns 2, leaving at once.
         RootManager.Instance.GoNode();
         UnityStandIn.Engine.Step();
         AssertAt("title", "TitleScene");

@@ -90,25 +90,17 @@ namespace CoreSystem
                 }
                 else
                 {
-                    var type = GetType();
-                    var method = type.GetMethod(name);
+                    var list = new List<object>();
+                    for (int i = 0; i < args.Parameters.Length; i++)
+                    {
+                        list.Add(args.Parameters[i].Evaluate());
+                    }
+                    // All parameters are evaluated before the lookup, which picks the overload by
+                    // their types; args.Result stays null when no method is found.
+                    var method = GetType().GetMethod(name, list.ConvertAll(a => a.GetType()).ToArray());
                     if (method != null)
                     {
-                        if (args.Parameters.Length > 0)
-                        {
-                            var list = new List<object>();
-                            for (int i = 0; i < args.Parameters.Length; i++)
-                            {
-                                list.Add(args.Parameters[i].Evaluate());
-                            }
-                            // All parameters are evaluated before the call; args.Result stays null
-                            // when no method is found.
-                            args.Result = (object)method.Invoke(this, list.ToArray());
-                        }
-                        else
-                        {
-                            args.Result = (object)method.Invoke(this, null);
-                        }
+                        args.Result = (object)method.Invoke(this, list.ToArray());
                     }
 
 

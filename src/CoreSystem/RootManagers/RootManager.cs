@@ -239,13 +239,11 @@ public class RootManager
 							//ゲームのロード時はスルー
 							if (!GameDatas.isLoaded) {
 								// Event result 1 skips the scene load. Result 2 leaves the node
-								// without its post events. Result 3 restarts processing. In cases
-								// 2 and 3 the code after the switch still runs once the nested
-								// call returns.
+								// without its post events. Result 3 restarts processing.
 								switch (eventCallsNcalc(nd.nodePreEvent, nd, EventClassBase.EventType.Pre)) {
 									case 1: eventSkip = true; break;
-									case 2: onEndNode(nd, false); StartProcess(); break;
-									case 3: StartProcess(); break;
+									case 2: onEndNode(nd, false); StartProcess(); return;
+									case 3: StartProcess(); return;
 								}
 							}
 							Debug.Log("eventSkip1= " + eventSkip);

@@ -201,6 +201,7 @@ namespace CoreSystem.RootManagers {
 			stopBgm = d.stopBgm;
 			nodeModeType = d.nodeModeType;
 			skipScreen = d.skipScreen;
+			skipNode = d.skipNode;
 			systemNode = d.systemNode;
 			memo = d.memo;
 			subFile = d.subFile;
