@@ -258,10 +258,7 @@ public class RootManager
 							Debug.Log("loadSceneName= [" + _rmsav.loadSceneName + "]");
 							if (string.IsNullOrEmpty(_rmsav.loadSceneName)) eventSkip = true;
 							if (!eventSkip) {
-								// This index is not range-checked, though the check above only
-								// covers the name lookup. It relies on the case with no scene name
-								// having already set eventSkip.
-								if (!string.IsNullOrEmpty(_nodesystemdatas.sceneTypes[nd.sceneType].Events)) {
+								if (nd.sceneType < _nodesystemdatas.sceneTypes.Count && !string.IsNullOrEmpty(_nodesystemdatas.sceneTypes[nd.sceneType].Events)) {
 									//タグ部分のイベント 強制的にリセットがかる。
 									object res = _sceneEvent.callFunction(_nodesystemdatas.sceneTypes[nd.sceneType].Events, new object[] { _rmsav, nd, EventClassBase.EventType.Scene, -1});
 									if (res != null) {
