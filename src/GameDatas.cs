@@ -681,9 +681,7 @@ public class GameDatas
         {
             spath = dirName + "/userdata" + n + ".dat";
         }
-        // It passes n as -1, which is below 100, so loading through here always sets the current
-        // slot to -1.
-        LoadUserDatasExec( spath, -1 );
+        LoadUserDatasExec( spath, n );
     }
     public void LoadUserDatasExec( string fn, int n )
     {
@@ -1115,9 +1113,7 @@ public class DataFlagSet
 
     private object ToObjectValues( string str )
     {
-        // A value containing '!' is cut at the first one, and a stored string loses everything
-        // after it.
-        string[] tmp = str.Split( token );
+        string[] tmp = str.Split( token, 2 );
         switch (tmp[0])
         {
             case "System.Boolean":

@@ -23,6 +23,7 @@ public class GameDataTests
         GameDatas data = GameDatas.Instance;
         data.advDataUser.indexNum = 4;
         data.userData.Flg["scenarioRestriction"] = true;
+        data.userData.Flg["greeting"] = "Hello!World";
         data.saveUserDatas(3, (byte[])null);
         data.saveUserDatas(0, new Texture2D(320, 180).EncodeToJPG());
         Assert.True(File.Exists(Path.Combine(Play.SaveDir, "userdata3.dat")));
@@ -43,6 +44,8 @@ public class GameDataTests
         Assert.Equal("AdvViews", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(4, GameDatas.Instance.advDataUser.indexNum);
         Assert.Equal(true, GameDatas.Instance.userData.Flg["scenarioRestriction"]);
+        Assert.Equal("Hello!World", GameDatas.Instance.userData.Flg["greeting"]);
+        Assert.Equal(3, data.optoinData.currentUserNo);
 
         data.deleteSaveUserDatas(3);
         Assert.False(File.Exists(Path.Combine(Play.SaveDir, "userdata3.dat")));
