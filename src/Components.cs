@@ -345,15 +345,12 @@ public abstract class ComponentsBase : MonoBehaviour
         MatchCollection results = r.Matches(s.Replace("\"", string.Empty));
         if (results.Count > 0)
         {
-            // Group 0 is the whole match, so tv[0] holds the full call text, not only the function
-            // name.
-            tv[0] = results[0].Groups[0].Value.Trim();
-            string val = results[0].Groups[1].Value.Trim();
+            tv[0] = results[0].Groups[1].Value.Trim();
+            string val = results[0].Groups[2].Value.Trim();
             string[] tw = val.Split(',');
-            // Starts at 1, so the first argument is dropped and tv[i] lines up with argument i.
-            for (int i = 1; i < tw.Length; i++)
+            for (int i = 0; i < tw.Length; i++)
             {
-                if (tw[i] != null) tv[i] = tw[i].Trim();
+                if (tw[i] != null) tv[i + 1] = tw[i].Trim();
             }
 
         }
