@@ -22,18 +22,19 @@ public static class Program
             return 0;
         }
         int frames = 600;
-        foreach (string a in args) { int.TryParse(a, out frames); }
+        foreach (string a in args) { if (int.TryParse(a, out int n)) { frames = n; } }
         Boot();
         Engine.Run(frames);
         Console.WriteLine(Engine.HasQuit ? "[Host] quit at frame " + Engine.FrameCount : "[Host] stopped at the frame limit (" + Engine.FrameCount + ")");
         return 0;
     }
 
-    /// <summary>What the first scene holds: the sound manager with its mixer, and the object that starts the flow.</summary>
+    /// <summary>What the first scene holds: the game data, the sound manager with its mixer, and the object that starts the flow.</summary>
     public static void Boot()
     {
         // GameDatas keeps the saves under MyDocuments, which .NET reports only once the folder exists.
         Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
+        GameDatas.GetInstance();
         GameObject sound = new GameObject("SoundManager");
         sound.SetActive(false);
         sound.AddComponent<SoundManager5>().audioMixer = new AudioMixer("Master", "Master/Bgm", "Master/System", "Master/Fx",

@@ -110,10 +110,9 @@ public class SoundTests
         }
         Assert.Equal((5, 3), (Sound.audiox.Count, Sound.audios.Count));
 
-        // The options reach the mixer; a later scene's own sound manager hands them on and goes. Master at zero mutes all,
-        // every channel being under Master.
+        // The options reach the mixer at the start; a later scene's own sound manager hands them on and goes. Master at zero
+        // mutes all, every channel being under Master.
         AudioDataSet audio = GameDatas.Instance.optoinData.audioOption;
-        Sound.SetOptionValue(audio);
         Assert.Equal(40f * Mathf.Log10(0.7f), Mixer("BgmVolume"));
         Assert.Equal(0.7f, Sound.db2par(Mixer("BgmVolume")), 5);
         Assert.False(Sound.isMasterMute() || Sound.isMovieMute());
