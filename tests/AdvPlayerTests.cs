@@ -104,6 +104,8 @@ public class AdvPlayerTests
         Assert.Equal("ハイン:おはよう、レオナ。", Line);
         Assert.Equal(("town", "cn00_100"), (Image(Main.BackStage.bgSprites[0]), Image(Main.CharsStage.Sprites[0])));
         Assert.Equal("fn00_100", Main.CharsStage.Sprites[0].transform.Find("add0").GetComponent<SpriteRenderer>().sprite.name);
+        // She slid in from further out, transparent, to her place on the left.
+        Assert.Equal((-400f, 1f), (Main.CharsStage.Sprites[0].transform.localPosition.x, Main.CharsStage.Sprites[0].spriteRenderer.color.a));
         Assert.Null(Image(Main.CharsStage.Sprites[1]));
         Assert.Equal("bgm/town", SoundManager5.Instance.bgm.file);
         Assert.True(SoundManager5.Instance.bgm.Source.isPlaying);

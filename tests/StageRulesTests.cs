@@ -24,16 +24,21 @@ public class StageRulesTests
     {
         MoveHandler sprite = Sprite();
         ViewImageData d = new ViewImageData();
+        d.transform.position.Set(300, 0, 0);
+        // Each move starts from its own values and eases to the image's.
         d.moveData.Add(Move(100, 0.5f, XmlDecoder.typeString.linear));
-        d.moveData.Add(Move(300, 0.5f, XmlDecoder.typeString.easeOutQuad));
+        d.moveData.Add(Move(200, 0.5f, XmlDecoder.typeString.linear));
         d.moveData[1].color = new ColorSerializer(1, 1, 1, 0);
 
         sprite.setMoveTween(d);
         Engine.Run(15);
-        Assert.InRange(sprite.transform.localPosition.x, 45, 55);
-        Engine.Run(60);
+        Assert.InRange(sprite.transform.localPosition.x, 190, 210);
+        Engine.Run(30);
+        Assert.InRange(sprite.transform.localPosition.x, 240, 260);
+        Assert.InRange(sprite.spriteRenderer.color.a, 0.4, 0.6);
+        Engine.Run(30);
         Assert.Equal(300, sprite.transform.localPosition.x, 1);
-        Assert.Equal(0, sprite.spriteRenderer.color.a, 2);
+        Assert.Equal(1, sprite.spriteRenderer.color.a, 2);
 
         sprite.transform.localPosition = Vector3.zero;
         sprite.setMoveTween(d);

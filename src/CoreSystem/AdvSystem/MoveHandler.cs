@@ -76,7 +76,7 @@ namespace CoreSystem.AdvSystem
 
         /// <summary>
         /// Loads the image and its overlays with the given pivot and puts the data's own transform
-        /// and colour; ed puts the end state of its moves instead.
+        /// and colour, where its moves end; ed puts that end state too.
         /// </summary>
         public void updateSpriteData(ViewImageData d, float pivotX, float pivotY, bool ed)
         {
@@ -110,7 +110,7 @@ namespace CoreSystem.AdvSystem
 
         public void setData2Transform(ViewImageData d)
         {
-            setEnd(d, true);
+            setEnd(d.transform, d.color, true);
         }
 
         public void updateCam2Transform(ViewImageData d)
@@ -141,7 +141,7 @@ namespace CoreSystem.AdvSystem
             if (_moveData != null && !_moveNext)
             {
                 stopTweenNext();
-                setEnd(_moveData, _moveTrans);
+                setEnd(_moveData.transform, _moveData.color, _moveTrans);
                 _moveData = null;
             }
         }
@@ -156,22 +156,12 @@ namespace CoreSystem.AdvSystem
         }
 
         /// <summary>
-        /// Puts the end state at once: the target of the last move that has one (shake and punch
-        /// end where they began), else the data's own transform and colour; trans false puts only
+        /// Puts a state at once: the data's own transform and colour, where every move ends (shake
+        /// and punch end where they began), or a move's, where it starts; trans false puts only
         /// the colour.
         /// </summary>
-        private void setEnd(ViewImageData d, bool trans)
+        private void setEnd(TransformSerializer t, ColorSerializer c, bool trans)
         {
-            TransformSerializer t = d.transform;
-            ColorSerializer c = d.color;
-            foreach (var m in d.moveData)
-            {
-                if (m.moveMode < (int)XmlDecoder.typeString.shake)
-                {
-                    t = m.transform;
-                    c = m.color;
-                }
-            }
             if (trans)
             {
                 setTransform(t, c);
@@ -194,8 +184,9 @@ namespace CoreSystem.AdvSystem
         }
 
         /// <summary>
-        /// Plays the moves one after another as one sequence. The last move's loop repeats the
-        /// whole sequence (loop) or plays it back and forth (pingPong).
+        /// Plays the moves one after another as one sequence. A move's values are where the image
+        /// comes from: each move starts there and eases to the data's own transform and colour.
+        /// The last move's loop repeats the whole sequence (loop) or plays it back and forth (pingPong).
         /// </summary>
         private void playMove(ViewImageData d, bool trans, bool color)
         {
@@ -210,6 +201,10 @@ namespace CoreSystem.AdvSystem
             {
                 last = m;
                 bool shake = m.moveMode >= (int)XmlDecoder.typeString.shake;
+                if (!shake)
+                {
+                    _sequence.AppendCallback(() => setEnd(m.transform, m.color, trans));
+                }
                 if (m.moveDelay > 0)
                 {
                     _sequence.AppendInterval(m.moveDelay);
@@ -230,13 +225,13 @@ namespace CoreSystem.AdvSystem
                 else
                 {
                     Ease ease = m_eases[m.moveMode];
-                    _sequence.Append(transform.DOLocalMove(m.transform.position.ToVector3(), m.moveTime).SetEase(ease));
-                    _sequence.Join(transform.DORotate(m.transform.rotation.ToVector3(), m.moveTime).SetEase(ease));
-                    _sequence.Join(transform.DOScale(m.transform.scale.ToVector3(), m.moveTime).SetEase(ease));
+                    _sequence.Append(transform.DOLocalMove(d.transform.position.ToVector3(), m.moveTime).SetEase(ease));
+                    _sequence.Join(transform.DORotate(d.transform.rotation.ToVector3(), m.moveTime).SetEase(ease));
+                    _sequence.Join(transform.DOScale(d.transform.scale.ToVector3(), m.moveTime).SetEase(ease));
                 }
                 if (color && !shake)
                 {
-                    _sequence.Join(spriteRenderer.DOColor(m.color.ToColor(), m.moveTime).SetEase(m_eases[m.moveMode]));
+                    _sequence.Join(spriteRenderer.DOColor(d.color.ToColor(), m.moveTime).SetEase(m_eases[m.moveMode]));
                 }
             }
 
