@@ -130,12 +130,13 @@ public class AdvPlayerTests
         Assert.True(Logs.CheckBgmLog("town"));
 
         // Chapter 1 shows its CG, which the gallery's log keeps, and ends through the node's first out-link.
+        // Its cut is made from a template whose character it replaces with a fresh one.
         RootManager.Instance.GoNode();
         Engine.Step();
         Assert.Equal("chapter1", Node);
         Open();
         Assert.Equal(":夏の終わり。", Line);
-        Assert.Equal("ev01", Image(Main.BackStage.bgSprites[5]));
+        Assert.Equal(("ev01", "cn01_100"), (Image(Main.BackStage.bgSprites[5]), Image(Main.CharsStage.Sprites[0])));
         Assert.True(Logs.CheckImageLog("ev01"));
         ClickToEnd();
         Assert.Equal("trial", Node);

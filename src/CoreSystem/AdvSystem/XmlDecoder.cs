@@ -190,8 +190,7 @@ namespace CoreSystem.AdvSystem
 			// cuts copy from it.
 			if(cuttype == "exp"){//exp//
 				// Once set, this flag stays on for the rest of the file, so every later "new" cut
-				// inherits from the last exp template and every later cut is treated as exp by the
-				// restore step below.
+				// inherits from the last exp template.
 				controlCutFlag = true;
 				temp_stage = new ViewControlDataLoad();
 			}else if(cuttype == "new"){
@@ -247,7 +246,7 @@ namespace CoreSystem.AdvSystem
 			}
 			XmlTagEvent.OnCutEnd(valueSetter(string.Empty,"option",node),temp_stage);
 			//値の復元//
-			if(controlCutFlag){//exp//
+			if(cuttype == "exp"){//exp//
 				before_stage = new ViewControlDataLoad(temp_stage);
 			}else{
 				if(!temp_stage.select_enable){
@@ -925,8 +924,7 @@ namespace CoreSystem.AdvSystem
 			}else{
 				if(nd.Attributes["init"] != null){
 					string inits = nd.Attributes["init"].Value;
-					// init="new" replaces the slot with a fresh image, but the new object is not
-					// put back into the list, so the stored entry keeps its old values.
+					// init="new" replaces the slot with a fresh image.
 					if(inits == "new"){
 						data = new ViewImageData();
 						data.pivot.x = pw;
@@ -939,6 +937,7 @@ namespace CoreSystem.AdvSystem
 						data = new ViewImageData(before_data);
 						data.id = n;
 					}
+					d[d.FindIndex(a => a.id == n)] = data;
 				}
 			}
 			getAvgViewImageData(data,nd);
