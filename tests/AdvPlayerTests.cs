@@ -233,6 +233,11 @@ public class AdvPlayerTests
         Assert.False(panels.GetChild(0).Find("panel/VoiceImage").gameObject.activeSelf);
         Assert.True(panels.GetChild(1).Find("panel/VoiceImage").gameObject.activeSelf);
         Assert.False(panels.GetChild(2).gameObject.activeSelf);
+        // Two lines fill less than the screen: a step down stays put.
+        log.OnUpDownList(true);
+        log.LogUpdate();
+        Assert.Equal(0, panels.GetComponent<RectTransform>().anchoredPosition.y);
+        Assert.Equal(("おはよう、ハイン。", "おはよう、レオナ。"), (Row(0, "Text"), Row(1, "Text")));
 
         Assert.False(SoundManager5.Instance.IsVoicePlay());
         panels.GetChild(1).GetComponent<LogPanelHandler>().OnPlayVoice();

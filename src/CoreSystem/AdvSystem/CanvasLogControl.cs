@@ -167,14 +167,14 @@ namespace CoreSystem.AdvSystem
         {
             float unit = m_logPanels[0].GetComponent<RectTransform>().sizeDelta.y;
             // startLine counts back from the newest entry by n rows and is clamped to a valid
-            // index; the panels then list entries from newer to older.
+            // index; the panels then list entries from newer to older, each only while one is left.
             int startLine = (backLog.Count - 1) - n;
             startLine = startLine < 0 ? 0 : startLine;
             startLine = startLine >= backLog.Count ? backLog.Count - 1 : startLine;
 
             for (int i = 0, j = startLine; i < m_logPanels.Length - 1; i++, j--)
             {
-                if (backLog.Count > i)
+                if (j >= 0)
                 {
                     m_logPanels[i].GetComponent<LogPanelHandler>().SetLogView(backLog[j]);
                     m_logPanels[i].SetActive(true);
@@ -248,12 +248,12 @@ namespace CoreSystem.AdvSystem
             if (b)
             {
                 // One step is a row of 80 snapped to a multiple of 80, and it is clamped between 0
-                // and the content height minus one 720 high screen.
+                // and the content height minus one 720 high screen, a bound never above 0.
                 nowPos.y -= 80;
                 nowPos.y = Mathf.Floor(nowPos.y / 80) * 80;
-                if (nowPos.y < -nowSize.y + 720)
+                if (nowPos.y < Mathf.Min(0, -nowSize.y + 720))
                 {
-                    nowPos.y = -nowSize.y + 720;
+                    nowPos.y = Mathf.Min(0, -nowSize.y + 720);
                 }
                 m_logBackPanel.anchoredPosition = nowPos;
             }
