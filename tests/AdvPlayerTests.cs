@@ -123,8 +123,10 @@ public class AdvPlayerTests
         // The sub-call shows its line and comes back; the flag left at 0 sends IF to its first label.
         Click();
         Assert.Equal(":二人は出かける支度をした。", Line);
+        // With voice 0 muted, the line in voice 1's folder still speaks.
+        GameDatas.Instance.optoinData.audioOption.subVoiceVolume[0] = 0;
         Click();
-        Assert.Equal("レオナ:歩いて行きましょう。", Line);
+        Assert.Equal(("レオナ:歩いて行きましょう。", "voice1/leona01"), (Line, SoundManager5.Instance.voice.file));
         ClickToEnd();
         Assert.Equal("movie", Node);
         Assert.True(Logs.CheckBgmLog("town"));
@@ -213,6 +215,9 @@ public class AdvPlayerTests
         Wait();
         Assert.Equal("レオナ:歩いて行きましょう。", Line);
         int shown = Engine.FrameCount;
+        // Halfway through the wait, the bar is half full.
+        Engine.Run(90);
+        Assert.InRange(ui.autoBarFillAmount, 0.4f, 0.6f);
         Assert.True(Engine.RunUntil(() => Node == "movie", 400));
         Assert.InRange(Engine.FrameCount - shown, 175, 190);
     }

@@ -379,10 +379,9 @@ namespace CoreSystem.AdvSystem
                     }
                     else
                     {
-                        // The fill is the current clock divided by the deadline, not elapsed time
-                        // over the wait. With a start at 100s and autoModeTime 3, the deadline is
-                        // 103 and at 101.5s the bar reads 101.5/103 ≈ 0.985.
-                        UiBase.autoBarFillAmount = Time.realtimeSinceStartup/_autoModeExecTime;
+                        // The fill is the part of autoModeTime gone by. With a start at 100s and
+                        // autoModeTime 3, the deadline is 103 and at 101.5s the bar reads 0.5.
+                        UiBase.autoBarFillAmount = 1 - (_autoModeExecTime - Time.realtimeSinceStartup)/options.autoModeTime;
                         if (Time.realtimeSinceStartup >= _autoModeExecTime)
                         {
                             OnResetAutoMode();
@@ -437,10 +436,11 @@ namespace CoreSystem.AdvSystem
             }
             else
             {
-                // The number is 1-based, so "voice3" reads subVoiceVolume[2]. int.Parse throws if
-                // anything other than digits is left.
+                // The number indexes subVoiceVolume as the Voice sliders and PlayVoice do, so
+                // "voice3" reads subVoiceVolume[3]. int.Parse throws if anything other than digits
+                // is left.
                 var n = int.Parse(wk2);
-                return opts.subVoiceVolume[n - 1] != 0;
+                return opts.subVoiceVolume[n] != 0;
             }
         }
 
