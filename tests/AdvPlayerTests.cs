@@ -287,12 +287,13 @@ public class AdvPlayerTests
         RootManager.Instance.GoNode("start");
         Engine.Step();
 
-        // The file is missing: the error is logged and nothing plays; the flow stays at the node.
+        // The file is missing: the error is logged, the player ends and nothing plays; the flow stays at the node.
         GameDatas.Instance.advDataUser.filename = "missing";
         ui = AdvScreen.Open();
         Engine.Run(30);
         Assert.True(ui.IsShow);
         Assert.Null(ui.advDataModel.cutdata);
+        Assert.Empty(Engine.Errors);
         Assert.False(ui.CanvasWindow.gameObject.activeSelf);
         Assert.Equal("start", Node);
 

@@ -1553,6 +1553,8 @@ namespace CoreSystem.AdvSystem
             if (cutdata == null)
             {
                 Debug.LogError(controlData.filename + "が読み込めなかったか他の原因");
+                mainLoopStatus = MainLoopStatus.end;
+                return;
             }
 
             Debug.Log("スタートインデックス= " + controlData.indexNum);
