@@ -69,7 +69,14 @@ public static class Program
         string scenarios = Application.dataPath + "/GameBundles/importTxt";
         foreach (string xml in Directory.GetFiles(scenarios, "*.xml"))
         {
-            ViewControlRoot root = new XmlDecoder().getDecodeExec(xml);
+            // getDecodeExec's own steps, as it drops execParsing's null for a file it rejects.
+            ViewControlRoot root = new ViewControlRoot();
+            XmlDecoder decoder = new XmlDecoder();
+            if (decoder.execParsing(root, string.Concat(decoder.setPreDecodeTxt(xml)), xml) == null)
+            {
+                Console.WriteLine("[Import] " + xml + " was rejected by the decoder; nothing written for it");
+                continue;
+            }
             BinaryLoad.SaveToBinaryFileZip(root, Application.streamingAssetsPath + "/scenario/" + Path.GetFileNameWithoutExtension(xml) + ".bytes");
         }
     }

@@ -76,6 +76,8 @@ public class AdvPlayerTests
         {
             File.Copy(f, Path.Combine(assets, Path.GetRelativePath(shipped, f)));
         }
+        // A Cut without its type is rejected by the decoder and gets no file.
+        File.WriteAllText(Path.Combine(assets, "GameBundles", "importTxt", "broken.xml"), "<Scene>\n<Cut>\n<Text>x</Text>\n</Cut>\n</Scene>\n");
         Engine.DataPath = assets;
         try { Program.Import(); }
         finally { Engine.DataPath = shipped; }
