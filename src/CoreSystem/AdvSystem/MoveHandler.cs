@@ -76,7 +76,7 @@ namespace CoreSystem.AdvSystem
 
         /// <summary>
         /// Loads the image and its overlays with the given pivot and puts the data's own transform
-        /// and colour, where its moves end; ed puts that end state too.
+        /// and colour, where its moves end, so ed (the end state) puts the same.
         /// </summary>
         public void updateSpriteData(ViewImageData d, float pivotX, float pivotY, bool ed)
         {
@@ -98,19 +98,12 @@ namespace CoreSystem.AdvSystem
                 bill.enabled = d.bill;
             }
 
-            if (ed)
-            {
-                setData2Transform(d);
-            }
-            else
-            {
-                setTransform(d.transform, d.color);
-            }
+            setTransform(d.transform, d.color);
         }
 
         public void setData2Transform(ViewImageData d)
         {
-            setEnd(d.transform, d.color, true);
+            setTransform(d.transform, d.color);
         }
 
         public void updateCam2Transform(ViewImageData d)
