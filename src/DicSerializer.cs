@@ -36,16 +36,16 @@ public class DicSerializer<T>
         get { return m_flg.Count; }
     }
 
-    [OnDeserializing]
-    internal void OnDeserializingMethod(StreamingContext context)
+    [OnDeserialized]
+    internal void OnDeserializedMethod(StreamingContext context)
     {
+        DicUpdate();
     }
 
 
     public bool ContainsKey(string n)
     {
-        // m_Dic is rebuilt only by the constructor and by DicUpdate; after deserialization it may
-        // be stale until DicUpdate is called.
+        // m_Dic is rebuilt by the constructor, after deserialization and by DicUpdate.
         return m_Dic.ContainsKey(n);
     }
 
@@ -59,7 +59,15 @@ public class DicSerializer<T>
         get { return m_Dic[n]; }
         set
         {
-            // The assigned value is dropped; the setter only rebuilds the lookup.
+            // A new name adds an entry; a known one takes the value.
+            DicList a = m_flg.Find(e => { return e.name.Equals(n); });
+            if (a == null)
+            {
+                a = new DicList();
+                a.name = n;
+                m_flg.Add(a);
+            }
+            a.value = (T)value;
             DicUpdate();
         }
     }

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Text;
+using CoreSystem.AdvSystem;
 using DataSet;
 using Xunit;
 
@@ -48,5 +51,24 @@ public class BinaryLoadTests
         copy[0].Add(3);
         Assert.Equal(2, source[0].Count);
         Assert.Equal(3, copy[0].Count);
+    }
+
+    [Fact]
+    public void AdvBinaryFileRoundTripTakesOnlyTheGamesOwnTypes()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        AdvDataSaveLoad file = new AdvDataSaveLoad();
+        DicSerializer<int> flags = new DicSerializer<int>();
+        flags["a"] = 1;
+        flags["a"] = 2;
+        file.SaveToBinaryFile(flags, path);
+        DicSerializer<int> back = (DicSerializer<int>)file.LoadFromBinaryFile(path);
+        Assert.Equal(1, back.Count);
+        Assert.Equal(2, back["a"]);
+
+        // A file naming a type the game doesn't keep is refused.
+        file.SaveToBinaryFile(new StringBuilder("a"), path);
+        Assert.Throws<SerializationException>(() => file.LoadFromBinaryFile(path));
+        File.Delete(path);
     }
 }
