@@ -274,20 +274,47 @@ public class AdvPlayerTests
         Assert.Equal("bgm/town", SoundManager5.Instance.bgm.file);
     }
 
-    [Fact]
-    public void AMissingFileStopsThePlayerAndBadJumpsAndReturnsArePassedOver()
+    /// <summary>From the title to the ADV node, its player reading these scenarios (name, then the Scene's lines) from a folder of their own.</summary>
+    static void EnterWith(params string[] scenarios)
     {
         Play.Boot();
         string dir = Path.Combine(Play.Home, "scenario");
         Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "errors.xml"), "<Scene>\n<Cut type=\"new\">\n<Text>one</Text>\n</Cut>\n<?RETURN?>\n"
-            + "<Cut type=\"new\">\n<Text>two</Text>\n</Cut>\n<?GOTO nowhere?>\n</Scene>\n");
-        BinaryLoad.SaveToBinaryFileZip(new XmlDecoder().getDecodeExec(Path.Combine(dir, "errors.xml")), Path.Combine(dir, "errors.bytes"));
+        for (int i = 0; i < scenarios.Length; i += 2)
+        {
+            File.WriteAllText(Path.Combine(dir, scenarios[i] + ".xml"), "<Scene>\n" + scenarios[i + 1] + "</Scene>\n");
+            BinaryLoad.SaveToBinaryFileZip(new XmlDecoder().getDecodeExec(Path.Combine(dir, scenarios[i] + ".xml")), Path.Combine(dir, scenarios[i] + ".bytes"));
+        }
         Options.loadDataDir = Path.GetRelativePath(Application.streamingAssetsPath, dir);
         RootManager.Instance.GoNode();
         Engine.Step();
         RootManager.Instance.GoNode("start");
         Engine.Step();
+    }
+
+    [Fact]
+    public void AChoiceNamingAnotherFilePlaysThatFileFromItsLabel()
+    {
+        EnterWith("ask", "<Cut type=\"new\">\n<Text>here</Text>\n</Cut>\n<Cut type=\"select\">\n<Text>where?</Text>\n"
+            + "<Select_0 enable=\"true\" label=\"there\" file=\"other\">there</Select_0>\n</Cut>\n",
+            "other", "<Cut type=\"new\">\n<Text>first</Text>\n</Cut>\n<?LABEL there?>\n<Cut type=\"new\">\n"
+            + "<PointLight val=\"1\" color=\"1x0x0\"/>\n<SpotLightLeft val=\"1\" color=\"0x0x1\"/>\n<Text>arrived</Text>\n</Cut>\n");
+        GameDatas.Instance.advDataUser.filename = "ask";
+        Open();
+        Click();
+        Assert.True(Choosing);
+        Choose(0);
+        Assert.Equal((":arrived", "other"), (Line, GameDatas.Instance.advDataUser.filename));
+        // The stage's lights read back with the colours the cut gave them.
+        ViewLightData lights = Main.BackStage.GetLights();
+        Assert.Equal((1f, 0f, 0f, 1f), (lights.point.color.r, lights.point.color.g, lights.spotL.color.r, lights.spotL.color.b));
+    }
+
+    [Fact]
+    public void AMissingFileStopsThePlayerAndBadJumpsAndReturnsArePassedOver()
+    {
+        EnterWith("errors", "<Cut type=\"new\">\n<Text>one</Text>\n</Cut>\n<?RETURN?>\n"
+            + "<Cut type=\"new\">\n<Text>two</Text>\n</Cut>\n<?GOTO nowhere?>\n");
 
         // The file is missing: the error is logged, the player ends and nothing plays; the flow stays at the node.
         GameDatas.Instance.advDataUser.filename = "missing";

@@ -244,10 +244,6 @@ namespace CoreSystem.AdvSystem
             }
         }
 
-        /// <summary>
-        /// Point and spot light colors are not written here, unlike the directional light, so saved
-        /// data keeps whatever color ViewLightData starts with.
-        /// </summary>
         public ViewLightData GetLights()
         {
             ViewLightData lights = new ViewLightData();
@@ -257,6 +253,7 @@ namespace CoreSystem.AdvSystem
                 lights.point.position = new Vector3Serializer(Pointlight.transform.localPosition);
                 lights.point.intensity = Pointlight.lights.intensity;
                 lights.point.range = Pointlight.lights.range;
+                lights.point.color = new ColorSerializer(Pointlight.lights.color);
 
             }
             if (SpotlightL != null)
@@ -267,6 +264,7 @@ namespace CoreSystem.AdvSystem
                 lights.spotL.intensity = SpotlightL.lights.intensity;
                 lights.spotL.range = SpotlightL.lights.range;
                 lights.spotL.angle = SpotlightL.lights.spotAngle;
+                lights.spotL.color = new ColorSerializer(SpotlightL.lights.color);
             }
             if (SpotlightR != null)
             {
@@ -276,6 +274,7 @@ namespace CoreSystem.AdvSystem
                 lights.spotR.intensity = SpotlightR.lights.intensity;
                 lights.spotR.range = SpotlightR.lights.range;
                 lights.spotR.angle = SpotlightR.lights.spotAngle;
+                lights.spotR.color = new ColorSerializer(SpotlightR.lights.color);
             }
             if (DirectLight != null)
             {
