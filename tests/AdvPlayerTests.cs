@@ -78,9 +78,12 @@ public class AdvPlayerTests
         }
         // A Cut without its type is rejected by the decoder and gets no file.
         File.WriteAllText(Path.Combine(assets, "GameBundles", "importTxt", "broken.xml"), "<Scene>\n<Cut>\n<Text>x</Text>\n</Cut>\n</Scene>\n");
+        // On a system whose decimal mark is a comma, the scripts' dot-decimal values read the same.
         Engine.DataPath = assets;
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         try { Program.Import(); }
-        finally { Engine.DataPath = shipped; }
+        finally { Engine.DataPath = shipped; System.Globalization.CultureInfo.CurrentCulture = culture; }
 
         // Only the top-level sources become scenarios; the imported piece lives inside the prologue.
         string[] made = Directory.GetFiles(Path.Combine(assets, "StreamingAssets", "scenario")).Select(Path.GetFileName).OrderBy(f => f).ToArray();
@@ -90,6 +93,7 @@ public class AdvPlayerTests
         // The imported cut: its character shorthand mapped through the name table, the first character kept from the cut before.
         Assert.Equal(("レオナ", "advchars/cn01_100", "advchars/fn01_100"), (cuts[1].window.name, cuts[1].mainimage[1].image, cuts[1].mainimage[1].addimage[0]));
         Assert.Equal("advchars/cn00_100", cuts[1].mainimage[0].image);
+        Assert.Equal(0.5f, cuts[0].preWait);
         Assert.Equal("choose", cuts[2].jumplabel);
         Assert.Equal("choose", cuts[6].labelname);
         Assert.Equal(new[] { "park", "sea" }, cuts.Single(c => c.select_enable).select.Select(s => s.jumplabel));

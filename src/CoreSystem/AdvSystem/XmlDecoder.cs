@@ -4,6 +4,7 @@ using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security;
+using System.Globalization;
 
 namespace CoreSystem.AdvSystem
 {
@@ -124,9 +125,8 @@ namespace CoreSystem.AdvSystem
 		public float valueSetter(float s,string tg, XmlNode n){
 			if(n.Attributes[tg]!=null){//text設定//
 				if(!string.IsNullOrEmpty(n.Attributes[tg].Value)){//比較差し戻し//
-					// float.Parse uses the current culture, so "0.5" may fail where the decimal
-					// mark is a comma.
-					return float.Parse(n.Attributes[tg].Value);
+					// Scripts write a dot as the decimal mark, whatever the system's culture.
+					return float.Parse(n.Attributes[tg].Value, CultureInfo.InvariantCulture);
 				}
 			}
 			return s;//差し戻し//
@@ -1104,7 +1104,7 @@ namespace CoreSystem.AdvSystem
 		var tf = new float[t.Length];
 		for(int i = 0; i < t.Length ;i++){
 			// Each part must be a plain float; "1x" yields an empty part and throws.
-			tf[i] = float.Parse(t[i]);
+			tf[i] = float.Parse(t[i], CultureInfo.InvariantCulture);
 		}
 		return tf;
 	}
