@@ -67,6 +67,7 @@ namespace CoreSystem.AdvSystem
             addimage[1] = d.addimage[1];
             pivot = new Vector2Serializer(d.pivot);
             flip = d.flip;
+            efx = d.efx;
             moveData = new List<ViewImageMoveData>();
             // Each move is copied into a new ViewImageMoveData, so the copy's move list is
             // independent of the source.

@@ -55,7 +55,7 @@ namespace CoreSystem.AdvSystem
 
 		/// <summary>
 		/// Returns a fixed array of 10 slots; unused slots stay null, and on no match every slot is
-		/// null. Tokens past the tenth overflow the array.
+		/// null. Tokens past the tenth are dropped.
 		/// </summary>
 		public static string[] GetXmlTags(string str)
 		{
@@ -70,7 +70,7 @@ namespace CoreSystem.AdvSystem
 				});
 				int num = 0;
 				foreach (string text in array2) {
-					if (!string.IsNullOrEmpty(text)) {
+					if (!string.IsNullOrEmpty(text) && num < array.Length) {
 						array[num] = text.Trim();
 						num++;
 					}
