@@ -95,12 +95,12 @@ public class DebugToolTests
     }
 
     [Fact]
-    public void DebugJumpToAnIdTheGraphLacksBreaksTheFlow()
+    public void DebugJumpToAnIdTheGraphLacksStopsTheFlowAtNoNode()
     {
         Play.Boot();
         DebugButton button = Add<DebugButton>("Jump");
         button.id = "99";
-        Assert.Throws<NullReferenceException>(() => button.OnJumpID());
+        button.OnJumpID();
         Assert.Equal("", Position.currentNode.guid);
         Assert.Equal("splash", Position.prevNode.guid);
     }

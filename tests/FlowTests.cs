@@ -60,5 +60,9 @@ public class FlowTests
         UnityStandIn.Engine.Step();
         AssertAt("title", "TitleScene");
         Assert.Equal("rootnode", Position.currentNode.file);
+
+        // A warp into another file takes the id from that file's graph.
+        RootManager.Instance.SetToRootNode(1, "subflow");
+        Assert.Equal(("subflow", "subevent"), (Position.currentNode.file, Position.currentNode.guid));
     }
 }

@@ -112,14 +112,14 @@ public class RootManager
 		//サブフローの中でオートで飛ばす
 		for (int i = 0; i<99; i++)
 		{
-			if (cp.nodeModeType == 12 ){
+			if (cp != null && cp.nodeModeType == 12 ){
 				_rmsav.currentNode.guid = cp.outNode[0].guid;
 				cp = _nodedatas.FindNodesGuid(_rmsav.currentNode.guid);
 			}
 			else break;
 		}
 //--------------------------------------------------------------
-		Debug.Log("RootManager.Start -----> " + _rmsav.currentNode.file + "." + cp.Name + " {" + _rmsav.currentNode.guid + "}");
+		Debug.Log("RootManager.Start -----> " + _rmsav.currentNode.file + "." + (cp != null ? cp.Name : string.Empty) + " {" + _rmsav.currentNode.guid + "}");
 		//----------------------------------------
 		// バックアップファイルからNodeDatasをセーブファイルから現在ノードをセット。
 		//--------------------------------------------------------------
@@ -515,9 +515,9 @@ public class RootManager
 	public int SetToRootNode(int n, string s)
 	{
 		if (!string.IsNullOrEmpty(s)) _rmsav.currentNode.file = s;
-		// Resolves the id against the graph currently loaded, not the file s just set. The new
-		// file is loaded only on the next StartProcess.
-		if (n > -1) _rmsav.currentNode.guid = Instance.nodedatas.FindGuid(n);
+		// Resolves the id within the file just set, through the system-wide index, as its graph
+		// is loaded only on the next StartProcess.
+		if (n > -1) _rmsav.currentNode.guid = GetFileGuid(n, _rmsav.currentNode.file);
 		_rmsav.over = string.Empty;
 		// This only sets the position and returns 3. The caller is expected to trigger processing,
 		// for example by returning 3 from a pre event.
