@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using MsgPack.Serialization;
+using System.Globalization;
 
 /// <summary>
 ///エラー回避暫定用
@@ -99,12 +100,12 @@ public class DefaultRootClass : RootManagerEvent
 	}
 	/// <summary>
 	/// Both the movie name and its duration must be non-empty, or neither is set. The duration goes
-	/// through float.Parse, so text that is not a number throws.
+	/// through float.Parse with a dot as the decimal mark, so text that is not a number throws.
 	/// </summary>
 	public int SetMovieStarter(){
 		if( _option.Length > 1 && _option[0] != string.Empty && _option[1] != string.Empty){
 			moviePlayControl.movieName = _option[0];
-			moviePlayControl.duration = float.Parse(_option[1]);
+			moviePlayControl.duration = float.Parse(_option[1], CultureInfo.InvariantCulture);
 		}
 		return 0;
 	}
@@ -115,7 +116,7 @@ public class DefaultRootClass : RootManagerEvent
 	public int SetSplashSceneStarter(){
 		if( _option.Length > 1 && _option[0] != string.Empty && _option[1] != string.Empty){
 			SplashSceneControl.imageFile = _option[0];
-			SplashSceneControl.duration = float.Parse(_option[1]);
+			SplashSceneControl.duration = float.Parse(_option[1], CultureInfo.InvariantCulture);
 		}
 		if( _option.Length > 2 && _option[2] != string.Empty ){
 			SplashSceneControl.soundFile = _option[2];

@@ -420,8 +420,13 @@ namespace CoreSystem.RootManagers
         public void delTargets(Node n)
         {
             var id = data.outNode.FindIndex(a => a.guid == n.data.guid);
-            // Only the first output pointing at n is cleared; the slot stays with an empty guid.
-            if (id != -1) data.outNode[id].guid = string.Empty;
+            // Only the first output pointing at n is cleared; the slot stays with an empty guid,
+            // and the cached target list is rebuilt after the change.
+            if (id != -1)
+            {
+                data.outNode[id].guid = string.Empty;
+                TargetNodesUpdate();
+            }
         }
         public void OnGUI(float pf)
         {

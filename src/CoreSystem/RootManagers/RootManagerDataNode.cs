@@ -126,6 +126,7 @@ namespace CoreSystem.RootManagers {
 			stopBgm = false;
 			nodeModeType = 0;
 			skipScreen = false;
+			skipNode = 0;
 			systemNode = false;
 			memo = String.Empty;
 			subFile = String.Empty;
