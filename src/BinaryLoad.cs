@@ -124,9 +124,9 @@ public class BinaryLoad
     {
         if (assetBundleDB.ContainsKey(assetName) == true)
         {
-            // The entry stays in the dictionary after Unload. A later lookup under this name would
-            // return the unloaded bundle.
+            // The entry goes with the bundle, so a later mount loads it anew.
             assetBundleDB[assetName].Unload(b);
+            assetBundleDB.Remove(assetName);
         }
     }
 
@@ -157,9 +157,8 @@ public class BinaryLoad
         // this one asset and closed right after.
         if (CheckAssetBundleDB(assetPath) == true)
         {
-            // The cache is keyed by bare name, yet this indexes with the full assetPath. Both must
-            // be the same string for this line to find the entry.
-            type = assetBundleDB[assetPath].LoadAsset(filePath, typeof(T)) as T;
+            // The cache is keyed by bare name, so the entry is found by the path's bare name too.
+            type = assetBundleDB[Path.GetFileNameWithoutExtension(assetPath)].LoadAsset(filePath, typeof(T)) as T;
             if (type != null)
             {
                 BinaryLoad.errorLoad = "AssetBundle";

@@ -71,4 +71,15 @@ public class BinaryLoadTests
         Assert.Throws<SerializationException>(() => file.LoadFromBinaryFile(path));
         File.Delete(path);
     }
+
+    [Fact]
+    public void AMountedBundleServesItsAssetsAndOnceUnmountedIsMountedAnew()
+    {
+        Play.Reset();
+        BinaryLoad.MountAssetBundle("advchars");
+        Assert.NotNull(BinaryLoad.LoadFromAssetBundleToBinary("advchars/cn00_100.bytes"));
+        BinaryLoad.UnmountAssetBundle("advchars", false);
+        BinaryLoad.MountAssetBundle("advchars");
+        Assert.NotNull(BinaryLoad.LoadFromAssetBundleToBinary("advchars/cn00_100.bytes"));
+    }
 }
