@@ -523,8 +523,9 @@ public class AssetLoad
         {
             Sprite[] sprites = Resources.LoadAll<Sprite>(assetname);
 
+            // Sprite names have no folders.
             return Array.Find(sprites, delegate (Sprite sprite) {
-                return sprite.name.Equals(filename);
+                return sprite.name.Equals(Path.GetFileName(filename));
             });
         }
 

@@ -493,8 +493,7 @@ public class BinaryLoad
         string fileName = Path.ChangeExtension(fn, null);
 
         // Sheet name is everything before the last "_digits". For example, "ui/btn_3" loads sheet
-        // "ui/btn" and looks up sprite "ui/btn_3". Because the full path is compared with sprite
-        // names, a match needs names without folders.
+        // "ui/btn" and looks up sprite "btn_3", as sprite names have no folders.
         Regex r = new Regex(@"(?<f>.+)_[0-9]+");
 
         var m = r.Match(fileName);
@@ -503,7 +502,7 @@ public class BinaryLoad
             Sprite[] spritesCh = Resources.LoadAll<Sprite>(f);
 
             return Array.Find(spritesCh, delegate(Sprite sprite){
-                return sprite.name.Equals(fileName);
+                return sprite.name.Equals(Path.GetFileName(fileName));
             });
         }
         return null;
@@ -607,8 +606,8 @@ public class BinaryLoad
             if (string.IsNullOrEmpty(image) == true)
             {
                 // These sprites were created at runtime by Sprite.Create, so they are destroyed
-                // here instead of left for the garbage collector. The texture underneath is not
-                // destroyed.
+                // here, with the texture underneath, instead of left for the garbage collector.
+                UnityEngine.Object.Destroy(sr.sprite.texture);
                 UnityEngine.Object.Destroy(sr.sprite);
                 sr.sprite = null;
             }
@@ -617,6 +616,7 @@ public class BinaryLoad
                 string fileName = System.IO.Path.GetFileNameWithoutExtension(image);
                 if (fileName != sr.sprite.name)
                 {
+                    UnityEngine.Object.Destroy(sr.sprite.texture);
                     UnityEngine.Object.Destroy(sr.sprite);
                     sr.sprite = BinaryLoad.LoadSprite(image, pw, ph, md, 1f);
                 }
@@ -638,6 +638,7 @@ public class BinaryLoad
         {
             if (string.IsNullOrEmpty(image) == true)
             {
+                UnityEngine.Object.Destroy(sr.sprite.texture);
                 UnityEngine.Object.Destroy(sr.sprite);
                 sr.sprite = null;
             }
@@ -646,6 +647,7 @@ public class BinaryLoad
                 string fileName = System.IO.Path.GetFileNameWithoutExtension(image);
                 if (fileName != sr.sprite.name)
                 {
+                    UnityEngine.Object.Destroy(sr.sprite.texture);
                     UnityEngine.Object.Destroy(sr.sprite);
                     sr.sprite = BinaryLoad.LoadSprite(image, pw, ph, md);
                 }
@@ -668,8 +670,11 @@ public class BinaryLoad
         if (im.sprite == null)
         {
             Sprite sp = BinaryLoad.Load<Sprite>(path);
-            // Load returns null on failure, so a missing image throws here.
-            sp.name = fileName;
+            // Load returns null on failure, and a missing image leaves the image empty.
+            if (sp != null)
+            {
+                sp.name = fileName;
+            }
             im.sprite = sp;
         }
     }

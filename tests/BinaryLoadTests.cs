@@ -4,6 +4,9 @@ using System.Runtime.Serialization;
 using System.Text;
 using CoreSystem.AdvSystem;
 using DataSet;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
 using Xunit;
 
 public class BinaryLoadTests
@@ -81,5 +84,35 @@ public class BinaryLoadTests
         BinaryLoad.UnmountAssetBundle("advchars", false);
         BinaryLoad.MountAssetBundle("advchars");
         Assert.NotNull(BinaryLoad.LoadFromAssetBundleToBinary("advchars/cn00_100.bytes"));
+    }
+
+    [Fact]
+    public void ImagesSwapFreeingTheOldAndAMissingOneLeavesNone()
+    {
+        Play.Reset();
+        // A stage image's texture goes with its sprite when another image or none replaces it.
+        MoveHandler stage = new GameObject("bg_Sprite0", typeof(SpriteRenderer), typeof(MoveHandler)).GetComponent<MoveHandler>();
+        stage.updateSpriteData(new ViewImageData { image = "advchars/cn00_100" }, 0.5f, 0.5f, true);
+        Texture2D first = stage.spriteRenderer.sprite.texture;
+        stage.updateSpriteData(new ViewImageData { image = "advchars/cn01_100" }, 0.5f, 0.5f, true);
+        Texture2D second = stage.spriteRenderer.sprite.texture;
+        stage.imageClear();
+        Engine.Step();
+        Assert.False(first || second);
+
+        Image image = new GameObject("Image", typeof(Image)).GetComponent<Image>();
+        BinaryLoad.LoadImageUpdate(image, "extra/thum_ev01.png");
+        Assert.Equal("thum_ev01", image.sprite.name);
+        BinaryLoad.LoadImageUpdate(image, "extra/none.png");
+        Assert.Null(image.sprite);
+
+        // A sprite of a sheet in a folder is found by its own name.
+        string sheet = Path.Combine(Play.Home, "Assets", "Resources", "ui", "btn");
+        Directory.CreateDirectory(sheet);
+        File.WriteAllBytes(Path.Combine(sheet, "btn_0.png"), new byte[0]);
+        File.WriteAllBytes(Path.Combine(sheet, "btn_1.png"), new byte[0]);
+        Engine.DataPath = Path.Combine(Play.Home, "Assets");
+        Assert.Equal("btn_1", BinaryLoad.LoadSpriteMultiple("ui/btn_1.png").name);
+        Assert.Equal("btn_1", AssetLoad.LoadSpriteMultiple("ui/btn_1").name);
     }
 }
