@@ -385,9 +385,10 @@ public class AssetLoad
 				if( a != null )
 				{
 					// The scene is loaded by name only, taken as the file name without its
-					// extension. The bundle must still be loaded while this call is made.
+					// extension. The scene loads next frame, so the bundle stays mounted until
+					// UnmountAssetBundle(s) releases it.
 					UnityEngine.SceneManagement.SceneManager.LoadScene(Path.GetFileNameWithoutExtension( path.filePath ));
-					a.Unload(false);
+					assetBundleDB[path.assetName] = a;
 					obj = null;
 				}
 			}
@@ -667,11 +668,11 @@ public class AssetLoad
 
 		DebugLog( "LoadFromAssetBundle= " + assetpath + " > " + pts );
 	   // Only bundles that are already mounted are used here. If the asset is missing, ta is null
-	   // and reading ta.bytes throws.
+	   // and no sprite is made.
 	   if( IsAssetBundle( assetname ) )
 	   {
 			var ta = assetBundleDB[assetname].LoadAsset(pts,typeof(TextAsset)) as TextAsset;
-			obj = GetSprite (ta.bytes);
+			obj = ta != null ? GetSprite (ta.bytes) : null;
 	   }
 	   else
 		{
@@ -740,7 +741,9 @@ public class AssetLoad
 		string abold = Path.GetFileNameWithoutExtension(path);
 		// The name must contain an underscore followed by an integer. For "dir/face_3.png" this
 		// loads "dir/face.bytes" with key 3. A name without "_" throws at the index below.
-		string fileName = Path.GetDirectoryName(path) + "/" + abold.Split('_')[0]+ ".bytes";
+		// The folder is joined with '/', as the bundle name is split off on it, also where the
+		// system returns it with '\\'.
+		string fileName = Path.GetDirectoryName(path).Replace('\\', '/') + "/" + abold.Split('_')[0]+ ".bytes";
 		// int.Parse throws if the part after the first underscore is not a plain integer.
 		int key = int.Parse(abold.Split('_')[1]);
 
@@ -764,9 +767,9 @@ public class AssetLoad
 			// image data. Example: a first record with length 100 puts the second record at byte
 			// 108.
 			byte[] dat = null;
-			// At most 256 records are scanned. If ix is not found, dat stays null and the method
-			// returns null.
-			for (int i = 0; i < 256; i++)
+			// At most 256 records are scanned, and none past the end of the data. If ix is not
+			// found, dat stays null and the method returns null.
+			for (int i = 0; i < 256 && pos + 8 <= d.Length; i++)
 			{
 				int ix2 = BitConverter.ToInt32(d, pos + 0);
 				int len = BitConverter.ToInt32(d, pos + 4);
@@ -776,8 +779,7 @@ public class AssetLoad
 					Buffer.BlockCopy(d, pos + 8, dat, 0, len);
 					break;
 				}
-				// This advances past the 8-byte header plus the payload. Reading past the end of d
-				// throws instead of returning null.
+				// This advances past the 8-byte header plus the payload.
 				pos += 8 + len;
 			}
 			if (dat != null)
