@@ -30,4 +30,10 @@ public class MaterialHandler : MonoBehaviour {
 	{
 
     }
+
+	void OnDestroy ()
+	{
+        // The copy made in Awake goes with its image.
+        Destroy(material);
+	}
 }
