@@ -194,8 +194,12 @@ public class SoundManager5 : MonoBehaviour
       audioMixer.SetFloat("FxVolume", par2db(o.FxVolume));
       audioMixer.SetFloat("VoiceVolume", par2db(o.VoiceVolume));
 
-      // The voice sub-volume starts at silence; PlayVoice sets it per clip before playing.
-      audioMixer.SetFloat("v01Volume", par2db(0));
+      // The voice sub-volume starts at silence; PlayVoice sets it per clip before playing, so a
+      // voice playing keeps it.
+      if (!voice.Source.isPlaying)
+      {
+         audioMixer.SetFloat("v01Volume", par2db(0));
+      }
       audioMixer.SetFloat("v02Volume", par2db(o.VoiceBackVolume));
    }
 
@@ -560,8 +564,8 @@ public class SoundManager5 : MonoBehaviour
    public void PlaySound(string n, string fn, float dl)
    {
       AudioManagerDatas c = null;
-      // Takes the first idle slot; when all are busy, slot 0 is cut off and reused. The name n is
-      // not stored on the slot.
+      // Takes the first idle slot; when all are busy, slot 0 is cut off and reused. The slot takes
+      // the name n, by which StopSound finds it.
       for (int i = 0; i < FxCountMax; i++)
       {
          if (!audiox[i].Source.isPlaying)
@@ -576,6 +580,7 @@ public class SoundManager5 : MonoBehaviour
          c = audiox[0];
       }
 
+      c.name = n;
       c.Play(fn, dl, false);
    }
 
@@ -615,6 +620,7 @@ public class SoundManager5 : MonoBehaviour
          c = audios[0];
       }
 
+      c.name = n;
       c.Play(fn, dl, false);
    }
    public void PlaySystem(string n, AudioClip cp, float dl = 0f)
@@ -634,6 +640,7 @@ public class SoundManager5 : MonoBehaviour
          c = audios[0];
       }
 
+      c.name = n;
       c.Play(cp, dl, false);
    }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CoreSystem.AdvSystem;
 using CoreSystem.RootManagers;
 using UnityEngine;
@@ -63,11 +64,13 @@ public class SoundTests
     public void AVoicePlaysAndStopsAndTheVoiceCutOptionStopsItAtTheNextLine()
     {
         Play.Boot();
-        // The voice level, silent between voices, is set for each as it starts: full for the plain voice folder.
+        // The voice level, silent between voices, is set for each as it starts: full for the plain voice folder. The
+        // options set again while it plays keep it.
         AudioDataSet audio = GameDatas.Instance.optoinData.audioOption;
         Sound.SetOptionValue(audio);
         Assert.Equal(-80f, Mixer("v01Volume"));
         Sound.PlayVoice("voice/hain01", false, audio);
+        Sound.SetOptionValue(audio);
         Assert.Equal(("voice/hain01", 0f), (Playing(Sound.voice), Mixer("v01Volume")));
         Sound.StopVoice();
         Assert.Equal("", Playing(Sound.voice));
@@ -109,6 +112,10 @@ public class SoundTests
             Assert.Equal((0f, 1f / 60f), (pool[0].Source.time, pool[pool.Count - 1].Source.time));
         }
         Assert.Equal((5, 3), (Sound.audiox.Count, Sound.audios.Count));
+        // Each stops by the name it was played under.
+        Sound.StopSound("fx");
+        Sound.StopSystem("sys");
+        Assert.All(Sound.audiox.Concat(Sound.audios), a => Assert.Equal("", Playing(a)));
 
         // The options reach the mixer at the start; a later scene's own sound manager hands them on and goes. Master at zero
         // mutes all, every channel being under Master.
