@@ -163,8 +163,9 @@ public class ExtraBgmControl : ControlBase
     public void BgmPlay()
     {
         if (tracks == -1) return;
-        // From pause, playback resumes at the slider position instead of restarting the file.
-        if (played == 2)
+        // From pause, the paused track resumes at the slider position instead of restarting the
+        // file; another selected track is played.
+        if (played == 2 && playTracks == tracks)
         {
             SoundManager5.Instance.PlayPauseBgm(_TrackSlider.value);
             played = 1;

@@ -234,6 +234,14 @@ public class ExtraTests
         room.BgmPlayStop(new coreButtonEventData(1));
         Assert.Equal(("", 0f), (Playing(), slider.value));
 
+        // Paused, another heard track selected plays instead of the paused one.
+        Logs.SetBgmLog("bgm/title");
+        room.BgmPlayStop(new coreButtonEventData(1));
+        room.BgmPause();
+        room.SelectTrack(0);
+        room.BgmPlay();
+        Assert.Equal("タイトル bgm/title", Playing());
+
         // A heard track the bundle lacks plays nothing, and its slider stays at the start.
         Get<DataSet.LDExtraDataSet>(room, "_datas")[1].ident = "lost";
         Logs.SetBgmLog("bgm/lost");
