@@ -9,12 +9,12 @@ public class ExtraSceneDatas
 	public ExtraSceneDatas()
 	{
 		_ExtraData = BinaryLoad.LoadDataSet<LDExtraDataSet> ("LDExtraDataSet");
-		// Extra sets named by appended data are added after the base set; missing ones are
-		// skipped.
+		// Extra sets named by appended data are added after the base set; missing ones, and all
+		// of them when the base set is missing, are skipped.
 		foreach (Dictionary<string, string> dic in GameDatas.Instance.appendDatas) {
 			if(dic.ContainsKey("extra")) {
 				LDExtraDataSet _extraData = BinaryLoad.LoadDataSet<LDExtraDataSet> (dic["extra"]);
-				if(_extraData != null) {
+				if(_extraData != null && _ExtraData != null) {
 					_ExtraData.AddRange (_extraData);
 				}
 			}

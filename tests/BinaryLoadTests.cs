@@ -22,7 +22,7 @@ public class BinaryLoadTests
     }
 
     [Fact]
-    public void GzipMessagePackFileRoundTrip()
+    public void GzipMessagePackFileAndDataContractRoundTrips()
     {
         string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         BinaryLoad.SaveToBinaryFileZip(Sample(), path);
@@ -34,6 +34,8 @@ public class BinaryLoadTests
         Assert.Equal("cg01_a", back[0].data[0]);
         Assert.Equal(1, back[0].dataCount);
         Assert.Null(BinaryLoad.LoadFromBinaryFileZip<LDExtraDataSet>(path));
+        // The data contract serializer, which makes no use of the constructor, gives the same count.
+        Assert.Equal(1, BinaryLoad.XmlStreamReader<ExtraDataSet>(BinaryLoad.XmlStreamWriter(Sample()[0])).dataCount);
     }
 
     [Fact]

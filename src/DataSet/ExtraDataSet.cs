@@ -114,9 +114,10 @@ namespace DataSet
 		public int dataCount
 		{
 			get{ 
-				// Counted once on first read and then cached, so changes to data afterwards are
-				// not reflected.
-				if(_dataCount == -1)
+				// Counted on first read and then cached, so changes to data afterwards are not
+				// reflected. A count of 0 is counted again, as the data contract serializer skips
+				// the constructor and leaves it at 0.
+				if(_dataCount <= 0)
 				{
 					_dataCount = 0;
 					foreach(string a in _data)
