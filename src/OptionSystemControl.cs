@@ -151,6 +151,7 @@ using CoreSystem.RootManagers;
 			m_Toggle.SetSelect (1, defaultOption.quickSaveDialog);
 			m_Toggle.SetSelect (2, defaultOption.quitDialog);
 			m_Toggle.SetSelect (3, defaultOption.sleepDialog);
+			m_Toggle.SetSelect (4, defaultOption.battleStartDialog);
 		
 			m_MoveSpeed.SetSelect (defaultOption.movespeed);
 
