@@ -62,6 +62,12 @@ public class SaveloadButtonHandler : ComponentsBase {
         bool dspActive = false;
 
         m_number = n;
+        // The thumbnail made at the last draw goes, with its texture.
+        if (_SnapImage.sprite != null)
+        {
+            Destroy(_SnapImage.sprite.texture);
+            Destroy(_SnapImage.sprite);
+        }
         if (md == null)
         {
             DataDrawInit(m_number);

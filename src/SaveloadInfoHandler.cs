@@ -54,6 +54,11 @@ public class SaveloadInfoHandler : ComponentsBase {
 
 	public void DataDraw(int n, GameDatas.SaveLoadAttach md, bool nw){
 		m_number = n;
+		// The thumbnail made at the last draw goes, with its texture.
+		if(SnapImage.sprite != null){
+			Destroy(SnapImage.sprite.texture);
+			Destroy(SnapImage.sprite);
+		}
 
 		// Slot 0 is labelled as the quick-save slot; every other number is shown as "No. n".
 		TextIndex.text = (m_number==0)?"Quick Save":string.Format("No. {0}", m_number);
