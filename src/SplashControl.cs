@@ -24,7 +24,7 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 	}
 
 	public void Show(){
-		
+		IsShow = true;
 		//カメラを一番処置
 		m_Camera.localPosition = new Vector3 (0f, 0f, -5f);
 		m_Image.color = new Color (0f, 0f, 0f, 1f);
@@ -58,11 +58,15 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 
 	}
 	public void ShowEnd(){
+		IsShow = false;
 		RootManager.Instance.GoToTitle ();
 	}
 
 	public void OnPointerClick(PointerEventData eventData) {
-		mySequence2.Kill ();
-		ShowEnd ();
+		// Only while showing, so a second click or one after the sequence ended goes nowhere.
+		if (IsShow) {
+			mySequence2.Kill ();
+			ShowEnd ();
+		}
 	}
 }

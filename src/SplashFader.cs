@@ -119,9 +119,12 @@ public class SplashFader : ComponentsBase, IPointerClickHandler {
 	}
 	
 	public void OnPointerClick(PointerEventData eventData) {
-			// A click kills the remaining show and fades the cover panel to black before leaving,
-			// even while the sequence is still running.
-			seq.Kill ();
-			m_Panel.DOFade (1f, 0.5f).SetDelay (0.3f).SetEase(Ease.Linear).OnComplete(ShowEnd);
+			// A click while showing kills the remaining show and fades the cover panel to black
+			// before leaving; a second click, or one after the sequence ended, goes nowhere.
+			if (IsShow) {
+				IsShow = false;
+				seq.Kill ();
+				m_Panel.DOFade (1f, 0.5f).SetDelay (0.3f).SetEase(Ease.Linear).OnComplete(ShowEnd);
+			}
 	}
 }

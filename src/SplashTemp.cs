@@ -48,12 +48,16 @@ public class SplashTemp : ComponentsBase, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Killing the sequence first stops its callback from also calling ShowEnd and advancing
-        // twice.
-        seq.Kill();
-        // On a tap the panel fades to opaque over 0.5 s after a 0.3 s delay, then the screen moves
-        // on.
-        m_Image.DOFade(1, 0.5f).SetDelay(0.3f).SetEase(Ease.Linear).OnComplete(ShowEnd);
+        // Only a tap while showing counts. Killing the sequence first stops its callback from also
+        // calling ShowEnd and advancing twice.
+        if (IsShow)
+        {
+            IsShow = false;
+            seq.Kill();
+            // On a tap the panel fades to opaque over 0.5 s after a 0.3 s delay, then the screen
+            // moves on.
+            m_Image.DOFade(1, 0.5f).SetDelay(0.3f).SetEase(Ease.Linear).OnComplete(ShowEnd);
+        }
 
     }
     //=============================================================

@@ -61,9 +61,14 @@ public class trial_capBtl : ComponentsBase, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Killing the sequence stops its ShowEnd callback, so a tap advances once and not twice.
-        seq.Kill();
-        m_Image.DOFade(1, 0.5f).SetDelay(0.3f).SetEase(Ease.Linear).OnComplete(ShowEnd);
+        // Killing the sequence stops its ShowEnd callback, and only a tap while showing counts, so
+        // taps advance once and not twice.
+        if (IsShow)
+        {
+            IsShow = false;
+            seq.Kill();
+            m_Image.DOFade(1, 0.5f).SetDelay(0.3f).SetEase(Ease.Linear).OnComplete(ShowEnd);
+        }
 
     }
     //=============================================================

@@ -43,7 +43,7 @@ public class MenuTests
     static Image Img() { return new GameObject("Image", typeof(Image)).GetComponent<Image>(); }
 
     /// <summary>The flow at chapter1, a splash built there with the modal system, an input a second later where given;
-    /// the seconds until the flow reaches the node (GoNode: trial, GoToTitle: title).</summary>
+    /// the seconds until the flow reaches the node (GoNode: trial, GoToTitle: title), where it then stays.</summary>
     static float Splash(Func<Component> build, string node, Action<Component> input = null)
     {
         Play.Boot();
@@ -51,13 +51,17 @@ public class MenuTests
         Engine.Step();
         Component splash = build();
         Scene.Modals();
-        if (input == null)
+        float seconds = 0f;
+        if (input != null)
         {
-            return Until(node);
+            Engine.Run(60);
+            input(splash);
+            seconds = 1f;
         }
+        seconds += Until(node);
         Engine.Run(60);
-        input(splash);
-        return 1f + Until(node);
+        Assert.Equal(node, Position.currentNode.guid);
+        return seconds;
     }
 
     [Fact]
@@ -95,7 +99,8 @@ public class MenuTests
         Func<Component> fader = () => Make<SplashFader>(("ImageDatas", new[] { new SplashFader.SplashFaderData { Images = Img() } }));
         Func<Component> waiting = () => Make<SplashFader>(("ImageDatas", new[] { new SplashFader.SplashFaderData { Images = Img() } }), ("clickWait", true));
         Func<Component> trial = () => Make<trial_capBtl>(("TrialImage", Img()), ("m_Image", Img()));
-        Action<Component> click = s => Scene.Click(s.gameObject);
+        // A second click, or one after the screen has gone on, moves the flow no further.
+        Action<Component> click = s => { Scene.Click(s.gameObject); Scene.Click(s.gameObject); };
         Assert.InRange(Splash(camera, "title"), 13f, 13.2f);
         int titles = 0;
         Assert.InRange(Splash(camera, "title", s => { SceneManager.sceneLoaded += (scene, mode) => titles++; click(s); }), 0.9f, 1.1f);
