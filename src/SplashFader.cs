@@ -12,6 +12,7 @@ using DG.Tweening;
 public class SplashFader : ComponentsBase, IPointerClickHandler {
 	
 	[DataContract]
+	[System.Serializable]
 	public class SplashFaderData{
 		[DataMember]public Image Images;//フェード画像
 		[DataMember]public float FadeTimeIn;//フェード時間

@@ -28,14 +28,15 @@ public class MenuTests
         return seconds;
     }
 
-    /// <summary>A screen whose plain serialized fields are set as its scene had them, before it wakes.</summary>
+    /// <summary>A screen as its scene loads it: the engine's copy of the plain serialized fields the inspector set.</summary>
     static T Make<T>(params (string field, object value)[] fields) where T : Component
     {
-        T c = Scene.Make<T>(typeof(T).Name, null, false);
+        T saved = Scene.Make<T>(typeof(T).Name, null, false);
         foreach (var (field, value) in fields)
         {
-            Scene.Set(c, field, value);
+            Scene.Set(saved, field, value);
         }
+        T c = UnityEngine.Object.Instantiate(saved.gameObject).GetComponent<T>();
         c.gameObject.SetActive(true);
         return c;
     }
