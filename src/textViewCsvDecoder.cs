@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 public class textViewCsvDecoder {
 	public string loadPath;
@@ -69,10 +70,12 @@ public class textViewCsvDecoder {
 
 	public textViewControlData setDecodeLine(string ln) {
 		textViewControlData d = new textViewControlData ();
-		string setting = ln.Replace("\"", string.Empty);
-
-		// Needs at least ten columns: image, layout for three slots, then sound, name and text.
-		string[] arg = setting.Split(',');
+		// Needs at least ten columns: image, layout for three slots, then sound, name and text. A
+		// comma inside a quoted field stays in it; the quotes themselves are dropped.
+		string[] arg = Regex.Split(ln, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+		for (int i = 0; i < arg.Length; i++) {
+			arg[i] = arg[i].Replace("\"", string.Empty);
+		}
 		d.image[0].image = arg[1];
 
 		if(!string.IsNullOrEmpty(arg[2])) {

@@ -334,7 +334,7 @@ public class DebugToolTests
         Assert.Equal(new[] { true, false, false }, images.Select(i => i.enabled));
 
         ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-        Assert.Equal("The second page\nshows two images.\n", text.text);
+        Assert.Equal("The second page, in turn\nshows two images.\n", text.text);
         Assert.Equal(new[] { true, true, false }, images.Select(i => i.enabled));
         Assert.Equal(new Vector3(0.5f, 0.5f, 0f), images[0].rectTransform.localScale);
         Assert.Equal(0, calls);
