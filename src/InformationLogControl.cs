@@ -77,6 +77,10 @@ public class InformationLogControl: ComponentsBase {
 		if (coroutine != null)
 			StopCoroutine(coroutine);
 		coroutine = null;
+		// A removal stopped halfway leaves its flag set and the block slid up.
+		isMotion = false;
+		m_LogLines.GetComponent<RectTransform>().DOKill();
+		m_LogLines.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 		for (int i = 0; i < Logs.Count; i++)
 			Destroy(Logs[i]);
 		Logs.Clear();
@@ -85,9 +89,15 @@ public class InformationLogControl: ComponentsBase {
 
 	public void ClearCue()
 	{
-		if (coroutine != null)
+		if (coroutine != null) {
 			StopCoroutine(coroutine);
+			// The line the stopped removal hid is taken by the next one.
+			Logs[0].GetComponent<InformationLogHandler>().isTimeOut = true;
+		}
 		coroutine = null;
+		isMotion = false;
+		m_LogLines.GetComponent<RectTransform>().DOKill();
+		m_LogLines.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 		DialogQueue.Clear();
 	}
 
@@ -109,15 +119,15 @@ public class InformationLogControl: ComponentsBase {
 		InformationLogHandler h = prefab.GetComponent<InformationLogHandler>();
 		h.isRight = isRight;
 		h.TimeOut = TimeOut;
+		h.control = this;
 		// Logs.Count after adding gives the line a 1-based row, and row c sits at y = c * -24.
 		h.Show(eq, Logs.Count);
 	}
 
 	/// <summary>
-	/// Number of lines still sliding in. Expiry waits while it is above zero. Static, so all
-	/// instances share it.
+	/// Number of this log's lines still sliding in. Expiry waits while it is above zero.
 	/// </summary>
-	public static int moveLogs =0;
+	public int moveLogs =0;
 
 	public void LogTimeOut()
 	{
@@ -125,7 +135,7 @@ public class InformationLogControl: ComponentsBase {
 		if ((coroutine == null) && Logs[0].GetComponent<InformationLogHandler>().isTimeOut)
 		{
 			coroutine = LogTimeOutMotion();
-			StartCoroutine(LogTimeOutMotion());
+			StartCoroutine(coroutine);
 		}
 	}
 
@@ -178,6 +188,7 @@ public class InformationLogHandler: ComponentsBase {
 
 	public bool isTimeOut;
     public bool isRight;
+	public InformationLogControl control;
 
     public float TimeOut = 5f;
 
@@ -229,7 +240,7 @@ public class InformationLogHandler: ComponentsBase {
 
 	private IEnumerator ShowExec(int c)
 	{
-		InformationLogControl.moveLogs++;
+		control.moveLogs++;
 		m_Text.text = Data.text;
 		yield return new WaitForEndOfFrame();
 		// The width is read one frame later so the text layout has sized itself; 20 is added as
@@ -251,7 +262,7 @@ public class InformationLogHandler: ComponentsBase {
 		GetComponent<RectTransform>().DOAnchorPos(new Vector2(endPos, ht), 0.3f).SetEase(Ease.OutCubic);
 		// The 0.4s wait covers the 0.3s slide before moveLogs is released.
 		yield return new WaitForSecondsSkip(0.4f);
-		InformationLogControl.moveLogs--;
+		control.moveLogs--;
 		// TimeOut counts from the end of the slide-in.
 		yield return new WaitForSecondsSkip(TimeOut);
 		isTimeOut = true;

@@ -350,15 +350,20 @@ public class MenuTests
         Assert.False(stage.transform.Find("cut1").gameObject.activeSelf);
         Assert.Equal("logo", stage.transform.Find("cut2/Image").GetComponent<Image>().sprite.name);
 
-        InformationLogControl log = Scene.Make<InformationLogControl>("InfoLog");
         GameObject line = new GameObject("LogLine", typeof(RectTransform), typeof(CanvasGroup));
         new GameObject("Text", typeof(Text)).transform.SetParent(line.transform, false);
         line.AddComponent<InformationLogHandler>().SetControlComponents();
         Engine.RegisterResource("LogLine", line);
-        Transform lines = new GameObject("Lines", typeof(RectTransform)).transform;
-        Scene.Set(log, "m_LogLine", line);
-        Scene.Set(log, "m_LogLines", lines.gameObject);
-        log.TimeOut = 1f;
+        Func<(InformationLogControl, Transform)> makeLog = () =>
+        {
+            InformationLogControl control = Scene.Make<InformationLogControl>("InfoLog");
+            Transform block = new GameObject("Lines", typeof(RectTransform)).transform;
+            Scene.Set(control, "m_LogLine", line);
+            Scene.Set(control, "m_LogLines", block.gameObject);
+            control.TimeOut = 1f;
+            return (control, block);
+        };
+        var (log, lines) = makeLog();
         log.QueueDialog("first");
         log.QueueDialog("second");
         Engine.Run(2);
@@ -367,7 +372,30 @@ public class MenuTests
         Assert.True(Engine.RunUntil(() => lines.childCount == 1));
         Assert.InRange(Time.realtimeSinceStartup - start, 1.6f, 1.9f);
         Assert.Equal("second", lines.GetChild(0).Find("Text").GetComponent<Text>().text);
-        Assert.True(Engine.RunUntil(() => lines.childCount == 0, 300));
+
+        // The queue, then the log, cleared while a line goes (the second time with another log's line sliding in):
+        // the new line ends where a first line shows, and every line still goes after its time.
+        var (other, otherLines) = makeLog();
+        foreach (bool clearLog in new[] { false, true })
+        {
+            Assert.True(Engine.RunUntil(() => lines.GetComponent<RectTransform>().anchoredPosition.y > 0));
+            if (clearLog)
+            {
+                other.QueueDialog("other");
+                Engine.Run(2);
+                log.ClearLog();
+            }
+            else
+            {
+                log.ClearCue();
+            }
+            log.QueueDialog("new");
+            Engine.Run(60);
+            Assert.Equal(new[] { "new" }, lines.Cast<Transform>().Select(t => t.Find("Text").GetComponent<Text>().text));
+            Assert.Equal(Vector2.zero, lines.GetComponent<RectTransform>().anchoredPosition);
+            Assert.Equal(-24f, lines.GetChild(0).GetComponent<RectTransform>().anchoredPosition.y);
+        }
+        Assert.True(Engine.RunUntil(() => lines.childCount == 0 && otherLines.childCount == 0, 300));
         Assert.Empty(Engine.Errors);
     }
 }
