@@ -636,8 +636,8 @@ public class CoreModalControl : MonoBehaviour  {
     public bool IsActive(string str){
         GameObject g = _controlList.FirstOrDefault(a =>a.name == str);
         if (g != null){
-            // Compares by name, and throws when no window is active.
-            return (avtiveGameObject.name == g.name);
+            // Compares by name; false when no window is active.
+            return (avtiveGameObject != null && avtiveGameObject.name == g.name);
         }
         return false;
     }
@@ -679,10 +679,11 @@ public class CoreModalControl : MonoBehaviour  {
     //モーダル開始
     IEnumerator activeModalExec( GameObject obj, GameObject robj){
 
-        // Waiting one frame lets the current Update finish before the state changes to Open.
+        // The state leaves Standby at once, so no other queued step starts during the wait; waiting
+        // one frame lets the current Update finish before the window opens.
+        _State = State.Open;
         yield return null;
 
-        _State = State.Open;
         GameDatas.isLoaded = false;
 
         Debug.Log("activeModal.start= " + _modalStack.Count);
@@ -819,7 +820,8 @@ public class CoreModalControl : MonoBehaviour  {
         _State = State.Close;
 
         // The closing window becomes the active one while it closes, so clicks and keys during the
-        // close go to it.
+        // close go to it; the one active before it is set back afterwards.
+        GameObject prev = avtiveGameObject;
         avtiveGameObject = obj;
 
         SetLock(false);
@@ -827,6 +829,7 @@ public class CoreModalControl : MonoBehaviour  {
         if (avtiveGameObject) {
             yield return StartCoroutine(avtiveGameObject.GetComponent<ControlBase>().OnClose());
         }
+        avtiveGameObject = prev;
 
         Debug.Log("restorModalExec.end");
 
@@ -872,7 +875,10 @@ public class CoreModalControl : MonoBehaviour  {
             GameObject closeModal = _modalStack.Pop();
             _modalCue.Enqueue(new CueModals(closeModal, restorModalExec(closeModal),String.Empty));
             //open実行
-            _modalCue.Enqueue(new CueModals(_modalStack.Peek(), reactiveModalExec(_modalStack.Peek(), _modalButton.Pop()),String.Empty));
+            GameObject button = _modalButton.Pop();
+            if (_modalStack.Count > 0){
+                _modalCue.Enqueue(new CueModals(_modalStack.Peek(), reactiveModalExec(_modalStack.Peek(), button),String.Empty));
+            }
             //activemodal呼び出し
             _modalCue.Enqueue(new CueModals(obj, activeModalExec(obj,robj),String.Empty));
         }

@@ -215,7 +215,7 @@ public class MenuTests
         ModalTests.Settle();
         OptionControl options = modals.GetModal<OptionControl>("OptionScene");
         Assert.Equal((options.gameObject, true), (modals.avtiveGameObject, options.IsTitle));
-        modals.restorModal(title.gameObject);
+        modals.restorModal(options.gameObject);
         ModalTests.Settle();
         Assert.Same(title.gameObject, modals.avtiveGameObject);
 

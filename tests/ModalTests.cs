@@ -42,12 +42,13 @@ public class ModalTests
         HelpControl help = Scene.Make<HelpControl>("HelpScene");
         help.SetData("logo");
         help.firstSelected = new GameObject("Close", typeof(Button));
+        Scene.Make<HelpControl>("MoreHelp").SetData("logo");
         GameSettingControl setting = Scene.Make<GameSettingControl>("SettingCanvas");
         setting.firstSelected = new GameObject("Start", typeof(Button));
         CoreModalControl modals = Scene.Modals();
         modals.startGameObject = "HelpScene";
         Settle();
-        Assert.Equal(new[] { "Dialog", "HelpScene", "SettingCanvas" }, modals.controlList.Select(g => g.name).OrderBy(n => n));
+        Assert.Equal(new[] { "Dialog", "HelpScene", "MoreHelp", "SettingCanvas" }, modals.controlList.Select(g => g.name).OrderBy(n => n));
         Assert.Same(help.gameObject, modals.avtiveGameObject);
         Assert.Same(help.firstSelected, modals.SelectedGameObject);
 
@@ -73,6 +74,26 @@ public class ModalTests
         Assert.Same(help.gameObject, modals.avtiveGameObject);
         Assert.Same(next, modals.SelectedGameObject);
         Assert.True(modals.GetLock());
+
+        // Two opens asked in one frame: the second waits until the first has opened.
+        modals.activeModal("SettingCanvas");
+        modals.activeModal("MoreHelp");
+        Engine.Run(30);
+        Assert.Equal(new[] { setting.gameObject, help.gameObject }, modals.modalStack);
+        Settle();
+        Assert.Equal(new[] { "MoreHelp", "SettingCanvas", "HelpScene" }, modals.modalStack.Select(g => g.name));
+
+        // Closing them all leaves none active; a switch from the only one opens the other alone.
+        modals.restorModal((GameObject)null);
+        Settle();
+        Assert.Null(modals.avtiveGameObject);
+        Assert.False(modals.IsActive("HelpScene"));
+        modals.activeModal("HelpScene");
+        Settle();
+        modals.switchModal(setting.gameObject, null);
+        Settle();
+        Assert.True(modals.IsActive("SettingCanvas"));
+        Assert.Equal(new[] { setting.gameObject }, modals.modalStack);
         Assert.Empty(Engine.Errors);
     }
 
@@ -88,6 +109,7 @@ public class ModalTests
         Assert.Empty(modals.modalCue);
         Assert.Null(modals.GetModal("NoSuchScreen"));
         Assert.False(modals.IsActive("NoSuchScreen"));
+        Assert.False(modals.IsActive("Dialog"));
         Engine.Run(5);
         Assert.Null(modals.avtiveGameObject);
         Assert.Empty(Engine.Errors);
