@@ -34,6 +34,8 @@ public class ComponentTests
         CoreSystem.FlashObject flash = Inactive<CoreSystem.FlashObject>("Flash");
         Set(flash, "_image", Add<Image>("Glow", flash));
         Set(flash, "_sync", sync);
+        Image lit = Add<Image>("Lit", flash);
+        Set(flash, "_imageEnb", lit);
         flash.gameObject.SetActive(true);
         Engine.Run(30);
 
@@ -50,6 +52,7 @@ public class ComponentTests
         sync.SetActive(false);
         Engine.Run(10);
         Assert.Equal(1f, glow.color.a);
+        Assert.False(lit.enabled);
         face.setTarget(0);
         Assert.Null(face.target);
     }

@@ -81,7 +81,7 @@ namespace CoreSystem
                 }
                 else
                 {
-                    if (_startmode) StopFlash(true);
+                    if (_startmode) StopFlash(false);
                 }
             }
         }
