@@ -80,6 +80,21 @@ public class WidgetTests
         Click(volume);
         volume.ButtonTarget.Select();
         Assert.Equal(new[] { "select 2", "slider select" }, heard.Skip(heard.Count - 2));
+
+        // Listeners added from code hear the pointer come and go.
+        ok.enableEnter = ok.enableExit = true;
+        ok.AddEnter(e => heard.Add("enter"));
+        ok.AddExit(e => heard.Add("exit"));
+        ok.OnPointerEnter(new PointerEventData(EventSystem.current));
+        ok.OnPointerExit(new PointerEventData(EventSystem.current));
+        Assert.Equal(new[] { "enter", "exit" }, heard.Skip(heard.Count - 2));
+
+        // Disabled on a chosen state, a sprite-swap button keeps that state's sprite.
+        Sprite pressed = Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), Vector2.zero);
+        ok.ButtonTarget.transition = Selectable.Transition.SpriteSwap;
+        ok.ButtonTarget.spriteState = new SpriteState { pressedSprite = pressed };
+        ok.SetButtonDisable(coreExpanderEventBase.SelectionState.Pressed);
+        Assert.Same(pressed, ok.ButtonTarget.image.overrideSprite);
     }
 
     [Fact]

@@ -247,9 +247,7 @@ namespace CoreSystem {
                 SoundManager5.Instance.PlaySystem( "bExp", EnterSound );
             }
 
-			if( m_OnEnter.IsEvent ) {
-                m_OnEnter.Invoke( new coreButtonEventData(gameObject, null, eventData, buttonIndex ) );
-            }
+            m_OnEnter.Invoke( new coreButtonEventData(gameObject, null, eventData, buttonIndex ) );
 		}
 
 		public void OnPointerExit( PointerEventData eventData ) {
@@ -260,9 +258,7 @@ namespace CoreSystem {
                 SoundManager5.Instance.PlaySystem( "bExp", ExitSound );
             }
 
-			if( m_OnExit.IsEvent ) {
-                m_OnExit.Invoke( new coreButtonEventData(gameObject, null, eventData, buttonIndex ) );
-            }
+            m_OnExit.Invoke( new coreButtonEventData(gameObject, null, eventData, buttonIndex ) );
 		}
 
         /// <summary>
@@ -283,12 +279,12 @@ namespace CoreSystem {
             SetButtonDisable(SelectionState.Normal);
         }
         /// <summary>
-        /// Draws the chosen state's sprite and then disables the Selectable, so the sprite stays
+        /// Disables the Selectable and then draws the chosen state's sprite, so the sprite stays
         /// frozen and the Selectable no longer changes it.
         /// </summary>
         public void SetButtonDisable( SelectionState st ) {
-            SetButtonState( st );
             m_ButtonTarget.enabled = false;
+            SetButtonState( st );
         }
         public void SetButtonEnable() {
             SetButtonState( SelectionState.Normal );

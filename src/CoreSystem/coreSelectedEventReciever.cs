@@ -169,7 +169,7 @@ namespace CoreSystem
 			{
 				_Toggle.SetActive( _IsOn);
 			}
-			if( _swapSprite != null)
+			if( _swapSprite != null && _ButtonTarget != null)
 			{
 				if( _IsOn)
 				{

@@ -48,5 +48,7 @@ namespace UnityEngine.UI
         public virtual void Select() { if (EventSystem.current != null) { EventSystem.current.SetSelectedGameObject(gameObject); } }
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
+        // Disabling clears the drawn state: a sprite-swap selectable drops its override sprite.
+        void OnDisable() { if (transition == Transition.SpriteSwap && image != null) { image.overrideSprite = null; } }
     }
 }
