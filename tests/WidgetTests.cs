@@ -352,8 +352,14 @@ public class WidgetTests
         bar.SetAnimeted(21, 0.5f);
         Engine.Run(15);
         Assert.Equal("25/40", bar.TextTarget.text);
+        // Asked again for the same value on its way, it counts on to it.
+        bar.SetAnimeted(21, 0.5f);
         Engine.Run(20);
         Assert.Equal("21/40", bar.TextTarget.text);
+        bar.SetMin();
+        Assert.Equal("0/40", bar.TextTarget.text);
+        bar.SetMax();
+        Assert.Equal("40/40", bar.TextTarget.text);
 
         valueTextControl text = Value<valueTextControl>("[{0}]");
         Set(text, "m_split", true);

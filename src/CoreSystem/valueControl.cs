@@ -328,12 +328,12 @@ namespace CoreSystem
         }
         public void SetMin()
         {
-            m_value1 = m_max1;
+            m_value1 = m_min1;
             drawValue();
         }
         public void SetMax()
         {
-            m_value1 = m_min1;
+            m_value1 = m_max1;
             drawValue();
         }
         public void SetActive(bool fl)
@@ -427,11 +427,11 @@ namespace CoreSystem
         }
         public void SetAnimeted(double num, float tm)
         {
+            if (m_value1 == num) { return; }
             if (countupCoroutine != null)
             {
                 StopCoroutine(countupCoroutine);
             }
-            if (m_value1 == num) { return; }
             times = tm;
             maxCount = num - m_value1;
             aniCount = 0;
