@@ -63,17 +63,11 @@ public class CountControlExpnder : ComponentsBase {
   }
   public void OnUpDown(CoreSystem.coreButtonEventData e)
   {
-    // buttonIndex encodes digit and direction: +3 adds 100, -1 subtracts 1; zero would give n =
-    // -1.
+    // buttonIndex encodes digit and direction: +3 steps the hundreds up, -1 steps the ones down;
+    // zero would give n = -1.
     int n = System.Math.Abs(e.buttonIndex)-1;
-    if(n == 0)
-    {
-      value += (e.buttonIndex>0)?1:-1;
-    }else{
-      value += (e.buttonIndex>0)?(int)System.Math.Pow(10,n):-(int)System.Math.Pow(10,n);
-    }
-
     var d = GetNumberParse(value,_count);
+    d[n] += (e.buttonIndex>0)?1:-1;
     for(int i=0 ; i<_count; i++)
     {
       // Wraps each digit on its own without carrying, so 9 + 1 in the tens column becomes 0 rather

@@ -441,7 +441,13 @@ public class WidgetTests
         counter.OnUpDown(new coreButtonEventData(4));
         counter.SetInit(0);
         counter.OnUpDown(new coreButtonEventData(-1));
-        Assert.Equal(new[] { 142, 132, 500, 9 }, values);
+        // Each digit wraps on its own: 9 up to 0 and 0 down to 9, the others kept.
+        counter.SetInit(90);
+        counter.OnUpDown(new coreButtonEventData(2));
+        counter.SetLimit(9999);
+        counter.SetInit(42);
+        counter.OnUpDown(new coreButtonEventData(-3));
+        Assert.Equal(new[] { 142, 132, 500, 9, 0, 942 }, values);
 
         coreShiftSpriteExpander shift = Inactive<coreShiftSpriteExpander>("Shift");
         Sprite[] sprites = Enumerable.Range(0, 2).Select(i => Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), Vector2.zero)).ToArray();
