@@ -128,10 +128,10 @@ public abstract class ViewCueBase : ViewBase{
   {
     Debug.Log("ViewBase."+gameObject.name+".ExecCueUpdate.End= "+callback);
     _isCueExec = false;
+    ResetCue();
     if(callback!=null)
       callback();
 
-    ResetCue();
     _isState = ViewStatus.StandBy;
   }
 
@@ -356,9 +356,8 @@ public abstract class ViewCueBase : ViewBase{
 
       default:
       OnExecCue(s);
-      // Custom cues do not block here; a subclass must call StartSynchronized to make the queue
-      // wait.
-      return false;
+      // Custom cues block only when the subclass calls StartSynchronized to make the queue wait.
+      return _callCounter > 0;
     }
   }
 }

@@ -528,4 +528,42 @@ public class WidgetTests
         Assert.True(locked.transform.Find("Lock").gameObject.activeSelf);
         Assert.False(locked.GetComponent<Button>().enabled);
     }
+
+    /// <summary>A view whose own cues are noted as they run; "anim" holds the queue until it is ended.</summary>
+    class CueView : ViewCueBase
+    {
+        public List<string> ran = new List<string>();
+        public override void OnExecCue(string[] tag) { ran.Add(tag[0]); if (tag[0] == "anim") { StartSynchronized(); } }
+        public override void SetInitialize(object obj) { }
+        public override void DrawUpdate() { }
+        void Update() { UpdateCall(); }
+    }
+
+    class OlderCueView : ViewBaseC
+    {
+        public List<string> ran = new List<string>();
+        public override void OnExecCue(string[] tag) { ran.Add(tag[0]); }
+        public override void SetInitialize(object obj) { }
+        public override void DrawUpdate() { }
+    }
+
+    [Fact]
+    public void ViewCuesWaitForTheirAnimationsAndChainFromTheirEnd()
+    {
+        Play.Reset();
+        CueView view = Add<CueView>("View");
+        view.AddCue(new[] { "anim", "b" });
+        view.ExecCue(() => { view.AddCue("c"); view.ExecCue(); });
+        Engine.Step();
+        Assert.Equal(new[] { "anim" }, view.ran);
+        view.EndSynchronized();
+        Engine.Run(3);
+        Assert.Equal(new[] { "anim", "b", "c" }, view.ran);
+
+        OlderCueView older = Add<OlderCueView>("OlderView");
+        older.AddCue("wait 0.1");
+        older.ExecCue(() => { older.AddCue("next"); older.ExecCue(); });
+        Engine.Run(20);
+        Assert.Equal(new[] { "next" }, older.ran);
+    }
 }
