@@ -59,24 +59,24 @@ namespace CoreSystem.AdvSystem
 		/// </summary>
 		public static string[] GetXmlTags(string str)
 		{
-			string[] array = new string[10];
+			string[] tags = new string[10];
 			Regex regex = new Regex("<\\?\\s*(.+)\\s*\\?>");
 			MatchCollection matchCollection = regex.Matches(str);
 			if (matchCollection.Count > 0) {
 				// Splits on single spaces only; empty pieces from repeated spaces are skipped so
 				// tokens stay packed from index 0.
-				string[] array2 = matchCollection[0].Groups[1].Value.Trim().Split(new char[] {
+				string[] words = matchCollection[0].Groups[1].Value.Trim().Split(new char[] {
 					' '
 				});
-				int num = 0;
-				foreach (string text in array2) {
-					if (!string.IsNullOrEmpty(text) && num < array.Length) {
-						array[num] = text.Trim();
-						num++;
+				int count = 0;
+				foreach (string word in words) {
+					if (!string.IsNullOrEmpty(word) && count < tags.Length) {
+						tags[count] = word.Trim();
+						count++;
 					}
 				}
 			}
-			return array;
+			return tags;
 		}
 
 		private int m_importCount;
@@ -85,7 +85,7 @@ namespace CoreSystem.AdvSystem
 		/// Expands one script file into preline, following IMPORT directives recursively. Lines are
 		/// checked in a fixed order and the first directive that matches consumes the line.
 		/// </summary>
-		public void setImportTxt(string fn, List<string> preline, bool hsk)
+		public void setImportTxt(string fn, List<string> preline, bool isImported)
 		{
 			// Counts every call, nested or not, and is never reset here, so after 99 imports on
 			// this instance further files are silently skipped.
@@ -94,82 +94,81 @@ namespace CoreSystem.AdvSystem
 			{
 				return;
 			}
-			List<string> list = new List<string>();
-			int num = 0;
-			string t = string.Empty;
-			string t2 = string.Empty;
-			string[] array = File.ReadAllLines(fn);
+			int lineNumber = 0;
+			string fileTag = string.Empty;
+			string subTitle = string.Empty;
+			string[] lines = File.ReadAllLines(fn);
 			
 			
-			foreach (string text7 in array) {
-				num++;
-				if (string.IsNullOrEmpty(text7))
+			foreach (string line in lines) {
+				lineNumber++;
+				if (string.IsNullOrEmpty(line))
 				{
 					continue;
 				}
-				// Imported files (hsk true) drop their own XML declaration and Scene wrapper so
+				// Imported files (isImported true) drop their own XML declaration and Scene wrapper so
 				// their lines merge into the parent's single Scene.
-				if (hsk && text7.IndexOf("<?xml") != -1)
+				if (isImported && line.IndexOf("<?xml") != -1)
 				{
 					continue;
 				}
-				if (hsk && text7.IndexOf("<Scene") != -1)
+				if (isImported && line.IndexOf("<Scene") != -1)
 				{
 					continue;
 				}
-				if (hsk && text7.IndexOf("</Scene") != -1)
+				if (isImported && line.IndexOf("</Scene") != -1)
 				{
 					continue;
 				}
 				// A comment line is kept whole and never checked for directives.
-				if (text7.IndexOf("<!--") != -1)
+				if (line.IndexOf("<!--") != -1)
 				{
-					preline.Add(text7.Trim(WhiteSpaceDelimiters));
+					preline.Add(line.Trim(WhiteSpaceDelimiters));
 					continue;
 				}
-				string[] xmlTags = XmlPreProcess.GetXmlTags(text7, new Regex("<\\?IMPORT\\s+(.+)\\s*\\?>"));
+				string[] xmlTags = XmlPreProcess.GetXmlTags(line, new Regex("<\\?IMPORT\\s+(.+)\\s*\\?>"));
 				if (xmlTags.Length > 0) {
-					string text = Path.GetDirectoryName(fn);
+					string importPath = Path.GetDirectoryName(fn);
 					// Imports resolve next to the including file with ".xml" appended, e.g.
 					// "<?IMPORT sub ?>" in dir/a.xml reads dir/sub.xml.
-					text = text + "/" + xmlTags[1] + ".xml";
-					logOut("setImportTxt.path= " + text);
-					setImportTxt(text, preline, true);
+					importPath = importPath + "/" + xmlTags[1] + ".xml";
+					logOut("setImportTxt.path= " + importPath);
+					setImportTxt(importPath, preline, true);
 					continue;
 				}
 				// FILETAG and SUBTITLE set values stamped onto later Cut tags in this file; they
 				// emit nothing themselves.
-				xmlTags = XmlPreProcess.GetXmlTags(text7, new Regex("<\\?FILETAG\\s+(.+)\\s*\\?>"));
+				xmlTags = XmlPreProcess.GetXmlTags(line, new Regex("<\\?FILETAG\\s+(.+)\\s*\\?>"));
 				if (xmlTags.Length > 0) {
-					t = xmlTags[1];
+					fileTag = xmlTags[1];
 					continue;
 				}
-				xmlTags = XmlPreProcess.GetXmlTags(text7, new Regex("<\\?SUBTITLE\\s+(.+)\\s*\\?>"));
+				xmlTags = XmlPreProcess.GetXmlTags(line, new Regex("<\\?SUBTITLE\\s+(.+)\\s*\\?>"));
 				if (xmlTags.Length > 0) {
-					t2 = xmlTags[1];
+					subTitle = xmlTags[1];
 					continue;
 				}
-				if (SetPreProcess(text7, preline)) {
+				if (SetPreProcess(line, preline)) {
 					continue;
 				}
 				// Site-specific directives get a chance only after every built-in one has failed.
-				if (XmlPreProcessUser.SetPreProcess(XmlPreProcess.GetXmlTags(text7), preline)) {
+				if (XmlPreProcessUser.SetPreProcess(XmlPreProcess.GetXmlTags(line), preline)) {
 					continue;
 				}
-				// num is the 1-based line in the file being read, counting skipped lines, so
+				// lineNumber is the 1-based line in the file being read, counting skipped lines, so
 				// cutLine points back at the source line.
-				xmlTags = XmlPreProcess.GetXmlTags(text7, new Regex("<Cut\\s+type="));
+				xmlTags = XmlPreProcess.GetXmlTags(line, new Regex("<Cut\\s+type="));
 				if (xmlTags.Length > 0) {
-					string text2 = string.Format("<Cut cutLine=\"{0}\" filetag=\"{1}\" subtitle=\"{2}\"", new object[] {
-						num,
-						t,
-						t2
+					string cutTag = string.Format("<Cut cutLine=\"{0}\" filetag=\"{1}\" subtitle=\"{2}\"", new object[] {
+						lineNumber,
+						fileTag,
+						subTitle
 					});
-					preline.Add(text7.Replace("<Cut", text2));
-					logOut("setImportTxt.lineCount= " + text2);
+					preline.Add(line.Replace("<Cut", cutTag));
+					logOut("setImportTxt.lineCount= " + cutTag);
 					continue;
 				}
-				preline.Add(text7.Trim(WhiteSpaceDelimiters));
+				preline.Add(line.Trim(WhiteSpaceDelimiters));
 			}
 		}
 
