@@ -42,28 +42,28 @@ public class XmlPreProcessUser
 			if(i<9){
 				preline.Add (string.Format ("<SpriteClear_{0}/>", i));
 			}
-			string s1=string.Empty;
+			string bodyFile=string.Empty;
 			if (tag[3]!="null"){
 				// A known character name builds the cn<id>_<pose> path from the database id. An
 				// unknown name uses tag[3] as the file under advchars. The literal "null" leaves
 				// the file empty.
 				if (XmlDataBase.database.ContainsKey(tag[1])){
-					s1=string.Format ("advchars/cn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[3]);
+					bodyFile=string.Format ("advchars/cn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[3]);
 				}else{
-					s1="advchars/"+tag[3];
+					bodyFile="advchars/"+tag[3];
 				}
 			}
-			string s2=string.Empty;
+			string faceFile=string.Empty;
 			if (tag[4]!="noface" && tag[4]!="null"){
 				if (XmlDataBase.database.ContainsKey(tag[1])){
-					s2=string.Format ("advchars/fn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[4]);
+					faceFile=string.Format ("advchars/fn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[4]);
 				}else{
-					s2="advchars/"+tag[4];
+					faceFile="advchars/"+tag[4];
 				}
 			}
-			string s3 = (tag[1] == "null") ? string.Empty : tag[1];
+			string charName = (tag[1] == "null") ? string.Empty : tag[1];
 			string s = string.Format ("<Sprite_{0} ", i);
-			s += string.Format ("name=\"{0}\" file=\"{1}\" add0=\"{2}\" ", s3, s1, s2);
+			s += string.Format ("name=\"{0}\" file=\"{1}\" add0=\"{2}\" ", charName, bodyFile, faceFile);
 			switch (tag [2]) {
 			// A numeric slot gets no pos or abs, so it keeps whatever the sprite already had.
 			case "L": s += string.Format ("pos=\"-400x-1174x0\" "); break;
@@ -104,9 +104,9 @@ public class XmlPreProcessUser
 		} else if(tag [0] == "Face"){
 			// The face path falls back to advchars/<tag[3]> for an unknown name. A known name uses
 			// the fn<id>_ form.
-			string s1="advchars/"+tag[3];
+			string faceFile="advchars/"+tag[3];
 			if (XmlDataBase.database.ContainsKey(tag[1])){
-				s1=string.Format ("advchars/fn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[3]);
+				faceFile=string.Format ("advchars/fn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[3]);
 			}
 			int i=0;
 			switch (tag [2]) {
@@ -116,7 +116,7 @@ public class XmlPreProcessUser
 			default: i = int.Parse(tag[2]); break;
 			}
 			string s = string.Format ("<Sprite_{0} ", i);
-			s += string.Format ("name=\"{0}\" add0=\"{1}\" ", tag [1], s1);
+			s += string.Format ("name=\"{0}\" add0=\"{1}\" ", tag [1], faceFile);
 			s += (i<10)?"/>":"enable=\"false\" />";
 			preline.Add (s);
 			return true;
@@ -201,25 +201,25 @@ public class XmlPreProcessUser
 			if(i<9){
 				preline.Add (string.Format ("<SpriteClear_{0}/>", i));
 			}
-			string s1=string.Empty;
+			string bodyFile=string.Empty;
 			if (tag[3]!="null"){
 				if (XmlDataBase.database.ContainsKey(tag[1])){
-					s1=string.Format ("advchars/cn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[3]);
+					bodyFile=string.Format ("advchars/cn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[3]);
 				}else{
-					s1="advchars/"+tag[3];
+					bodyFile="advchars/"+tag[3];
 				}
 			}
-			string s2=string.Empty;
+			string faceFile=string.Empty;
 			if (tag[4]!="noface" && tag[4]!="null"){
 				if (XmlDataBase.database.ContainsKey(tag[1])){
-					s2=string.Format ("advchars/fn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[4]);
+					faceFile=string.Format ("advchars/fn{0}_{1}",XmlDataBase.database[tag[1]][0],tag[4]);
 				}else{
-					s2="advchars/"+tag[4];
+					faceFile="advchars/"+tag[4];
 				}
 			}
-			string s3 = (tag[1] == "null") ? string.Empty : tag[1];
+			string charName = (tag[1] == "null") ? string.Empty : tag[1];
 			string s = string.Format ("<Sprite_{0} ", i);
-			s += string.Format ("name=\"{0}\" file=\"{1}\" add0=\"{2}\" ", s3, s1,s2);
+			s += string.Format ("name=\"{0}\" file=\"{1}\" add0=\"{2}\" ", charName, bodyFile,faceFile);
 			s += string.Format ("pos=\"{0}\" rot=\"0x0x0\" scale=\"{1}x1x1\" color=\"1x1x1x{2}\" ", tag[5],tag[6],tag[7]);
 			switch (tag [2]) {
 			case "L": s += "abs=\"3\" "; break;
@@ -364,50 +364,50 @@ public class XmlTagEvent
 				}
 			}
 		}
-		string ex = string.Empty;
+		string speaker = string.Empty;
 		if (!string.IsNullOrEmpty (stage.window.name)) {
 			// A window name "Shown:Key" is split so that Key selects the speaker and Shown stays
 			// displayed. Without a colon, the whole name is both.
-			string[] name_s = stage.window.name.Split (':');
-			ex = (name_s.Length > 1) ? name_s [1] : name_s [0];
-			stage.window.name = name_s [0];
+			string[] nameParts = stage.window.name.Split (':');
+			speaker = (nameParts.Length > 1) ? nameParts [1] : nameParts [0];
+			stage.window.name = nameParts [0];
 		}
 		// "disabled" returns after the name split but before any colour, window or face change.
 		if (CheckOption ("disabled", op))return;
 		if (!CheckOption ("!shade", op) && stage.window_enable) {
-			ColorSerializer cs = new ColorSerializer(0.7f,0.7f,0.7f,1);
-			bool b = false;
-			// With no speaker, every tagged slot below 10 is set to white. Note that ex is never
+			ColorSerializer shade = new ColorSerializer(0.7f,0.7f,0.7f,1);
+			bool touched = false;
+			// With no speaker, every tagged slot below 10 is set to white. Note that speaker is never
 			// empty inside the else branch, so the white case there does not run.
-			if (string.IsNullOrEmpty (ex)) {
+			if (string.IsNullOrEmpty (speaker)) {
 				for (int i = 0; i < stage.mainimage.Count; i++) {
 					ViewImageData p = stage.mainimage [i];
 					if (p.tag != string.Empty && p.id<10) {
 						p.color = ColorSerializer.white;
-						b = true;
+						touched = true;
 					}
 				}
 			} else {
 				for (int i = 0; i < stage.mainimage.Count; i++) {
 					ViewImageData p = stage.mainimage [i];
-					if (p.tag != string.Empty && p.tag == ex && p.id<10) {
+					if (p.tag != string.Empty && p.tag == speaker && p.id<10) {
 						if (!p.color.Consistent (ColorSerializer.white)) {
 							p.color = ColorSerializer.white;
-							b = true;
+							touched = true;
 						}
 					} else if (p.tag != string.Empty && p.id<10) {
-						if (ex == string.Empty) {
+						if (speaker == string.Empty) {
 							if(!p.color.Consistent(ColorSerializer.white)){
 								p.color = ColorSerializer.white;
-								b = true;
+								touched = true;
 							}
 						} else {
-							if (!p.color.Consistent (cs)) {
-								p.color = new ColorSerializer (cs);
+							if (!p.color.Consistent (shade)) {
+								p.color = new ColorSerializer (shade);
 							}
-							// b is set even when the colour already matched, so a speaker change
+							// touched is set even when the colour already matched, so a speaker change
 							// can still start the transition.
-							b = true;
+							touched = true;
 						}
 					}
 				}
@@ -415,50 +415,50 @@ public class XmlTagEvent
 			// Starts a 0.3 s transition only when none is queued, the speaker changed from the
 			// last cut, and some sprite was touched. backupName is static, so the speaker is kept
 			// across all stages.
-			if (!stage.effect.transfx_enabled && backupName != ex && b) {
+			if (!stage.effect.transfx_enabled && backupName != speaker && touched) {
 				stage.effect.transfx_enabled = true;
 				stage.effect.transfx_time = 0.3f;
 			}
-			backupName = ex;
+			backupName = speaker;
 		}
 		// An empty window image only is filled in. A named speaker uses windowM.
 		if (!CheckOption ("!window", op) && stage.window_enable && stage.window.windowimage==string.Empty) {
-			if (!string.IsNullOrEmpty (ex)) {
+			if (!string.IsNullOrEmpty (speaker)) {
 				stage.window.windowimage = "windowM";
 			} else {
 				stage.window.windowimage = "window";
 			}
 		}
 		if (!CheckOption ("!face", op) && stage.window_enable) {
-			bool b_enabled = false;
-			ViewImageData vi2 = null;
+			bool isUnflipped = false;
+			ViewImageData speakerImage = null;
 			for(int i=0;i<stage.mainimage.Count;i++){
 				ViewImageData vi = stage.mainimage [i];
-				if (vi.tag != string.Empty && vi.tag == ex) {
-					vi2 = stage.mainimage [i];
+				if (vi.tag != string.Empty && vi.tag == speaker) {
+					speakerImage = stage.mainimage [i];
 					// A negative x scale marks the sprite as flipped, so the face scale is negated
 					// to match.
-					b_enabled = stage.mainimage [i].transform.scale.x > 0.0f; 
+					isUnflipped = stage.mainimage [i].transform.scale.x > 0.0f; 
 					break;
 				}
 			}
 			if (stage.window.faceimage_enable) {
-				bool b = XmlDataBase.database.ContainsKey (ex);
+				bool isKnown = XmlDataBase.database.ContainsKey (speaker);
 				//セレクト用デフォルト
 				if (string.IsNullOrEmpty (stage.window.faceimage)) {
-					if (vi2 != null) {
-						stage.window.faceimage = vi2.image;
+					if (speakerImage != null) {
+						stage.window.faceimage = speakerImage.image;
 					}
-				} else if (b && !stage.select_enable) {
-					stage.window.faceimage = string.Format ("advChars/cn{0}_{1}",XmlDataBase.database [ex] [0],stage.window.faceimage);
+				} else if (isKnown && !stage.select_enable) {
+					stage.window.faceimage = string.Format ("advChars/cn{0}_{1}",XmlDataBase.database [speaker] [0],stage.window.faceimage);
 				}
 				//セレクト用デフォルト
 				if (string.IsNullOrEmpty (stage.window.addimage [0])) {
-					if (vi2 != null) {
-						stage.window.addimage [0] = vi2.addimage [0];
+					if (speakerImage != null) {
+						stage.window.addimage [0] = speakerImage.addimage [0];
 					}
-				} else if (b && !stage.select_enable) {
-					stage.window.addimage [0] = string.Format ("advChars/fn{0}_{1}",XmlDataBase.database [ex] [0],stage.window.addimage [0]);
+				} else if (isKnown && !stage.select_enable) {
+					stage.window.addimage [0] = string.Format ("advChars/fn{0}_{1}",XmlDataBase.database [speaker] [0],stage.window.addimage [0]);
 				}
 				string basename = System.IO.Path.GetFileNameWithoutExtension (stage.window.faceimage);
 				// The face offset is looked up by the file name without extension. Entries 0 and 1
@@ -467,8 +467,8 @@ public class XmlTagEvent
 					float[] data = XmlDataBase.fcdatabase [basename];
 					stage.window.facepos.position.Set(data[0],data[1],0f);
 					Vector3Serializer vs = stage.window.facepos.scale;
-					if (vi2 != null) {
-						stage.window.facepos.scale.Set (b_enabled ? data [2] : -data [2], data [3], 1f);
+					if (speakerImage != null) {
+						stage.window.facepos.scale.Set (isUnflipped ? data [2] : -data [2], data [3], 1f);
 					} else {
 						// With no speaker sprite, the stored x scale, sign included, is multiplied
 						// into the entry.
@@ -481,16 +481,16 @@ public class XmlTagEvent
 				stage.window.faceimage = string.Empty;
 				stage.window.addimage[0] = string.Empty;
 				stage.window.addimage[1] = string.Empty;
-				if (vi2 != null) {
-					string basename = System.IO.Path.GetFileNameWithoutExtension (vi2.image);
+				if (speakerImage != null) {
+					string basename = System.IO.Path.GetFileNameWithoutExtension (speakerImage.image);
 					if (XmlDataBase.fcdatabase.ContainsKey (basename)) {
 						float[] st = XmlDataBase.fcdatabase [basename];
 						stage.window.facepos.position.Set(st[0],st[1],0f);
-						stage.window.facepos.scale.Set(b_enabled ? st [2] : -st [2], st [3], 1f);
+						stage.window.facepos.scale.Set(isUnflipped ? st [2] : -st [2], st [3], 1f);
 					}
-					stage.window.faceimage = vi2.image;
-					stage.window.addimage [0] = vi2.addimage [0];
-					stage.window.addimage [1] = vi2.addimage [1];
+					stage.window.faceimage = speakerImage.image;
+					stage.window.addimage [0] = speakerImage.addimage [0];
+					stage.window.addimage [1] = speakerImage.addimage [1];
 					stage.window.faceimage_enable = true;
 				}
 			}
