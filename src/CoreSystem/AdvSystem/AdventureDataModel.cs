@@ -423,13 +423,13 @@ namespace CoreSystem.AdvSystem
             var opts = GameDatas.Instance.optoinData.audioOption;
 
             //Voice_XX/voiceXXXXXXX　か　XX/voiceXXXXXXX or XX/voiceXXXXXXX
-            var wk = fn.Split('/');
+            var parts = fn.Split('/');
             // With three path segments the voice name is taken from the middle one, otherwise from
             // the first. Removing "voice" leaves either nothing (the main voice) or a number.
-            var f = wk.Length == 3 ? 1 : 0;
-            var wk2 = wk[f].Replace("voice", string.Empty);
+            var nameIndex = parts.Length == 3 ? 1 : 0;
+            var voiceNumber = parts[nameIndex].Replace("voice", string.Empty);
 
-            if (string.IsNullOrEmpty(wk2))
+            if (string.IsNullOrEmpty(voiceNumber))
             {
                 // A file with no number after "voice" is gated by the main VoiceVolume alone.
                 return opts.VoiceVolume != 0;
@@ -439,8 +439,8 @@ namespace CoreSystem.AdvSystem
                 // The number indexes subVoiceVolume as the Voice sliders and PlayVoice do, so
                 // "voice3" reads subVoiceVolume[3]. int.Parse throws if anything other than digits
                 // is left.
-                var n = int.Parse(wk2);
-                return opts.subVoiceVolume[n] != 0;
+                var channel = int.Parse(voiceNumber);
+                return opts.subVoiceVolume[channel] != 0;
             }
         }
 
@@ -522,11 +522,11 @@ namespace CoreSystem.AdvSystem
                         // that is about 0.0167s, so a 60-character line types out in about 1s.
                         // Replacing ';' with '\n' keeps the length, so the raw length matches the
                         // typed text.
-                        float kt = 1f/30f*((options.textSpeeds)*0.1f);
-                        float tm = stage.window.text.Length*kt;
+                        float secondsPerChar = 1f/30f*((options.textSpeeds)*0.1f);
+                        float typeTime = stage.window.text.Length*secondsPerChar;
 
-                        UiBase.CanvasWindow.CanvasText.DOText(texts, tm).SetEase(Ease.Linear);
-                        yield return new WaitForSecondsSkip(tm);
+                        UiBase.CanvasWindow.CanvasText.DOText(texts, typeTime).SetEase(Ease.Linear);
+                        yield return new WaitForSecondsSkip(typeTime);
                         UiBase.CanvasWindow.CanvasText.DOComplete();
                     }
                     else
@@ -600,12 +600,12 @@ namespace CoreSystem.AdvSystem
 
             for (int i = 0; i < enableSelectors.Count; i++)
             {
-                var b = systemData.GetSelectLog(controlData.filename, controlData.indexNum,
+                var wasChosen = systemData.GetSelectLog(controlData.filename, controlData.indexNum,
                                                 enableSelectors[i].id);
                 // Buttons are numbered by position in the filtered enableSelectors, so
                 // onSelected's index refers to that list, not to stage.select.
                 UiBase.CanvasSelect.selectSet(i, enableSelectors[i].text,
-                                              b ? _selectColor : Color.white);
+                                              wasChosen ? _selectColor : Color.white);
             }
 
             CoreModalControl.Instance.activeModal(UiBase.CanvasSelect.gameObject);
@@ -727,20 +727,20 @@ namespace CoreSystem.AdvSystem
         {
             AdventureDataControl.stageStatus = AdvStageStatus.execMovePlay;
 
-            ViewImageData a = null;
+            ViewImageData image = null;
 
             for (int i = 0; i < stage.bgimage.Count; i++)
             {
-                a = stage.bgimage[i];
-                if (a == null)
+                image = stage.bgimage[i];
+                if (image == null)
                 {
                     continue;
                 }
                 if (stage.bgimage[i].moveData.Count > 0)
                 {
-                    if (a.moveData[0].moveTime > 0)
+                    if (image.moveData[0].moveTime > 0)
                     {
-                        BackStage.bgSprites[a.id].setMoveTween(a);
+                        BackStage.bgSprites[image.id].setMoveTween(image);
                     }
                 }
             }
@@ -753,11 +753,11 @@ namespace CoreSystem.AdvSystem
                 }
                 if (stage.mainimage[i].moveData.Count > 0)
                 {
-                    a = stage.mainimage[i];
-                    if (a.moveData[0].moveTime > 0)
+                    image = stage.mainimage[i];
+                    if (image.moveData[0].moveTime > 0)
                     {
-                        CharsStage.Sprites[a.id].setMoveTween(a);
-                        CharsStage.subSprites[a.id].setColorTween(a);
+                        CharsStage.Sprites[image.id].setMoveTween(image);
+                        CharsStage.subSprites[image.id].setColorTween(image);
                     }
                 }
             }
@@ -863,14 +863,12 @@ namespace CoreSystem.AdvSystem
 
         void initFixImageScene()
         {
-            var fixcl = stage.effect.fix_color.ToColor();
-            _FixImage.image.color = fixcl;
+            _FixImage.image.color = stage.effect.fix_color.ToColor();
 
             // fix_alpha 0 starts the mask range at 1 and fades it to 0. Any other value starts at
             // 0 and fades to 1.
-            float alfa = stage.effect.fix_alpha == 0 ? 1 : 0;
-            float alfa2 = alfa == 1 ? 0 : 1;
-            _FixImage.material.SetFloat("_Range", alfa);
+            float startRange = stage.effect.fix_alpha == 0 ? 1 : 0;
+            _FixImage.material.SetFloat("_Range", startRange);
             Texture tx = Resources.Load<Texture>(stage.effect.fix_mask);
             _FixImage.material.SetTexture("_MaskTex", tx);
 
@@ -891,11 +889,11 @@ namespace CoreSystem.AdvSystem
         /// </summary>
         void execFixImageScene()
         {
-            float alfa = stage.effect.fix_alpha == 0 ? 1 : 0;
-            float alfa2 = alfa == 1 ? 0 : 1;
+            float startRange = stage.effect.fix_alpha == 0 ? 1 : 0;
+            float endRange = startRange == 1 ? 0 : 1;
             // The fade uses the same start and end rule as initFixImageScene and begins after
             // fix_delay.
-            _FixImage.material.DOFloat(alfa2, "_Range", stage.effect.fix_time).SetDelay(stage.effect.fix_delay);
+            _FixImage.material.DOFloat(endRange, "_Range", stage.effect.fix_time).SetDelay(stage.effect.fix_delay);
         }
 
         IEnumerator snapScreen()
@@ -1075,12 +1073,12 @@ namespace CoreSystem.AdvSystem
 
             if (stage.preEvent != null)
             {
-                int n = executeEvent(stage.preEvent, EventClassBase.EventType.Pre, -1);
+                int labelIndex = executeEvent(stage.preEvent, EventClassBase.EventType.Pre, -1);
                 // The pre-event's return value selects an entry of preEvent.label. -1 or an
                 // out-of-range value keeps the cut's own jumplabel.
-                if (n > -1 && n < stage.preEvent.label.Count)
+                if (labelIndex > -1 && labelIndex < stage.preEvent.label.Count)
                 {
-                    controlData.jumplabel = stage.preEvent.label[n];
+                    controlData.jumplabel = stage.preEvent.label[labelIndex];
                 }
             }
 
@@ -1464,17 +1462,17 @@ namespace CoreSystem.AdvSystem
                 }
                 // The functions run in order, and the last one returning a non-null value decides
                 // the result. Non-int results fail the cast.
-                var wk = ev.func.TrimEnd(';').Split(';');
-                foreach (var a in wk)
+                var functions = ev.func.TrimEnd(';').Split(';');
+                foreach (var function in functions)
                 {
-                    var res = _advEventUser.callFunction(a, new object[]
+                    var result = _advEventUser.callFunction(function, new object[]
                     {
                         cutdata,
                         stage,
                         sel,
                         tp
                     });
-                    ret = (res) != null ? (int) res : ret;
+                    ret = (result) != null ? (int) result : ret;
                 }
             }
             return ret;
@@ -1580,10 +1578,10 @@ namespace CoreSystem.AdvSystem
 
                 // TrimEnd keeps a trailing ';' from producing an empty function name. Each entry
                 // is called in order with the Load type and no stage.
-                var wk = cutdata.fileEvent.TrimEnd(';').Split(';');
-                foreach (var a in wk)
+                var functions = cutdata.fileEvent.TrimEnd(';').Split(';');
+                foreach (var function in functions)
                 {
-                    _advEventUser.callFunction(a, new object[]
+                    _advEventUser.callFunction(function, new object[]
                     {
                         cutdata,
                         null,
@@ -1656,10 +1654,10 @@ namespace CoreSystem.AdvSystem
                 else if (controlData.IsEnableCallStack && stage.controlCall == 2)
                 {
                     // return
-                    var wk = controlData.returnCall();
-                    controlData.jumpfile = wk.file;
-                    controlData.indexNum = wk.index;
-                    controlData.IsCall = wk.isCall;
+                    var caller = controlData.returnCall();
+                    controlData.jumpfile = caller.file;
+                    controlData.indexNum = caller.index;
+                    controlData.IsCall = caller.isCall;
                 }
                 // The marker is cleared on the loaded cut itself, so this cut will not push or pop
                 // again while this data stays loaded.
@@ -1720,11 +1718,11 @@ namespace CoreSystem.AdvSystem
                 // through a full restart. At top level the scenario ends.
                 if (controlData.IsCall)
                 {
-                    var wk2 = controlData.returnCall();
+                    var caller = controlData.returnCall();
                     controlData.jumpfile = string.Empty;
-                    controlData.filename = wk2.file;
-                    controlData.indexNum = wk2.index;
-                    controlData.IsCall = wk2.isCall;
+                    controlData.filename = caller.file;
+                    controlData.indexNum = caller.index;
+                    controlData.IsCall = caller.isCall;
                     mainLoopStatus = MainLoopStatus.start;
                 }
                 else
@@ -1752,27 +1750,27 @@ namespace CoreSystem.AdvSystem
         /// <summary>
         /// シナリオ上の指定名ラベルのインデックスを取得
         /// </summary>
-        public int seekLabelIndex(string l)
+        public int seekLabelIndex(string label)
         {
-            if (l.IndexOf("Begin") == 0)
+            if (label.IndexOf("Begin") == 0)
             {
                 return 0;
             }
 
-            var wl = cutdata.cuts.FindIndex(a => a.labelname == l);
-            if (wl == -1) wl = 0;
-            Debug.Log("seekLabelIndex(" + l + ")=" + wl);
-            return wl;
+            var index = cutdata.cuts.FindIndex(a => a.labelname == label);
+            if (index == -1) index = 0;
+            Debug.Log("seekLabelIndex(" + label + ")=" + index);
+            return index;
         }
 
         public ViewControlRoot onLoadResBytes(string fn)
         {
             if (!string.IsNullOrEmpty(fn))
             {
-                var fn2 = "scenario/" + fn;
+                var path = "scenario/" + fn;
 
-                var res = BinaryLoad.LoadFromBinaryResources<ViewControlRoot>(fn2);
-                Debug.Log("onLoadResBytes(" + res.cuts.Count + ")=" + fn2);
+                var res = BinaryLoad.LoadFromBinaryResources<ViewControlRoot>(path);
+                Debug.Log("onLoadResBytes(" + res.cuts.Count + ")=" + path);
                 return res;
             }
             else
@@ -1786,18 +1784,17 @@ namespace CoreSystem.AdvSystem
             if (!string.IsNullOrEmpty(fn))
             {
                 string path;
-                var fn2 = fn + ".bytes";
+                var fileName = fn + ".bytes";
 
                 string fpath;
 
-                var r = options.loadDataDir;
                 // Scenario files are read from StreamingAssets/<loadDataDir>/<name>.bytes as
                 // zipped binary.
-                fpath = r + "/" + fn2;
+                fpath = options.loadDataDir + "/" + fileName;
 
                 ViewControlRoot res = null;
 
-                Debug.Log("onLoadBytes.シナリオロード開始= " + fn2);
+                Debug.Log("onLoadBytes.シナリオロード開始= " + fileName);
                 path = Application.streamingAssetsPath + "/" + fpath;
                 res = BinaryLoad.LoadFromBinaryFileZip<ViewControlRoot>(path);
                 if (res != null)
