@@ -63,29 +63,28 @@ namespace CoreSystem.AdvSystem
 		private void logOut(string s){
 		}
 		/// <summary>
-		/// Results go into the new object o, not into cutdata, so the count logged here is
+		/// Results go into the new object root, not into cutdata, so the count logged here is
 		/// cutdata's and not the file's.
 		/// </summary>
 		public ViewControlRoot getDecodeExec(string inFile){//データ読み込み//
-			ViewControlRoot o = new ViewControlRoot();
-			o.fileName = System.IO.Path.GetFileNameWithoutExtension(inFile);
-			setDecodeParsTxt(inFile,o);
+			ViewControlRoot root = new ViewControlRoot();
+			root.fileName = System.IO.Path.GetFileNameWithoutExtension(inFile);
+			setDecodeParsTxt(inFile,root);
 			logOut("onSaveAsBytes(" + cutdata.cuts.Count + ")=" + inFile );
-			return o;
+			return root;
 		}
 		public void setDecodeParsTxt(string fn,ViewControlRoot outobj){//テキストを変換（パブリック）//
 			// The import pass returns the text as pieces that are joined in order into one XML
 			// string before parsing.
-			List<string> tlist = setPreDecodeTxt(fn);
-			string t = string.Empty;
-			foreach(string n in tlist){
-				t += n;
+			List<string> pieces = setPreDecodeTxt(fn);
+			string text = string.Empty;
+			foreach(string piece in pieces){
+				text += piece;
 			}
-			execParsing(outobj,t,fn);
+			execParsing(outobj,text,fn);
 		}
 		public List<string> setPreDecodeTxt(string fn){//__import読み込みテキストの構築//
 			List<string> outobj = new List<string>();
-			List<string> importfile = new List<string>();
 			// Reset on each call; it only matters if the import pass uses it.
 			m_importCount = 0;
 			XmlPreProcess proc = new XmlPreProcess();
@@ -161,7 +160,6 @@ namespace CoreSystem.AdvSystem
 			outobj.cuts.Clear();			// 一度内容を消す//
 			int count = 0;					// カットカウンタ//
 			int lastNew = -1;				// new以上のアドレス//
-			char[] option_t = new char[]{ ',' , ';' };//分割オプション//
 			bool name_enable = false;		// Nameを表示しない//
 			bool text_enable = false;		// Textを表示しない//
 			ViewControlDataLoad temp_stage = null;
@@ -179,9 +177,6 @@ namespace CoreSystem.AdvSystem
 			for (int i = 0; i < list.Count; i++){
 			cutIndex = i;
 			XmlNode node = list[i];
-			// Fraction of the way through the cut list, e.g. the 3rd of 4 cuts gives 0.75. It is
-			// computed but not stored here.
-			float cuttime = (float)(i+1) / (float)list.Count;
 			// Every Cut element must carry a "type" attribute; a missing one throws, the catch
 			// below swallows it and the whole parse returns null.
 			string cuttype = node.Attributes["type"].Value;
@@ -995,17 +990,17 @@ namespace CoreSystem.AdvSystem
 			return o;
 		}
 		/// <summary>
-		/// x is added to the parsed z only when the attribute is present; the value copied from d
+		/// zOffset is added to the parsed z only when the attribute is present; the value copied from d
 		/// is left unchanged.
 		/// </summary>
-		public Vector3Serializer valueSetterVecA(Vector3Serializer d,string tg,XmlNode n,float x){
+		public Vector3Serializer valueSetterVecA(Vector3Serializer d,string tg,XmlNode n,float zOffset){
 			Vector3Serializer o = new Vector3Serializer(d);
 			if(n.Attributes[tg]!=null){
 				if(!string.IsNullOrEmpty(n.Attributes[tg].Value)){
 					float[] t = getXparse(n.Attributes[tg].Value);
 					o.x = t[0];
 					o.y = t[1];
-					o.z = t[2] + x;
+					o.z = t[2] + zOffset;
 				}
 			}
 			return o;
@@ -1074,16 +1069,16 @@ namespace CoreSystem.AdvSystem
 			// file name.
 			d.enable = valueSetter(d.enable,"enable" ,nd);
 		}
-		public ViewImageData getAvgViewImageMoveData(ViewImageData m,XmlNode nd,float ex){//テキストから抽出して取得//
+		public ViewImageData getAvgViewImageMoveData(ViewImageData image,XmlNode nd,float zOffset){//テキストから抽出して取得//
 			ViewImageMoveData data = new ViewImageMoveData();
 			if(nd.Attributes["int"] != null){//文字列解析//
-				string r = nd.Attributes["int"].Value;
+				string easeName = nd.Attributes["int"].Value;
 				// An unknown easing name falls back to easeOutQuad; the match is case-sensitive.
-				try{data.moveMode = (int)(typeString)System.Enum.Parse(typeof(typeString), r, false);}catch{data.moveMode = (int)typeString.easeOutQuad;}
+				try{data.moveMode = (int)(typeString)System.Enum.Parse(typeof(typeString), easeName, false);}catch{data.moveMode = (int)typeString.easeOutQuad;}
 			}
-			data.transform.position = valueSetterVecA(data.transform.position,"pos",nd,ex);
+			data.transform.position = valueSetterVecA(data.transform.position,"pos",nd,zOffset);
 			data.transform.rotation = valueSetterVecA(data.transform.rotation,"rot",nd,0.0f);
-			// Here too the scale uses the move's own z, which defaults to the ex offset given in
+			// Here too the scale uses the move's own z, which defaults to the zOffset added to
 			// pos.
 			data.transform.scale = valueSetterVecScaleA(data.transform.scale,"scale",nd,data.transform.position.z);
 			data.color = valueSetterColorA(data.color,"color",nd);
@@ -1091,8 +1086,8 @@ namespace CoreSystem.AdvSystem
 			data.moveDelay = valueSetter(data.moveDelay,"delay" ,nd);
 			data.moveLoop = valueSetter(data.moveLoop,"loop" ,nd);
 			data.moveNext = valueSetter(data.moveNext,"next" ,nd);
-			m.moveData.Add(data);
-			return m;
+			image.moveData.Add(data);
+			return image;
 		}
 	public float[] getXparse(string s){
 		if(string.IsNullOrEmpty(s)){
@@ -1100,13 +1095,13 @@ namespace CoreSystem.AdvSystem
 			// strings.
 			return null;
 		}
-		string[] t = s.Split('x');
-		var tf = new float[t.Length];
-		for(int i = 0; i < t.Length ;i++){
+		string[] parts = s.Split('x');
+		var values = new float[parts.Length];
+		for(int i = 0; i < parts.Length ;i++){
 			// Each part must be a plain float; "1x" yields an empty part and throws.
-			tf[i] = float.Parse(t[i], CultureInfo.InvariantCulture);
+			values[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
 		}
-		return tf;
+		return values;
 	}
 	}
 }
