@@ -349,17 +349,17 @@ namespace CoreSystem.AdvSystem
             }
         }
 
-        public void ShowSceneJump(bool b, string s)
+        public void ShowSceneJump(bool show, string text)
         {
             // Text and active state are written only when they differ, to avoid rebuilding the UI
             // element on every call.
-            if (s != sceneSkipInfo.text)
+            if (text != sceneSkipInfo.text)
             {
-                sceneSkipInfo.text = s;
+                sceneSkipInfo.text = text;
             }
-            if (sceneSkipPanel.activeSelf != b)
+            if (sceneSkipPanel.activeSelf != show)
             {
-                sceneSkipPanel.SetActive(b);
+                sceneSkipPanel.SetActive(show);
             }
         }
 
@@ -584,18 +584,18 @@ namespace CoreSystem.AdvSystem
             SaveLoadControl modal = CoreModalControl.Instance.GetModal<SaveLoadControl>("SaveLoad");
             if (modal != null)
             {
-                var b = false;
+                var queued = false;
                 if (AdventureDataControl.stageStatus == AdvStageStatus.execViewSelector)
                 {
-                    b = modal.OnQuickLoadCall(_CanvasSelect.GetSelectedBack());
+                    queued = modal.OnQuickLoadCall(_CanvasSelect.GetSelectedBack());
                 }
                 else
                 {
-                    b = modal.OnQuickLoadCall(_PageButton);
+                    queued = modal.OnQuickLoadCall(_PageButton);
                 }
                 // When the quick load did not proceed, input is unlocked here because no scene
                 // reload will do it.
-                if(b == false)
+                if(queued == false)
                 {
                     OnUnlockInput();
                 }
@@ -629,16 +629,16 @@ namespace CoreSystem.AdvSystem
 
             advDataModel.OnAutoModeStop();
 
-            GameObject obj = _AdvCanvasLogHandler.gameObject;
-            if (obj != null)
+            GameObject logObject = _AdvCanvasLogHandler.gameObject;
+            if (logObject != null)
             {
                 if (AdventureDataControl.stageStatus == AdvStageStatus.execViewSelector)
                 {
-                    CoreModalControl.Instance.activeModal(obj.gameObject, _CanvasSelect.GetSelectedBack());
+                    CoreModalControl.Instance.activeModal(logObject, _CanvasSelect.GetSelectedBack());
                 }
                 else
                 {
-                    CoreModalControl.Instance.activeModal(obj.gameObject, _PageButton);
+                    CoreModalControl.Instance.activeModal(logObject, _PageButton);
                 }
             }
         }
