@@ -71,9 +71,9 @@ namespace CoreSystem.AdvSystem
             moveData = new List<ViewImageMoveData>();
             // Each move is copied into a new ViewImageMoveData, so the copy's move list is
             // independent of the source.
-            foreach (ViewImageMoveData id in d.moveData)
+            foreach (ViewImageMoveData move in d.moveData)
             {
-                moveData.Add(new ViewImageMoveData(id));
+                moveData.Add(new ViewImageMoveData(move));
             }
         }
         /// <summary>
