@@ -124,8 +124,8 @@ namespace CoreSystem.AdvSystem
         public void SetWindowImage(string fn)
         {
             // If the sprite fails to load, the current sprite is kept.
-            Sprite t = Resources.Load<Sprite>(fn);
-            if (t != null) { m_CanvasWindowImage.sprite = t; }
+            Sprite sprite = Resources.Load<Sprite>(fn);
+            if (sprite != null) { m_CanvasWindowImage.sprite = sprite; }
         }
         public void SetWindowAlpha(float al)
         {
@@ -142,15 +142,15 @@ namespace CoreSystem.AdvSystem
         public void SetAutoFaceImage(ViewTextData vt)
         {
             // A fresh ViewImageData is built, so its pivot is whatever that type uses by default.
-            ViewImageData m_face = new ViewImageData();
-            m_face.image = vt.faceimage;
-            m_face.addimage = vt.addimage;
-            m_face.transform = vt.facepos;
-            m_face.enable = true;
+            ViewImageData face = new ViewImageData();
+            face.image = vt.faceimage;
+            face.addimage = vt.addimage;
+            face.transform = vt.facepos;
+            face.enable = true;
             _FaceSprite.updateSpriteData(
-                m_face,
-                m_face.pivot.x,
-                m_face.pivot.y,
+                face,
+                face.pivot.x,
+                face.pivot.y,
                 true);
         }
     }
