@@ -37,9 +37,9 @@ namespace CoreSystem.AdvSystem{
 			// One cycle lasts time*speed seconds, so a larger speed slows it, e.g. 0.2*1 gives
 			// 0.05 s per frame.
 			_times %= time* speed;
-			// n is 0 to 3, so image needs at least four sprites.
-			var n = (int)(_times / (time * speed / 4));
-			parent.sprite = image[n];
+			// frame is 0 to 3, so image needs at least four sprites.
+			var frame = (int)(_times / (time * speed / 4));
+			parent.sprite = image[frame];
 			parent.color = imageColor;
 			
 			// The z of 500 places the overlay in front of the camera on top of the configured
