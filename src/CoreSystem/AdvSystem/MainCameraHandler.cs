@@ -85,13 +85,13 @@ namespace CoreSystem.AdvSystem
 			    effectSlide.speed = d.fixdis_speed;
 			    effectSlide.pos = d.fixdis_trans.position.ToVector3();
 			    effectSlide.rot = d.fixdis_trans.rotation.ToVector3();
-			    var v = d.fixdis_trans.scale.ToVector3();
+			    var scale = d.fixdis_trans.scale.ToVector3();
 			    // A zero scale means unset and would make the overlay vanish, so it falls back to
 			    // one.
-			    if(v.Equals(Vector3.zero)){
-				    v = Vector3.one;
+			    if(scale.Equals(Vector3.zero)){
+				    scale = Vector3.one;
 			    }
-			    effectSlide.scale = v;
+			    effectSlide.scale = scale;
 			    effectSlide.imageColor = d.fixdis_color.ToColor();
 		    }
 		    else
