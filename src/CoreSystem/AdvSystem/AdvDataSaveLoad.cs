@@ -47,8 +47,7 @@ namespace CoreSystem.AdvSystem
 			{
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
 				binaryFormatter.Binder = new SaveDataBinder();
-				object result = binaryFormatter.Deserialize(fileStream);
-				return result;
+				return binaryFormatter.Deserialize(fileStream);
 			}
 		}
 		public void SaveToBinaryFile(object obj, string path)
