@@ -78,42 +78,42 @@ namespace CoreSystem.AdvSystem
             if (backLog.Count > 0 && IsShow)
             {
                 // Offsets the panels by the remainder of the scroll within one row, so they seem
-                // to move smoothly; n2 is the number of whole rows scrolled. With unit 80 and
-                // scroll y 200, n is 160, mod is 0 and n2 is 2.
+                // to move smoothly; rowsScrolled is the number of whole rows scrolled. With unit 80 and
+                // scroll y 200, offset is 160, mod is 0 and rowsScrolled is 2.
                 float unit = m_logPanels[0].GetComponent<RectTransform>().sizeDelta.y;
-                float n = m_logBackPanel.anchoredPosition.y - unit / 2;
-                float mod = n % unit;
-                float n2 = Mathf.Abs(n / unit);
+                float offset = m_logBackPanel.anchoredPosition.y - unit / 2;
+                float mod = offset % unit;
+                float rowsScrolled = Mathf.Abs(offset / unit);
 
 
                 for (int i = 0; i < m_logPanels.Length; i++)
                 {
-                    RectTransform tral;
-                    tral = m_logPanels[i].GetComponent<RectTransform>();
+                    RectTransform panelRect;
+                    panelRect = m_logPanels[i].GetComponent<RectTransform>();
 
-                    tral.anchoredPosition = new Vector2(0, unit / 2 + mod + i * unit);
+                    panelRect.anchoredPosition = new Vector2(0, unit / 2 + mod + i * unit);
                 }
 
-                RectTransform tral2;
+                RectTransform spareRect;
 
                 // Panel 9 is the spare row; it is placed above or below the visible panels based
                 // on which way the first panel has moved. The code assumes there are at least ten
                 // panels.
-                tral2 = m_logPanels[9].GetComponent<RectTransform>();
+                spareRect = m_logPanels[9].GetComponent<RectTransform>();
                 float nowview = m_logPanels[0].GetComponent<RectTransform>().anchoredPosition.y;
                 float nowview2 = m_logPanels[8].GetComponent<RectTransform>().anchoredPosition.y;
                 if (nowview < 0)
                 {
-                    tral2.anchoredPosition = new Vector2(0, nowview2 + unit);
+                    spareRect.anchoredPosition = new Vector2(0, nowview2 + unit);
 
                 }
                 else if (nowview > 0)
                 {
-                    tral2.anchoredPosition = new Vector2(0, nowview - unit);
+                    spareRect.anchoredPosition = new Vector2(0, nowview - unit);
 
                 }
 
-                DrawLog((int)n2);
+                DrawLog((int)rowsScrolled);
             }
         }
 
