@@ -495,7 +495,7 @@ namespace CoreSystem.AdvSystem
 
                 if (!skip)
                 {
-                    if (stage.audio.voice.isEmpty())
+                    if (stage.audio.voice.hasFile())
                     {
                         SoundManager5.Instance.StopVoice();
                         //UI再生
@@ -780,7 +780,7 @@ namespace CoreSystem.AdvSystem
 
             for (int i = 0; i < stage.audio.sound.Count; i++)
             {
-                if (stage.audio.sound[i].isEmpty())
+                if (stage.audio.sound[i].hasFile())
                 {
                     if (s || stage.audio.systemsound.delay == 0f)
                     {
@@ -790,7 +790,7 @@ namespace CoreSystem.AdvSystem
                 }
             }
 
-            if (stage.audio.systemsound.isEmpty())
+            if (stage.audio.systemsound.hasFile())
             {
                 if (s || stage.audio.systemsound.delay == 0f)
                 {
@@ -799,7 +799,7 @@ namespace CoreSystem.AdvSystem
                 }
             }
 
-            if (stage.audio.atoms.isEmpty())
+            if (stage.audio.atoms.hasFile())
             {
                 SoundManager5.Instance.PlayAtoms(stage.audio.atoms.file);
             }
@@ -808,7 +808,7 @@ namespace CoreSystem.AdvSystem
                 SoundManager5.Instance.StopAtoms();
             }
 
-            if (stage.audio.voiceback.isEmpty() && options.backVoiceEnable)
+            if (stage.audio.voiceback.hasFile() && options.backVoiceEnable)
             {
                 SoundManager5.Instance.PlayVoiceBack(stage.audio.voiceback.file);
             }
@@ -1304,9 +1304,9 @@ namespace CoreSystem.AdvSystem
                                                skip ? 0f : 0.3f);
             }
 
-            // The BGM log uses the same isEmpty() test that gates playback in the other audio
+            // The BGM log uses the same hasFile() test that gates playback in the other audio
             // branches.
-            if (stage.audio.bgm.isEmpty())
+            if (stage.audio.bgm.hasFile())
             {
                 systemData.SetBgmLog(stage.audio.bgm.file);
             }

@@ -38,7 +38,7 @@ namespace CoreSystem.AdvSystem
 			/// <summary>
 			/// Returns true when file is set.
 			/// </summary>
-			public bool isEmpty()
+			public bool hasFile()
 			{
 				return !string.IsNullOrEmpty(file);
 			}
