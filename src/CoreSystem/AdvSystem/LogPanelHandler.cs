@@ -61,10 +61,10 @@ namespace CoreSystem.AdvSystem
 	    /// <summary>
 	    /// True gives a faint 10% white highlight, false a fully transparent one.
 	    /// </summary>
-	    public void SetColor(bool cl)
+	    public void SetColor(bool highlight)
 	    {
 		    ColorBlock c = m_panelButton.colors;
-		    if (cl)
+		    if (highlight)
 		    {
 			    c.normalColor = new Color(1f, 1f, 1f, .1f);
 		    }
