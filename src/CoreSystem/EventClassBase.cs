@@ -62,8 +62,7 @@ namespace CoreSystem
             // name.
             int result = -1;
             if (string.IsNullOrEmpty(name) || name == "-") return result;
-            var type = GetType();
-            var method = type.GetMethod(name);
+            var method = GetType().GetMethod(name);
             if (method != null)
             {
                 // The target method must return int, otherwise the cast throws; option must match
@@ -84,9 +83,9 @@ namespace CoreSystem
                 // looked up by reflection.
                 if (name == "Set")
                 {
-                    var v = (string)args.Parameters[0].Evaluate();
-                    var n = args.Parameters[1].Evaluate();
-                    this.ParameterGetter(v, n);
+                    var parameterName = (string)args.Parameters[0].Evaluate();
+                    var value = args.Parameters[1].Evaluate();
+                    this.ParameterGetter(parameterName, value);
                 }
                 else
                 {
@@ -100,7 +99,7 @@ namespace CoreSystem
                     var method = GetType().GetMethod(name, list.ConvertAll(a => a.GetType()).ToArray());
                     if (method != null)
                     {
-                        args.Result = (object)method.Invoke(this, list.ToArray());
+                        args.Result = method.Invoke(this, list.ToArray());
                     }
 
 
@@ -119,7 +118,7 @@ namespace CoreSystem
         }
 
 
-        public static List<System.Type> GetClassData(System.Type at)
+        public static List<System.Type> GetClassData(System.Type attributeType)
         {
             var list = new List<System.Type>();
             foreach (var asm in System.AppDomain.CurrentDomain.GetAssemblies())
@@ -129,7 +128,7 @@ namespace CoreSystem
 
                     // Attributes are checked with inherit=true. GetTypes can throw on assemblies
                     // that fail to load.
-                    if (t.GetCustomAttributes(at, true).Length == 0) continue;
+                    if (t.GetCustomAttributes(attributeType, true).Length == 0) continue;
                     list.Add(t);
                 }
             }
