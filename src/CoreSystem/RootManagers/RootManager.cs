@@ -167,7 +167,7 @@ public class RootManager
 						}
 						//--------------------------------------------------------------
 						else if (nd.nodeModeType == 1) {		//ルートノード
-							object res = _sceneEvent.callFunction("Setinitialize()", new object[] { _rmsav, nd, EventClassBase.EventType.Scene, -1});
+							_sceneEvent.callFunction("Setinitialize()", new object[] { _rmsav, nd, EventClassBase.EventType.Scene, -1});
 							if (!string.IsNullOrEmpty(nd.sceneOption)) {
 								// sceneOption holds a node id as text. int.Parse throws if the
 								// text is not a number.
@@ -222,11 +222,11 @@ public class RootManager
 							// With an empty stack the position is left unchanged and the node is
 							// simply exited with mode 2.
 							if (_rmsav.stackList.Count > 0) {
-								int p = _rmsav.stackList.Count - 1;
+								int last = _rmsav.stackList.Count - 1;
 								Debug.Log("RootManager.SubRetrun " + _rmsav.currentNode.file + "(" + _rmsav.currentNode.guid
-									+ ") --> " + _rmsav.stackList[p].file + "(" + _rmsav.stackList[p].guid + ")");
-								_rmsav.currentNode.Set(_rmsav.stackList[p]);
-								_rmsav.stackList.RemoveAt(p);
+									+ ") --> " + _rmsav.stackList[last].file + "(" + _rmsav.stackList[last].guid + ")");
+								_rmsav.currentNode.Set(_rmsav.stackList[last]);
+								_rmsav.stackList.RemoveAt(last);
 							}
 							// On a return, mode 2 sees the type 7 caller again and leaves it
 							// through its first out link, so the same sub-flow is not entered
@@ -241,8 +241,8 @@ public class RootManager
 								// Event result 1 skips the scene load. Result 2 leaves the node
 								// without its post events. Result 3 restarts processing.
 								switch (eventCallsNcalc(nd.nodePreEvent, nd, EventClassBase.EventType.Pre)) {
-									case 1: eventSkip = true; break;
-									case 2: onEndNode(nd, false); StartProcess(); return;
+									case EventClassBase.SKIP: eventSkip = true; break;
+									case EventClassBase.END: onEndNode(nd, false); StartProcess(); return;
 									case 3: StartProcess(); return;
 								}
 							}
@@ -358,11 +358,11 @@ public class RootManager
 	int eventCalls(RootManagerDataNode nd,EventClassBase.EventType tp)
 	{
 		int Result = -1;
-		foreach (var n in nd.options)
+		foreach (var option in nd.options)
 		{
-			if (n.IndexOf('@') == -1) continue;
-			string[] e = n.Split('@');
-			object res = _nodeEvent.callFunction(e[0],new object[]{_rmsav,nd,tp,Result});
+			if (option.IndexOf('@') == -1) continue;
+			string[] parts = option.Split('@');
+			object res = _nodeEvent.callFunction(parts[0],new object[]{_rmsav,nd,tp,Result});
 			Result = res != null ? (int)res : Result;
 		}
 		return Result;
@@ -373,11 +373,11 @@ public class RootManager
 		if (string.IsNullOrEmpty(ev)) return Result;
 		// Splits ';'-separated calls, ignoring a trailing ';'. Entries containing '#' are skipped.
 		// A non-null return must be a boxed int, or the cast throws.
-		string[] a = ev.TrimEnd(';').Split(';');
-		foreach(string e in a)
+		string[] calls = ev.TrimEnd(';').Split(';');
+		foreach(string call in calls)
 		{
-			if (e.IndexOf('#') != -1) continue;
-			object res = _nodeEvent.callFunction(e,new object[]{_rmsav,nd,tp,Result});
+			if (call.IndexOf('#') != -1) continue;
+			object res = _nodeEvent.callFunction(call,new object[]{_rmsav,nd,tp,Result});
 			Result = res != null ? (int)res : Result;
 		}
 		return Result;
@@ -404,14 +404,14 @@ public class RootManager
 		//初期化されていない場合初期化する。
 		_rmsav.addInit();	//Isnodeを増やす。
 		//どちらの場合でも追加する---
-		RootManagerSaveSet.isNodeData a = _rmsav.isNodes.Find(s=>s.file == _rmsav.currentNode.file && s.guid == _rmsav.currentNode.guid);
-		if (a != null) return;
+		RootManagerSaveSet.isNodeData visited = _rmsav.isNodes.Find(s=>s.file == _rmsav.currentNode.file && s.guid == _rmsav.currentNode.guid);
+		if (visited != null) return;
 		_rmsav.isNodes.Add(new RootManagerSaveSet.isNodeData(_rmsav.currentNode));
 	}
 	//--------------------
 	//ID/NAMEを使ってゲッター
-	public static string GetIdToGuid(int s) { return Instance.nodedatas.FindGuid(s); }
-	public static string GetNameToGuid(string s) { return Instance.nodedatas.FindGuid(s); }
+	public static string GetIdToGuid(int id) { return Instance.nodedatas.FindGuid(id); }
+	public static string GetNameToGuid(string name) { return Instance.nodedatas.FindGuid(name); }
 	//--------------------
 	//現在のノードデータ取得
 	public RootManagerDataNode GetCurrentNode() { return _nodedatas.FindNodesGuid(_rmsav.currentNode.guid); }
