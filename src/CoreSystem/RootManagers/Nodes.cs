@@ -735,14 +735,14 @@ namespace CoreSystem.RootManagers
         /// <returns></returns>
         public Node nodeCreate(float x, float y, string nm, string guid, NodeEditSystemData s)
         {
-            var d0 = new RootManagerDataNode(idcounter, guid);
-            d0.Name = nm;
-            var a = new Node(x, y, d0, this);
-            AddNodes(a);
+            var nodeData = new RootManagerDataNode(idcounter, guid);
+            nodeData.Name = nm;
+            var node = new Node(x, y, nodeData, this);
+            AddNodes(node);
             // Ids count up from 0 and are never reused, even after deletes.
             idcounter++;
             Debug.Log(string.Format("nodeCreate= {0}x{1}({2})={3}", x, y, nm, idcounter));
-            return a;
+            return node;
         }
         /// <summary>
         /// ノードをコピー
@@ -751,29 +751,29 @@ namespace CoreSystem.RootManagers
         /// <returns></returns>
         public Node nodeCopy(Node nd)
         {
-            var a = new Node(nd);
+            var copy = new Node(nd);
             // The copy takes a new id and guid, so it joins the index as a separate node.
-            a.data.id = idcounter;
-            a.data.guid = System.Guid.NewGuid().ToString();
-            AddNodes(a);
+            copy.data.id = idcounter;
+            copy.data.guid = System.Guid.NewGuid().ToString();
+            AddNodes(copy);
             idcounter++;
             Debug.Log(string.Format("nodeCopy= {0}", idcounter));
-            return a;
+            return copy;
         }
         /// <summary>
         /// ノードをリセットする
         /// </summary>
         /// <param name="i">ID</param>
-        /// <param name="d">guid</param>
+        /// <param name="guid">guid</param>
         /// <param name="nm">名前</param>
-        public Node nodeReset(int i, string d, string nm)
+        public Node nodeReset(int i, string guid, string nm)
         {
             // Replaces the node's data with fresh data, dropping its outputs; an unknown guid
             // returns null.
-            if (_nodeDB.ContainsKey(d))
+            if (_nodeDB.ContainsKey(guid))
             {
-                var cur = _nodeDB[d];
-                cur.data = new RootManagerDataNode(i, d);
+                var cur = _nodeDB[guid];
+                cur.data = new RootManagerDataNode(i, guid);
                 cur.data.Name = nm;
                 return cur;
             }
@@ -786,16 +786,16 @@ namespace CoreSystem.RootManagers
         public void nodeDelete(Node nd)
         {
             // Every link to the node is cleared before it is removed, so no output keeps its guid.
-            var nm = nd.data.guid;
-            if (_nodeDB.ContainsKey(nm))
+            var guid = nd.data.guid;
+            if (_nodeDB.ContainsKey(guid))
             {
-                foreach (var s in nodes)
+                foreach (var node in nodes)
                 {
-                    s.delTargets(nd);
+                    node.delTargets(nd);
                 }
                 RemoveNodes(nd);
             }
-            Debug.Log("Delete= " + nm);
+            Debug.Log("Delete= " + guid);
         }
         /// <summary>
         /// ノードをクリアする
