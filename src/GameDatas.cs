@@ -213,7 +213,7 @@ public class GameDatas
     /// </summary>
     public List<Dictionary<string,string>> LoadAppendFile()
     {
-        List<Dictionary<string, string>> tret = new List<Dictionary<string, string>>();
+        List<Dictionary<string, string>> appends = new List<Dictionary<string, string>>();
 
         DirectoryInfo dir = new DirectoryInfo(UnityEngine.Application.streamingAssetsPath);
         FileInfo[] txts = dir.GetFiles("*.txt", SearchOption.AllDirectories);
@@ -222,25 +222,25 @@ public class GameDatas
             if (txts[i].Name.IndexOf("append") != -1)
             {
                 // 解析できる
-                string[] tarray = System.IO.File.ReadAllLines(txts[i].FullName);
-                Dictionary<string, string> tmplist = new Dictionary<string, string>();
-                foreach(var t in tarray)
+                string[] lines = System.IO.File.ReadAllLines(txts[i].FullName);
+                Dictionary<string, string> entries = new Dictionary<string, string>();
+                foreach(var line in lines)
                 {
-                    if (!string.IsNullOrEmpty(t))
+                    if (!string.IsNullOrEmpty(line))
                     {
                         // Only the first two colon-separated fields are kept. A non-empty line
                         // with no colon throws, and a repeated key in one file throws on Add.
-                        string[] tary = t.Split(':');
-                        tmplist.Add(tary[0], tary[1]);
+                        string[] fields = line.Split(':');
+                        entries.Add(fields[0], fields[1]);
                     }
                 }
 
-                tret.Add(tmplist);
-                Debug.Log($"LoadAppendFile({tret.Count})= {txts[i].Name}");
+                appends.Add(entries);
+                Debug.Log($"LoadAppendFile({appends.Count})= {txts[i].Name}");
             }
         }
 
-        return tret;
+        return appends;
     }
 
     /// <summary>
@@ -249,16 +249,16 @@ public class GameDatas
     /// </summary>
     public string[] GetAppendToken(string token)
     {
-        List<string> templist = new List<string>();
-        foreach(var t in appendDatas)
+        List<string> values = new List<string>();
+        foreach(var append in appendDatas)
         {
-            if (t.ContainsKey(token))
+            if (append.ContainsKey(token))
             {
-                templist.Add(t[token]);
+                values.Add(append[token]);
             }
         }
 
-        return templist.ToArray();
+        return values.ToArray();
     }
 
     public bool isPatch()
@@ -600,8 +600,7 @@ public class GameDatas
     /// </summary>
     public void saveUserDatasCall(int n, string file)
     {
-        var imgsp = AssetLoad.Resource<Texture2D>(file);
-        saveUserDatas(n, imgsp);
+        saveUserDatas(n, AssetLoad.Resource<Texture2D>(file));
         saveloadUserCheckAdd(n);
         SaveSystemDatas();
     }
@@ -792,23 +791,23 @@ public class GameDatas
         // Scans slots 0 to 149 into savedataList. Saves from another product name are skipped
         // outside debug builds, and unreadable ones only log a warning.
         GameDataValue tflg = new GameDataValue();
-        Dictionary<string, string> ckf = new Dictionary<string, string>();
+        Dictionary<string, string> savePaths = new Dictionary<string, string>();
         DirectoryInfo dir = new DirectoryInfo(dirName);
         FileInfo[] files = dir.GetFiles("*.dat", SearchOption.AllDirectories);
         foreach (FileInfo f in files)
         {
             // Names from subfolders can collide, and a duplicate file name throws here.
-            ckf.Add(f.Name, f.FullName);
+            savePaths.Add(f.Name, f.FullName);
         }
-        UnityEngine.Debug.Log("save.db.count= " + ckf.Count);
+        UnityEngine.Debug.Log("save.db.count= " + savePaths.Count);
         for ( int i = 0; i < 150; i++ )
         {
-            string fstr = string.Format("userdata{0}.dat", i);
-            if (ckf.ContainsKey(fstr))
+            string saveFile = string.Format("userdata{0}.dat", i);
+            if (savePaths.ContainsKey(saveFile))
             {
                 try
                 {
-                    tflg.LoadData(ckf[fstr]);
+                    tflg.LoadData(savePaths[saveFile]);
                     if (CheckSaveUnique(tflg) || UnityEngine.Debug.isDebugBuild)
                     {
                         _savedataList[i] = new SaveLoadAttach(tflg.datas.GetAttache(), tflg.datas.image);
@@ -816,7 +815,7 @@ public class GameDatas
                 }
                 catch (Exception)
                 {
-                    UnityEngine.Debug.LogWarning("セーブデータの破損または差異= " + fstr);
+                    UnityEngine.Debug.LogWarning("セーブデータの破損または差異= " + saveFile);
                 }
             }
         }
@@ -920,11 +919,11 @@ public class GameDatas
     {                    
         // Starts a fresh play state but keeps the route-manager save so the current position
         // survives.
-        CoreSystem.RootManagers.RootManagerSaveSet tmp = flg.datas.rootManagerSaveSet;
+        CoreSystem.RootManagers.RootManagerSaveSet rootManagerSaveSet = flg.datas.rootManagerSaveSet;
         flg = new GameDataValue();
         // This goes through datas.datas because flg.datas is the values holder and its inner data
         // carries the fields.
-        flg.datas.datas.rootManagerSaveSet = tmp;
+        flg.datas.datas.rootManagerSaveSet = rootManagerSaveSet;
         SetUserDatasExec();
         _userData.Start();               
     }
@@ -1090,19 +1089,19 @@ public class DataFlagSet
 
     public Dictionary<string, object> ToDictionary()
     {
-        Dictionary<string, object> tmpd = new Dictionary<string, object>();
+        Dictionary<string, object> values = new Dictionary<string, object>();
         foreach (KeyValuePair<string, string> kp in data)
         {
-            tmpd.Add(kp.Key, ToObjectValues( kp.Value ) );
+            values.Add(kp.Key, ToObjectValues( kp.Value ) );
         }
-        return tmpd;
+        return values;
     }
 
-    public void ToObjectCopy( Dictionary<string,object> obj )
+    public void ToObjectCopy( Dictionary<string,object> target )
     {
         foreach (KeyValuePair<string, string> kp in data)
         {
-            obj.Add(kp.Key, ToObjectValues(kp.Value));
+            target.Add(kp.Key, ToObjectValues(kp.Value));
         }
     }
 
@@ -1113,23 +1112,23 @@ public class DataFlagSet
 
     private object ToObjectValues( string str )
     {
-        string[] tmp = str.Split( token, 2 );
-        switch (tmp[0])
+        string[] typeAndValue = str.Split( token, 2 );
+        switch (typeAndValue[0])
         {
             case "System.Boolean":
-                return bool.Parse(tmp[1]);
+                return bool.Parse(typeAndValue[1]);
             case "System.Int32":
-                return int.Parse( tmp[1] );
+                return int.Parse( typeAndValue[1] );
             case "System.Single":
                 // Parsing uses the current culture, so a decimal written on one locale may fail on
                 // another.
-                return float.Parse( tmp[1] );
+                return float.Parse( typeAndValue[1] );
             case "System.Double":
-                return double.Parse( tmp[1] );
+                return double.Parse( typeAndValue[1] );
 
         }
         // Types other than bool, int, float and double come back as strings.
-        return tmp[1];
+        return typeAndValue[1];
     }
 }
 
@@ -1350,7 +1349,6 @@ public class GameDatasValuesSystem : ICloneable
 	public object Clone()
 	{
 		// This is a shallow copy, so the clone shares the same systemData instance.
-		GameDatasValuesSystem tmp = (GameDatasValuesSystem)this.MemberwiseClone();
-		return tmp;
+		return this.MemberwiseClone();
 	}
 }
