@@ -75,8 +75,7 @@ public class OptionDataSet : IGameDatasDataBase
 	public void SetSystemInfo(){
 		Resolution r = Screen.currentResolution;
 		// Records the version, OS, GPU and screen mode for the debug log.
-		string s = string.Format( "Version {0} {1} {2} {3}/{4}MB {5}x{6}@{7}Hz",GameDatas.Instance.systemVersion,UnityEngine.SystemInfo.operatingSystem,UnityEngine.SystemInfo.graphicsDeviceType,UnityEngine.SystemInfo.graphicsDeviceName,UnityEngine.SystemInfo.graphicsMemorySize,r.width,r.height,r.refreshRate );
-		systemInfo2 = s;
+		systemInfo2 = string.Format( "Version {0} {1} {2} {3}/{4}MB {5}x{6}@{7}Hz",GameDatas.Instance.systemVersion,UnityEngine.SystemInfo.operatingSystem,UnityEngine.SystemInfo.graphicsDeviceType,UnityEngine.SystemInfo.graphicsDeviceName,UnityEngine.SystemInfo.graphicsMemorySize,r.width,r.height,r.refreshRate );
 		// systemInfo keeps the first value recorded, while systemInfo2 is refreshed on every call.
 		if(string.IsNullOrEmpty(systemInfo))	systemInfo = systemInfo2;
 	}
