@@ -35,7 +35,7 @@ public class UserDataSet : UserDataSetBase{
 	private void OnCreateData(){
 	}
 	/// <summary>
-	/// ロード後に行う処理を記入 phase500追加
+	/// ロード後に行う処理を記入
 	/// 料理のイメージでは完成品
 	/// </summary>
 	public override void OnRestor(){
