@@ -140,9 +140,9 @@ namespace CoreSystem.RootManagers {
 		public string GetNodeGuid( string name ){
 			// Returns the guid of the first exit with this name, or an empty string when no exit
 			// matches.
-			int fn = outNode.FindIndex( a => a.name == name );
-			if ( fn != -1 ){
-				return outNode[fn].guid;
+			int index = outNode.FindIndex( a => a.name == name );
+			if ( index != -1 ){
+				return outNode[index].guid;
 			}
 			return String.Empty;
 		}
@@ -153,17 +153,17 @@ namespace CoreSystem.RootManagers {
 		/// </summary>
 		public string GetNodeGuid( string name, string def ){
 			string rt = String.Empty;
-			int fn = outNode.FindIndex( a => a.name == name );
-			if ( fn != -1 ){
-				rt = outNode[fn].guid;
+			int index = outNode.FindIndex( a => a.name == name );
+			if ( index != -1 ){
+				rt = outNode[index].guid;
 			} else {
-				fn = outNode.FindIndex( a => a.name == def );
-				if ( fn != -1 ){
-					rt = outNode[fn].guid;
+				index = outNode.FindIndex( a => a.name == def );
+				if ( index != -1 ){
+					rt = outNode[index].guid;
 				} else {
-					fn = outNode.FindIndex( a => a.name == "next" );
-					if ( fn != -1 ){
-						rt = outNode[fn].guid;
+					index = outNode.FindIndex( a => a.name == "next" );
+					if ( index != -1 ){
+						rt = outNode[index].guid;
 					}
 				}
 			}
