@@ -358,13 +358,10 @@ public class BinaryLoad
     //-----------------------------------------------------------//
     public static T LoadFromAssetBundleToType<T>(string fn) where T : class
     {
-        T type = null;
-
         string fileName = Path.GetFileName(fn);
         string assetPath = dataRoot + "/" + Path.GetDirectoryName(fn).ToLower() + ".unity3d";
         string filePath = dataRootAsA + "/" + Path.GetDirectoryName(fn) + "/" + fileName;
-        type = LoadFromAssetBundleExecute<T>(assetPath, filePath);
-        return type;
+        return LoadFromAssetBundleExecute<T>(assetPath, filePath);
     }
 
     //-----------------------------------------------------------//
@@ -473,8 +470,8 @@ public class BinaryLoad
     public static Sprite LoadSpriteMultiple(string fp, string fn)
     {
         string fileName = Path.ChangeExtension(fp, null);
-        string vname = Path.ChangeExtension(fn, null);
-        DebugLog("Load(" + fileName + ")=" + vname);
+        string spriteName = Path.ChangeExtension(fn, null);
+        DebugLog("Load(" + fileName + ")=" + spriteName);
 
         if (spritesChName != fileName)
         {
@@ -485,7 +482,7 @@ public class BinaryLoad
         // Returns null when no sprite has that name. A missing sheet gives an empty array, not
         // null.
         return Array.Find(spritesCh, delegate (Sprite sprite) {
-            return sprite.name.Equals(vname);
+            return sprite.name.Equals(spriteName);
         });
     }
     public static Sprite LoadSpriteMultiple(string fn)
@@ -494,14 +491,14 @@ public class BinaryLoad
 
         // Sheet name is everything before the last "_digits". For example, "ui/btn_3" loads sheet
         // "ui/btn" and looks up sprite "btn_3", as sprite names have no folders.
-        Regex r = new Regex(@"(?<f>.+)_[0-9]+");
+        Regex regex = new Regex(@"(?<f>.+)_[0-9]+");
 
-        var m = r.Match(fileName);
-        string f = m.Groups["f"].ToString();
-        if (string.IsNullOrEmpty(f) == false) {
-            Sprite[] spritesCh = Resources.LoadAll<Sprite>(f);
+        var match = regex.Match(fileName);
+        string sheetName = match.Groups["f"].ToString();
+        if (string.IsNullOrEmpty(sheetName) == false) {
+            Sprite[] sprites = Resources.LoadAll<Sprite>(sheetName);
 
-            return Array.Find(spritesCh, delegate(Sprite sprite){
+            return Array.Find(sprites, delegate(Sprite sprite){
                 return sprite.name.Equals(Path.GetFileName(fileName));
             });
         }
@@ -517,8 +514,6 @@ public class BinaryLoad
     public static Texture2D LoadTexture(string path, LoadType md)
     {
         System.Byte[] p = null;
-
-        p = null;
 
         // Looks first for a "<path>.bytes" entry in a bundle, then for a loose .jpg or .png under
         // GameResource. If neither .jpg nor .png exists, the .png read returns null.
@@ -750,10 +745,7 @@ public class BinaryLoad
     //-----------------------------------------------------------//
     public static T LoadResources<T>(string fn) where T : UnityEngine.Object
     {
-        T type = null;
-        type = Resources.Load<T>(fn);
-
-        return type;
+        return Resources.Load<T>(fn);
     }
 
     //-----------------------------------------------------------//
@@ -794,13 +786,13 @@ public class BinaryLoad
         string filePath = dataRootAsA +  "/" + Path.GetDirectoryName(fn) + "/" + fileName;
 
         T type = null;
-        TextAsset t = LoadFromAssetBundleExecute<TextAsset>(assetPath, filePath);
-        if (t != null){
+        TextAsset asset = LoadFromAssetBundleExecute<TextAsset>(assetPath, filePath);
+        if (asset != null){
 
             // Works on a copy of the bundle's TextAsset; the bytes are the same.
-            TextAsset m = UnityEngine.Object.Instantiate(t)as TextAsset;
+            TextAsset copy = UnityEngine.Object.Instantiate(asset);
 
-            MemoryStream ms = new MemoryStream(m.bytes);
+            MemoryStream ms = new MemoryStream(copy.bytes);
             // The bundle entry must hold DataContract XML text, not MessagePack.
             System.Runtime.Serialization.DataContractSerializer serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
             type = serializer.ReadObject(ms)as T;
@@ -906,15 +898,13 @@ public class BinaryLoad
         // element type name. For example, Item gives data/Item.bytes.
         string path = Application.streamingAssetsPath + "/data/" + s + ".bytes";
 
-        var m = LoadFromBinaryFileZip<List<T>>(path);
-        return m;
+        return LoadFromBinaryFileZip<List<T>>(path);
     }
 
     public static List<T> ReadDataSet<T>()
     {
         string s = typeof(T).Name;
-        var m = ReadDataSet<T>(s);
-        return m;
+        return ReadDataSet<T>(s);
     }
 
     public static T LoadDataSet<T>() where T : class
@@ -929,49 +919,48 @@ public class BinaryLoad
 
         Debug.Log("LoadFromDataSet= " + path);
 
-        var m = LoadFromBinaryFileZip<T>(path);
-        return m;
+        return LoadFromBinaryFileZip<T>(path);
     }
 
     public static void SaveToMagPack<T>(T obj, string path) where T : class
     {
-        var patrn = MessagePackSerializer.Get<T>();
+        var serializer = MessagePackSerializer.Get<T>();
         // FileMode.Create truncates an existing file, so a failure while packing leaves it partly
         // written.
         using (var fs = new System.IO.FileStream(path, FileMode.Create, FileAccess.Write))
         {
-            patrn.Pack(fs, obj);
+            serializer.Pack(fs, obj);
         }
     }
     public static T LoadToMagPack<T>(string path) where T : class
     {
         T obj = null;
-        var patrn = MessagePackSerializer.Get<T>();
+        var serializer = MessagePackSerializer.Get<T>();
         using (var fs = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read))
         {
-            obj = patrn.Unpack(fs);
+            obj = serializer.Unpack(fs);
         }
         return obj;
     }
 
     public static void SaveToMagPackZip<T>(T obj, string path) where T : class
     {
-        var patrn = MessagePackSerializer.Get<T>();
+        var serializer = MessagePackSerializer.Get<T>();
         using (var fs = new System.IO.FileStream(path, FileMode.Create, FileAccess.Write))
         using (var gzipStream = new GZipStream(fs, CompressionMode.Compress))
         {
-            patrn.Pack(gzipStream, obj);
+            serializer.Pack(gzipStream, obj);
         }
     }
 
     public static T LoadToMagPackZip<T>(string path) where T : class
     {
         T obj = null;
-        var patrn = MessagePackSerializer.Get<T>();
+        var serializer = MessagePackSerializer.Get<T>();
         using (var fs = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read))
         using (var gzipStream = new GZipStream(fs, CompressionMode.Decompress))
         {
-            obj = patrn.Unpack(gzipStream);
+            obj = serializer.Unpack(gzipStream);
         }
         return obj;
     }
@@ -987,8 +976,8 @@ public class BinaryLoad
 
         using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
         {
-            var patrn = MessagePackSerializer.Get<T>();
-            patrn.Pack(ms, obj);
+            var serializer = MessagePackSerializer.Get<T>();
+            serializer.Pack(ms, obj);
             data = ms.ToArray();
         }
         return data;
@@ -1004,8 +993,8 @@ public class BinaryLoad
         T obj = null;
         using (System.IO.MemoryStream ms = new System.IO.MemoryStream(byt))
         {
-            var patrn = MessagePackSerializer.Get<T>();
-            obj = patrn.Unpack(ms);
+            var serializer = MessagePackSerializer.Get<T>();
+            obj = serializer.Unpack(ms);
         }
         return obj;
     }
