@@ -173,9 +173,9 @@ public class AssetLoad
 
 			if( File.Exists(path.assetPath) )
 			{
-				AssetBundle a = AssetBundle.LoadFromFile(path.assetPath);
-				obj = a.LoadAsset<T>(path.filePath);
-				a.Unload(false);
+				AssetBundle bundle = AssetBundle.LoadFromFile(path.assetPath);
+				obj = bundle.LoadAsset<T>(path.filePath);
+				bundle.Unload(false);
 				if( obj == null )
 				{
 					Debug.LogWarning( path.filePath + "がありません" );
@@ -199,9 +199,9 @@ public class AssetLoad
 
 			if( File.Exists(path.assetPath) )
 			{
-				AssetBundle a = AssetBundle.LoadFromFile(path.assetPath);
-				obj = a.LoadAsset<T>(path.filePath);
-				a.Unload(false);
+				AssetBundle bundle = AssetBundle.LoadFromFile(path.assetPath);
+				obj = bundle.LoadAsset<T>(path.filePath);
+				bundle.Unload(false);
 				if( obj == null )
 				{
 					Debug.LogWarning( path.filePath + "がありません" );
@@ -322,9 +322,9 @@ public class AssetLoad
 			// メモリにない時は直接メモリに乗せる(これは、むしろ存在しないファイルだった時に、これを呼び出すとエラーを起す為)
 			else if( File.Exists(path.assetPath) )
 			{
-				AssetBundle a = AssetBundle.LoadFromFile(path.assetPath);
-				obj = a.LoadAsset<T>(path.filePath);
-				a.Unload(false);
+				AssetBundle bundle = AssetBundle.LoadFromFile(path.assetPath);
+				obj = bundle.LoadAsset<T>(path.filePath);
+				bundle.Unload(false);
 			}
 		}
 		//　最後にログを出してエラー処理をする
@@ -353,9 +353,9 @@ public class AssetLoad
 			// Mountはされていないけれど、Do2のリストにはのっていることがわかっている時は、一時的に乗せる
 			else if( path.assetName != string.Empty && FindAssetBundleFiles(path.assetName) )
 			{
-				AssetBundle a = AssetBundle.LoadFromFile(path.assetPath);
-				obj = a.LoadAsset<T>(path.filePath);
-				a.Unload(false);
+				AssetBundle bundle = AssetBundle.LoadFromFile(path.assetPath);
+				obj = bundle.LoadAsset<T>(path.filePath);
+				bundle.Unload(false);
 			}
 			else	// リソース同梱バージョンはここに来る
 			{
@@ -381,14 +381,14 @@ public class AssetLoad
 			var path = AssetBundleNames(file);
 			if( File.Exists(path.assetPath) )
 			{
-				AssetBundle a = AssetBundle.LoadFromFile(path.assetPath);
-				if( a != null )
+				AssetBundle bundle = AssetBundle.LoadFromFile(path.assetPath);
+				if( bundle != null )
 				{
 					// The scene is loaded by name only, taken as the file name without its
 					// extension. The scene loads next frame, so the bundle stays mounted until
 					// UnmountAssetBundle(s) releases it.
 					UnityEngine.SceneManagement.SceneManager.LoadScene(Path.GetFileNameWithoutExtension( path.filePath ));
-					assetBundleDB[path.assetName] = a;
+					assetBundleDB[path.assetName] = bundle;
 					obj = null;
 				}
 			}
@@ -582,13 +582,13 @@ public class AssetLoad
 
 			if( File.Exists(path.assetPath) )
 			{
-				AssetBundle a = AssetBundle.LoadFromFile(path.assetPath);
-				Sprite[] sprites = a.LoadAssetWithSubAssets<Sprite>(assetname);
+				AssetBundle bundle = AssetBundle.LoadFromFile(path.assetPath);
+				Sprite[] sprites = bundle.LoadAssetWithSubAssets<Sprite>(assetname);
 
 				spr = Array.Find(sprites, delegate (Sprite sprite) {
 					return sprite.name.Equals(filename);
 				});
-				a.Unload(false);
+				bundle.Unload(false);
 
 				if( spr == null )
 				{
@@ -656,22 +656,22 @@ public class AssetLoad
 		string assetpath = Application.streamingAssetsPath + "/" + assetname + ".unity3d";
 
 		// 特殊。スプライトの場合でも、ファイル名は含む。そして、リネーム後に拡張子を.unity3dに変更するススタイル
-		string pts = string.Empty;
+		string entryPath = string.Empty;
 		for( int i = 1; i < filenames.Length; i++ )
 		{
-			pts += filenames[i];
+			entryPath += filenames[i];
 			if( i != filenames.Length - 1 )
 			{
-				pts += "/";
+				entryPath += "/";
 			}
 		}
 
-		DebugLog( "LoadFromAssetBundle= " + assetpath + " > " + pts );
+		DebugLog( "LoadFromAssetBundle= " + assetpath + " > " + entryPath );
 	   // Only bundles that are already mounted are used here. If the asset is missing, ta is null
 	   // and no sprite is made.
 	   if( IsAssetBundle( assetname ) )
 	   {
-			var ta = assetBundleDB[assetname].LoadAsset(pts,typeof(TextAsset)) as TextAsset;
+			var ta = assetBundleDB[assetname].LoadAsset(entryPath,typeof(TextAsset)) as TextAsset;
 			obj = ta != null ? GetSprite (ta.bytes) : null;
 	   }
 	   else
@@ -738,16 +738,16 @@ public class AssetLoad
 	{
 		// パスから取る場合は、拡張子や_[0-9]の取り扱いが面倒なので、
 		//こちらから個別に直接ファイル名から取る方式に変更
-		string abold = Path.GetFileNameWithoutExtension(path);
+		string baseName = Path.GetFileNameWithoutExtension(path);
 		// The name must contain an underscore followed by an integer. For "dir/face_3.png" this
 		// loads "dir/face.bytes" with key 3. A name without "_" throws at the index below.
 		// The folder is joined with '/', as the bundle name is split off on it, also where the
 		// system returns it with '\\'.
-		string fileName = Path.GetDirectoryName(path).Replace('\\', '/') + "/" + abold.Split('_')[0]+ ".bytes";
+		string fileName = Path.GetDirectoryName(path).Replace('\\', '/') + "/" + baseName.Split('_')[0]+ ".bytes";
 		// int.Parse throws if the part after the first underscore is not a plain integer.
-		int key = int.Parse(abold.Split('_')[1]);
+		int key = int.Parse(baseName.Split('_')[1]);
 
-		Debug.Log("LoadDiffTexture= " + abold + " > " + fileName + " = " + key);
+		Debug.Log("LoadDiffTexture= " + baseName + " > " + fileName + " = " + key);
 
 		return GetDiffTexture(fileName, key);
 	}
@@ -756,36 +756,36 @@ public class AssetLoad
 	public static Texture2D GetDiffTexture(string path, int ix)
 	{
 		Texture2D tex = null;
-		TextAsset da = Load<TextAsset>(path);
+		TextAsset asset = Load<TextAsset>(path);
 
-		Debug.Log( "GetDiffTexture= " + path + " = " + da );
-		if (da != null)
+		Debug.Log( "GetDiffTexture= " + path + " = " + asset );
+		if (asset != null)
 		{
-			byte[] d = da.bytes;
+			byte[] data = asset.bytes;
 			int pos = 0;
 			// Each record is a 4-byte index and a 4-byte length, followed by that many bytes of
 			// image data. Example: a first record with length 100 puts the second record at byte
 			// 108.
-			byte[] dat = null;
+			byte[] image = null;
 			// At most 256 records are scanned, and none past the end of the data. If ix is not
-			// found, dat stays null and the method returns null.
-			for (int i = 0; i < 256 && pos + 8 <= d.Length; i++)
+			// found, image stays null and the method returns null.
+			for (int i = 0; i < 256 && pos + 8 <= data.Length; i++)
 			{
-				int ix2 = BitConverter.ToInt32(d, pos + 0);
-				int len = BitConverter.ToInt32(d, pos + 4);
-				if (ix == ix2)
+				int recordIndex = BitConverter.ToInt32(data, pos + 0);
+				int len = BitConverter.ToInt32(data, pos + 4);
+				if (ix == recordIndex)
 				{
-					dat = new byte[len];
-					Buffer.BlockCopy(d, pos + 8, dat, 0, len);
+					image = new byte[len];
+					Buffer.BlockCopy(data, pos + 8, image, 0, len);
 					break;
 				}
 				// This advances past the 8-byte header plus the payload.
 				pos += 8 + len;
 			}
-			if (dat != null)
+			if (image != null)
 			{
 				tex = new Texture2D(0, 0);
-				tex.LoadImage(dat);
+				tex.LoadImage(image);
 				tex.anisoLevel = 0;
 				tex.filterMode = FilterMode.Bilinear;
 				tex.Apply(false, false);
