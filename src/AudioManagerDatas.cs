@@ -239,23 +239,23 @@ public class AudioManagerDatas
 			return null;
 		}
 
-		AudioClip a = null;
-		string tn = string.Empty;
+		AudioClip clip = null;
+		string fileName = string.Empty;
 		Debug.Log( "name= " + name );
 		// The bgm channel loads .wav files from the asset bundle; every other channel loads .ogg
 		// files.
 		if ( name == "bgm" ){
-			tn = fn + ".wav";
-			a = AssetLoad.AudioLoad( tn, AssetLoad.LoadType.AssetBundle );
+			fileName = fn + ".wav";
+			clip = AssetLoad.AudioLoad( fileName, AssetLoad.LoadType.AssetBundle );
 		} else {
-			tn = fn + ".ogg";
-			a = AssetLoad.AudioLoad( tn );
+			fileName = fn + ".ogg";
+			clip = AssetLoad.AudioLoad( fileName );
 		}
 
-		if ( a == null ){
-			Debug.LogWarning( "PlayLoader.ロード失敗(" + a + ")= " + tn );
+		if ( clip == null ){
+			Debug.LogWarning( "PlayLoader.ロード失敗(" + clip + ")= " + fileName );
 		}
 
-		return a;
+		return clip;
 	}
 }
