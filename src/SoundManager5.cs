@@ -222,17 +222,17 @@ public class SoundManager5 : MonoBehaviour
    public bool isMasterMute()
    {
       //マスターとSEのバランスがこの値以下ならミュートとみなす
-      float a = 0;
-      float s = 0;
-      audioMixer.GetFloat("MasterVolume", out a);
-      audioMixer.GetFloat("FxVolume", out s);
+      float masterDb = 0;
+      float fxDb = 0;
+      audioMixer.GetFloat("MasterVolume", out masterDb);
+      audioMixer.GetFloat("FxVolume", out fxDb);
 
       // Sums master and effects attenuation in dB; for example -30 and -25 give -55, which counts
       // as muted.
-      var m = s + a;
+      var totalDb = fxDb + masterDb;
 
-      Debug.Log("isMasterMute= " + m);
-      if (m < -50)
+      Debug.Log("isMasterMute= " + totalDb);
+      if (totalDb < -50)
       {
          return true;
       }
@@ -241,16 +241,16 @@ public class SoundManager5 : MonoBehaviour
 
    public bool isMovieMute()
    {
-      //マスターとSEのバランスがこの値以下ならミュートとみなす
-      float a = 0;
-      float s = 0;
-      audioMixer.GetFloat("MasterVolume", out a);
-      audioMixer.GetFloat("BgmVolume", out s);
+      //マスターとBGMのバランスがこの値以下ならミュートとみなす
+      float masterDb = 0;
+      float bgmDb = 0;
+      audioMixer.GetFloat("MasterVolume", out masterDb);
+      audioMixer.GetFloat("BgmVolume", out bgmDb);
 
-      var m = s + a;
+      var totalDb = bgmDb + masterDb;
 
-      Debug.Log("isMasterMute= " + m);
-      if (m < -50)
+      Debug.Log("isMasterMute= " + totalDb);
+      if (totalDb < -50)
       {
          return true;
       }
@@ -476,8 +476,8 @@ public class SoundManager5 : MonoBehaviour
       voice.Stop();
 
       //ボリューム調整
-      string s = fn.Split('/')[fn.Split('/').Length == 3 ? 1 : 0].Replace("voice", string.Empty);
-      if (string.IsNullOrEmpty(s))
+      string subVoice = fn.Split('/')[fn.Split('/').Length == 3 ? 1 : 0].Replace("voice", string.Empty);
+      if (string.IsNullOrEmpty(subVoice))
       {
          audioMixer.SetFloat("v01Volume", par2db(1));
       }
@@ -485,8 +485,8 @@ public class SoundManager5 : MonoBehaviour
       {
          // A non-numeric remainder makes int.Parse throw, and an index beyond subVoiceVolume
          // throws too.
-         int a = int.Parse(s);
-         audioMixer.SetFloat("v01Volume", par2db(aud.subVoiceVolume[a]));
+         int subVoiceIndex = int.Parse(subVoice);
+         audioMixer.SetFloat("v01Volume", par2db(aud.subVoiceVolume[subVoiceIndex]));
       }
       voice.Play(fn, 0, false);
    }
@@ -563,25 +563,25 @@ public class SoundManager5 : MonoBehaviour
 
    public void PlaySound(string n, string fn, float dl)
    {
-      AudioManagerDatas c = null;
+      AudioManagerDatas slot = null;
       // Takes the first idle slot; when all are busy, slot 0 is cut off and reused. The slot takes
       // the name n, by which StopSound finds it.
       for (int i = 0; i < FxCountMax; i++)
       {
          if (!audiox[i].Source.isPlaying)
          {
-            c = audiox[i];
+            slot = audiox[i];
             break;
          }
       }
 
-      if (c == null)
+      if (slot == null)
       {
-         c = audiox[0];
+         slot = audiox[0];
       }
 
-      c.name = n;
-      c.Play(fn, dl, false);
+      slot.name = n;
+      slot.Play(fn, dl, false);
    }
 
    public void StopSound()
@@ -605,43 +605,43 @@ public class SoundManager5 : MonoBehaviour
 
    public void PlaySystem(string n, string fn, float dl = 0f)
    {
-      AudioManagerDatas c = null;
+      AudioManagerDatas slot = null;
       for (int i = 0; i < SystemCountMax; i++)
       {
          if (!audios[i].Source.isPlaying)
          {
-            c = audios[i];
+            slot = audios[i];
             break;
          }
       }
 
-      if (c == null)
+      if (slot == null)
       {
-         c = audios[0];
+         slot = audios[0];
       }
 
-      c.name = n;
-      c.Play(fn, dl, false);
+      slot.name = n;
+      slot.Play(fn, dl, false);
    }
    public void PlaySystem(string n, AudioClip cp, float dl = 0f)
    {
-      AudioManagerDatas c = null;
+      AudioManagerDatas slot = null;
       for (int i = 0; i < SystemCountMax; i++)
       {
          if (!audios[i].Source.isPlaying)
          {
-            c = audios[i];
+            slot = audios[i];
             break;
          }
       }
 
-      if (c == null)
+      if (slot == null)
       {
-         c = audios[0];
+         slot = audios[0];
       }
 
-      c.name = n;
-      c.Play(cp, dl, false);
+      slot.name = n;
+      slot.Play(cp, dl, false);
    }
 
    public void PlaySystem(string fn)
