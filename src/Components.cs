@@ -164,23 +164,23 @@ public abstract class ComponentsBase : MonoBehaviour
 
     protected T SetComponents<T>(T obj, string fn) where T : UnityEngine.Object
     {
-        GameObject o = null;
+        GameObject target = null;
         // "this" means this object, a "./" prefix searches the whole scene by name, anything else
         // is a path below this transform.
-        if (fn == "this") o = this.gameObject;
-        else if (fn.IndexOf("./") == 0) o = GameObject.Find(fn.Replace("./", string.Empty));
+        if (fn == "this") target = this.gameObject;
+        else if (fn.IndexOf("./") == 0) target = GameObject.Find(fn.Replace("./", string.Empty));
         else
         {
-            var t = transform.Find(fn);
-            o = t != null ? t.gameObject : null;
+            var child = transform.Find(fn);
+            target = child != null ? child.gameObject : null;
         }
 
         // Returns null when nothing is found, and also when T is a component the object does not
         // have.
-        if (o == null) return null;
+        if (target == null) return null;
         // GetComponent cannot return a GameObject, so that type is handled separately.
-        if (typeof(T) == typeof(GameObject)) return o.gameObject as T;
-        else return o.GetComponent<T>();
+        if (typeof(T) == typeof(GameObject)) return target.gameObject as T;
+        else return target.GetComponent<T>();
 
     }
 
@@ -309,16 +309,16 @@ public abstract class ComponentsBase : MonoBehaviour
     /// Decrements only after the inner coroutine finishes; if it is stopped first, the counter
     /// stays raised and WaitForCoroutine keeps waiting.
     /// </summary>
-    IEnumerator CountWait(IEnumerator obj)
+    IEnumerator CountWait(IEnumerator routine)
     {
-        yield return StartCoroutine(obj);
+        yield return StartCoroutine(routine);
         stakCounter--;
     }
 
-    public Coroutine StartCoroutineCounter(IEnumerator obj)
+    public Coroutine StartCoroutineCounter(IEnumerator routine)
     {
         stakCounter++;
-        return StartCoroutine(CountWait(obj));
+        return StartCoroutine(CountWait(routine));
     }
 
 
@@ -328,33 +328,33 @@ public abstract class ComponentsBase : MonoBehaviour
     /// </summary>
     public static string[] GetParse(string s, char c = ' ')
     {
-        string[] tw = s.Split(c);
-        string[] tv = new string[20];
+        string[] pieces = s.Split(c);
+        string[] parsed = new string[20];
 
-        for (int i = 0; i < tw.Length; i++)
+        for (int i = 0; i < pieces.Length; i++)
         {
-            if (tw[i] != null) tv[i] = tw[i].Trim();
+            if (pieces[i] != null) parsed[i] = pieces[i].Trim();
         }
-        return tv;
+        return parsed;
     }
 
     public static string[] GetFuncParse(string s)
     {
-        string[] tv = new string[20];
-        Regex r = new Regex(@"(.+)\((.+)\)");
-        MatchCollection results = r.Matches(s.Replace("\"", string.Empty));
+        string[] parsed = new string[20];
+        Regex regex = new Regex(@"(.+)\((.+)\)");
+        MatchCollection results = regex.Matches(s.Replace("\"", string.Empty));
         if (results.Count > 0)
         {
-            tv[0] = results[0].Groups[1].Value.Trim();
-            string val = results[0].Groups[2].Value.Trim();
-            string[] tw = val.Split(',');
-            for (int i = 0; i < tw.Length; i++)
+            parsed[0] = results[0].Groups[1].Value.Trim();
+            string argList = results[0].Groups[2].Value.Trim();
+            string[] args = argList.Split(',');
+            for (int i = 0; i < args.Length; i++)
             {
-                if (tw[i] != null) tv[i + 1] = tw[i].Trim();
+                if (args[i] != null) parsed[i + 1] = args[i].Trim();
             }
 
         }
-        return tv;
+        return parsed;
     }
 
     /// <summary>
@@ -363,15 +363,15 @@ public abstract class ComponentsBase : MonoBehaviour
     /// </summary>
     public static int[] GetNumberParse(int n, int c)
     {
-        var arry = new int[c];
+        var digits = new int[c];
         for (int i = 0; i < c; i++)
         {
             // Float math; precision can be lost for large n.
-            float f1 = n % Mathf.Pow(10, i + 1);
-            float f2 = (i == 0 ? 1 : Mathf.Pow(10, i));
-            arry[i] = (int)(f1 / f2);
+            float remainder = n % Mathf.Pow(10, i + 1);
+            float placeValue = (i == 0 ? 1 : Mathf.Pow(10, i));
+            digits[i] = (int)(remainder / placeValue);
         }
-        return arry;
+        return digits;
 
     }
     /// <summary>
@@ -379,12 +379,12 @@ public abstract class ComponentsBase : MonoBehaviour
     /// </summary>
     public static int SetNumberParse(int[] n)
     {
-        int num = n[0];
+        int number = n[0];
         for (int i = 1; i < n.Length; i++)
         {
-            num += (int)(n[i] * Mathf.Pow(10, i));
+            number += (int)(n[i] * Mathf.Pow(10, i));
         }
-        return num;
+        return number;
     }
 }
 
@@ -425,15 +425,15 @@ public class WaitForSecondsSkip : CustomYieldInstruction
                 if(_func() == false) _wait = 0;
             }
 
-            var v = _wait < 0 ? true : Time.realtimeSinceStartup < _wait;
-            if (v == false)
+            var waiting = _wait < 0 ? true : Time.realtimeSinceStartup < _wait;
+            if (waiting == false)
             {
                 // Decremented on every poll that finishes the wait, so a finished wait that is
                 // polled again decrements it again.
                 CoreModalControl.WaitForSecondsCounter--;
                 Debug.Log("WaitForSecondsCounter= " + CoreModalControl.WaitForSecondsCounter);
             }
-            return v;
+            return waiting;
         }
     }
 
@@ -514,8 +514,7 @@ public class WaitForSecondsSkipEvent : CustomYieldInstruction
     {
         get
         {
-            var v = _wait < 0 ? true : Time.realtimeSinceStartup < _wait;
-            return v;
+            return _wait < 0 ? true : Time.realtimeSinceStartup < _wait;
         }
     }
 
