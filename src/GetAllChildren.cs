@@ -30,15 +30,15 @@ public static class GetAllChildren{
     /// 子要素を格納するリスト
     /// </param>
     public static void GetChildren(GameObject obj,ref List<GameObject> allChildren){
-        // obj's own Transform (GetComponentInChildren gave null for an inactive child), so the loop
-        // walks direct children and the recursion reaches every descendant.
-        Transform children = obj.transform;
-        if(children.childCount == 0){
+        // obj's own Transform, so the loop walks direct children and the recursion reaches every
+        // descendant.
+        Transform parent = obj.transform;
+        if(parent.childCount == 0){
             return;//子オブジェクトを持っていない場合処理を終了する
         }
-        foreach (Transform eldest in children){//子オブジェクトの数ループする
-            allChildren.Add(eldest.gameObject);//リストに子オブジェクトを追加する
-            GetChildren(eldest.gameObject,ref allChildren);//子のオブジェクトからGetChildrenを実行する(再帰的に呼ぶ事で子供を全取得)
+        foreach (Transform child in parent){//子オブジェクトの数ループする
+            allChildren.Add(child.gameObject);//リストに子オブジェクトを追加する
+            GetChildren(child.gameObject,ref allChildren);//子のオブジェクトからGetChildrenを実行する(再帰的に呼ぶ事で子供を全取得)
         }   
     }
 }
