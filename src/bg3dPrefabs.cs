@@ -6,8 +6,8 @@ public class bg3dPrefabs : MonoBehaviour {
 	void Awake () {
 
 		GameObject prefab = (GameObject)Resources.Load ("shops");
-		GameObject obj =  (GameObject)Instantiate(prefab, this.transform.position, Quaternion.identity);
-        obj.transform.parent = this.transform;
+		GameObject instance =  Instantiate(prefab, this.transform.position, Quaternion.identity);
+        instance.transform.parent = this.transform;
 
 	}
 	
