@@ -120,9 +120,9 @@ namespace DataSet
 				if(_dataCount <= 0)
 				{
 					_dataCount = 0;
-					foreach(string a in _data)
+					foreach(string entry in _data)
 					{
-						if(!string.IsNullOrEmpty(a))
+						if(!string.IsNullOrEmpty(entry))
 						{
 							_dataCount ++;
 						}
