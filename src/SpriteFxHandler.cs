@@ -18,8 +18,7 @@ public class SpriteFxHandler : ComponentsBase
     // Use this for initialization
     void Awake()
     {
-        // Effects are applied on Awake and again whenever the base class calls
-        // SetControlComponents.
+        // Effects are applied on Awake and again whenever SetControlComponents is called.
         SetEffects(spriteRenderer);
     }
 
