@@ -69,9 +69,7 @@ public class ExtraBgmControl : ControlBase
     {
         AssetLoad.MountAssetBundle("extra");
         ExtraSceneDatas extraMainSceneDataSet = new ExtraSceneDatas();
-        // Data set 3 is passed as a literal, matching the position of BGM in
-        // ExtraMainControl.ExtraMode.
-        _datas = extraMainSceneDataSet.GetData(3);
+        _datas = extraMainSceneDataSet.GetData((int)ExtraMainControl.ExtraMode.BGM);
         _Front.rectTransform.anchoredPosition = Vector2.zero;
         _Front.color = Color.black;
         var list = new List<GameObject>();
@@ -79,18 +77,18 @@ public class ExtraBgmControl : ControlBase
         {
             var track = _Tracks[i];
             track.name = "track" + i.ToString();
-            var t = track.GetComponent<coreButtonExpander>();
-            t.buttonIndex = i;
+            var button = track.GetComponent<coreButtonExpander>();
+            button.buttonIndex = i;
             // Only buttons with data get a label, a lock check and a place in the navigation list.
             if (i < _datas.Count)
             {
-                t.LabelTarget.text = (i + 1).ToString();
+                button.LabelTarget.text = (i + 1).ToString();
                 var isCheck = _systemData.advDataControl.CheckBgmLog(_datas[i].ident) ||
                     GameDatas.debugSwitch[0];
 
                 // Locked tracks stay visible but ignore clicks unless the debug switch is on.
-                t.enabledEvent = isCheck;
-                t.SetLabel(isCheck);
+                button.enabledEvent = isCheck;
+                button.SetLabel(isCheck);
                 list.Add(track);
             }
             track.SetActive(i < _datas.Count);
