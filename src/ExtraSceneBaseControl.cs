@@ -67,13 +67,13 @@ public class ExtraSceneBaseControl : ControlBase
 
     public void SetPages(coreButtonEventData e)
     {
-        ExtraMainControl.Pages[(int)_pageType] = e.buttonIndex;
-        _coreSelectedEvent.SetButtonGroupActiveCheck(ExtraMainControl.Pages[(int)_pageType]);
+        ExtraMainControl.Pages[_pageType] = e.buttonIndex;
+        _coreSelectedEvent.SetButtonGroupActiveCheck(ExtraMainControl.Pages[_pageType]);
         UpdateLists();
     }
     public void SetPages(int n)
     {
-        ExtraMainControl.Pages[(int)_pageType] = n;
+        ExtraMainControl.Pages[_pageType] = n;
         UpdateLists();
     }
     public void UpdateLists()
@@ -81,7 +81,7 @@ public class ExtraSceneBaseControl : ControlBase
         itemList.Clear();
         for (int j = 0; j < _pageMax; j++)
         {
-            var i = _pageMax * ExtraMainControl.Pages[(int)_pageType] + j;
+            var i = _pageMax * ExtraMainControl.Pages[_pageType] + j;
             var data = new ExtraCgButtonHandler.ExtraButtonDatas(); ;
             if (i < _datas.Count)
             {
@@ -136,7 +136,7 @@ public class ExtraSceneBaseControl : ControlBase
         _ParText.value1 = ParRate;
         UpdateLists();
         SetButtons();
-        _coreSelectedEvent.SetButtonGroupActiveCheck(ExtraMainControl.Pages[(int)_pageType]);
+        _coreSelectedEvent.SetButtonGroupActiveCheck(ExtraMainControl.Pages[_pageType]);
     }
 
     public void SetButtons()
