@@ -134,9 +134,8 @@ public class ExtraCgControl : ControlBase
         for (int i = 0; i < _datas.Count; i++)
         {
             var cg = _datas[i];
-            var ID = cg.ident;
 
-            cnt += currentData.GetImageLogCount(ID);
+            cnt += currentData.GetImageLogCount(cg.ident);
             
         }
         return cnt;
