@@ -28,25 +28,25 @@ public class ExtraCgButtonHandler : ComponentsBase, ICoreSimpleListExpander
     }
 
     /// <summary>
-    /// An empty s clears the thumbnail, so a locked entry shows no art but can still show its frame
-    /// when b is true.
+    /// An empty file clears the thumbnail, so a locked entry shows no art but can still show its
+    /// frame when view is true.
     /// </summary>
-    public void SetData(string s, int n, int m, bool b)
+    public void SetData(string file, int now, int max, bool view)
     {
-        if (!string.IsNullOrEmpty(s))
+        if (!string.IsNullOrEmpty(file))
         {
-            var filename = string.Format("extra/thum_{0}.png", s);
+            var filename = string.Format("extra/thum_{0}.png", file);
             _image.overrideSprite = AssetLoad.Load<Sprite>(filename);
         }
         else
         {
             _image.overrideSprite = null;
         }
-        _image.enabled = b;
-        _value.Set(n, m);
+        _image.enabled = view;
+        _value.Set(now, max);
         // The counter text is hidden when nothing has been seen, and also for the -1 used by empty
         // slots.
-        _value.TextTarget.enabled = n > 0;
+        _value.TextTarget.enabled = now > 0;
     }
     #region ICoreSimpleListExpander 実装
 
@@ -58,19 +58,19 @@ public class ExtraCgButtonHandler : ComponentsBase, ICoreSimpleListExpander
     {
         if (dat != null)
         {
-            var buts = (ExtraButtonDatas)dat;
-            if (!string.IsNullOrEmpty(buts.file))
+            var row = (ExtraButtonDatas)dat;
+            if (!string.IsNullOrEmpty(row.file))
             {
-                var filename = string.Format("extra/thum_{0}.png", buts.file);
+                var filename = string.Format("extra/thum_{0}.png", row.file);
                 _image.overrideSprite = AssetLoad.Load<Sprite>(filename);
             }
             else
             {
                 _image.overrideSprite = null;
             }
-            _image.enabled = buts.view;
-            _value.Set(buts.now, buts.max);
-            _value.TextTarget.enabled = buts.now > 0;
+            _image.enabled = row.view;
+            _value.Set(row.now, row.max);
+            _value.TextTarget.enabled = row.now > 0;
         }
     }
     #endregion
