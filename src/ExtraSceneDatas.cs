@@ -13,24 +13,24 @@ public class ExtraSceneDatas
 		// of them when the base set is missing, are skipped.
 		foreach (Dictionary<string, string> dic in GameDatas.Instance.appendDatas) {
 			if(dic.ContainsKey("extra")) {
-				LDExtraDataSet _extraData = BinaryLoad.LoadDataSet<LDExtraDataSet> (dic["extra"]);
-				if(_extraData != null && _ExtraData != null) {
-					_ExtraData.AddRange (_extraData);
+				LDExtraDataSet appended = BinaryLoad.LoadDataSet<LDExtraDataSet> (dic["extra"]);
+				if(appended != null && _ExtraData != null) {
+					_ExtraData.AddRange (appended);
 				}
 			}
 		}
 	}
 
-    public LDExtraDataSet GetData(int n) {
+    public LDExtraDataSet GetData(int type) {
        // Returns a new list, empty when nothing matches or no base data loaded.
-       LDExtraDataSet ldd=new LDExtraDataSet();
+       LDExtraDataSet found=new LDExtraDataSet();
        if (_ExtraData!=null) {
               foreach (ExtraDataSet d in _ExtraData) {
-                     if (d.type==n) {
-                            ldd.Add(d);
+                     if (d.type==type) {
+                            found.Add(d);
                      }
               }
        }
-       return ldd;
+       return found;
     }
 }
