@@ -136,60 +136,60 @@ public class OptionAdvControl:ControlBase,IOptionHandler {
 		SetOptionValueSet();
 	}
 
-	public void OnSetParam(string s, float b)
+	public void OnSetParam(string s, float value)
 	{
 		// Keys are the selector names. Unknown keys are ignored.
 		switch (s) {
 		case "TextSpeed":
-			avgOption.textSpeeds = b;
+			avgOption.textSpeeds = value;
 			break;
 		
 		case "TextAuto":
-			avgOption.autoModeTime = b;
+			avgOption.autoModeTime = value;
 			// The label shows one decimal, so 1.25 displays as 1.3秒.
 			m_TextAutoText.text = String.Format("{0:0.0}秒",avgOption.autoModeTime);
 			break;
 		
 		case "TextSkip":
 			// Toggle selectors pass numbers, and anything above 0 means on.
-			avgOption.skipModeType = b > 0f;
+			avgOption.skipModeType = value > 0f;
 			break;
 		
 		case "TextColor":
-			avgOption.skipModeColor = b > 0f;
+			avgOption.skipModeColor = value > 0f;
 			break;
 
 		case "TextSkipSelect":
-			avgOption.skipModeSelect = b > 0f;
+			avgOption.skipModeSelect = value > 0f;
 			break;
 
 		case "TextSkipScene":
-			avgOption.skipModeScene = b > 0f;
+			avgOption.skipModeScene = value > 0f;
 			break;
 		
 		case "SceneJump":
-			avgOption.sceneJump = b > 0f;
+			avgOption.sceneJump = value > 0f;
 			break;
 		
 		case "SceneSkip":
 			// Scene skip values are stored as integers, dropping any fraction.
-			avgOption.sceneSkipS = (int)b;
+			avgOption.sceneSkipS = (int)value;
 			break;
 		
 		case "SceneHSkip":
-			avgOption.sceneSkipH = (int)b;
+			avgOption.sceneSkipH = (int)value;
 			break;
 		
 		case "SceneHSkipEx":
-			avgOption.sceneSkipT = b > 0f;
+			avgOption.sceneSkipT = value > 0f;
 			break;
 		
 		case "viceCut":
-			avgOption.VoiceCutEnable = b > 0f;
+			avgOption.VoiceCutEnable = value > 0f;
 			break;
 		
 		case "BackVoice":
-			avgOption.backVoiceEnable = b > 0f;
+			avgOption.backVoiceEnable = value > 0f;
 			// Turning back voice off stops the voice when voice.next is set.
 			if (!avgOption.backVoiceEnable && soundManager.voice.next) 
 			{
@@ -197,13 +197,13 @@ public class OptionAdvControl:ControlBase,IOptionHandler {
 			}
 			break;
 		case "moveAction":
-			avgOption.MoveActionEnable = b > 0f;
+			avgOption.MoveActionEnable = value > 0f;
 			break;
 		case "WindowAlpha":
-			avgOption.windowAlpha = b;
+			avgOption.windowAlpha = value;
 			// The preview image takes the new alpha at once, and the adventure window is updated
 			// with it.
-			m_windowImage.color = new Color(1, 1, 1, b);
+			m_windowImage.color = new Color(1, 1, 1, value);
 			SetOptionValueSet();
 			break;
 		}

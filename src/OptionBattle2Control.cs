@@ -110,35 +110,35 @@ public class OptionBattle2Control : ControlBase, IOptionHandler {
 		/// Keys are the selector names; any value above zero counts as on, so 0 and negatives both
 		/// mean off.
 		/// </summary>
-		public  void OnSetParam (string s, float b)
+		public  void OnSetParam (string s, float value)
 		{
 		
 			switch (s) {
 			case "Confirmation_0":
-				battleOption.clickWait = b > 0;
+				battleOption.clickWait = value > 0;
 				break;
 			case "BattleSpeed":
-				battleOption.batttleSpeed = b;
+				battleOption.batttleSpeed = value;
 				// Label is kept in step with the stored value, e.g. 1.5 shows as "1.50倍".
 				m_WaitText.text = string.Format ("{0:0.00}倍", battleOption.batttleSpeed);
                 Debug.Log(m_WaitText.text);
                 break;
 			case "BattleMoved":
-				battleOption.batttleMoved = b;
+				battleOption.batttleMoved = value;
 				m_MoveText.text = string.Format ("{0:0.00}倍", battleOption.batttleMoved);
 				break;
 			case "BattleCry":
-				battleOption.voice = b > 0;
+				battleOption.voice = value > 0;
 				break;
 			case "Cutin":
-				battleOption.cutIn = b > 0;
+				battleOption.cutIn = value > 0;
 				break;
 			case "Particle":
-				battleOption.particle = b > 0;
+				battleOption.particle = value > 0;
 				break;
 			case "Script":
 					// Cast truncates toward zero, so 1.9 stores 1.
-					battleOption.script = (int)b;
+					battleOption.script = (int)value;
 				break;				
 					
 			}
