@@ -127,9 +127,9 @@ using DG.Tweening;
 		/// <summary>
 		/// Indices outside 0 to 3 do nothing.
 		/// </summary>
-		public  void OpenShift (int e)
+		public  void OpenShift (int mode)
 		{
-				switch (e) {
+				switch (mode) {
 					case 0:
 							CoreModalControl.Instance.switchModal ("OptionSystem");
 						break;
