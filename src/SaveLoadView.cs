@@ -105,17 +105,17 @@ public class SaveLoadView : ViewBase
         m_playTimeText.text = string.Format("プレイ時間 {0}:{1:00}:{2:00}", ts.Days * 24 + ts.Hours,ts.Minutes,ts.Seconds);
     }
 
-    public void SetExecButtom(int i,int n)
+    public void SetExecButtom(int slot,int saveNumber)
     {
         bool execButt = false;
         bool delB = false;
 
         // Index 0 is the quick slot: it can only be loaded, and only when it has data.
-        if (i == 0)
+        if (slot == 0)
         {
             if (m_mode == SaveLoadControl.ModeType.Load)
             {
-                if (dataList[n] != null)
+                if (dataList[saveNumber] != null)
                 {
                     execButt = true;
                 }
@@ -125,7 +125,7 @@ public class SaveLoadView : ViewBase
         {
             if (m_mode == SaveLoadControl.ModeType.Load)
             {
-                if (dataList[n] != null)
+                if (dataList[saveNumber] != null)
                 {
                     execButt = true;
                 }
@@ -141,7 +141,7 @@ public class SaveLoadView : ViewBase
         }
 
         // Delete is enabled for any slot that has data, whatever the mode.
-        if (dataList[n] != null)
+        if (dataList[saveNumber] != null)
         {
             delB = true;
         }
@@ -299,9 +299,9 @@ public class SaveLoadView : ViewBase
         Debug.Log("set snapImage=" + m_shot);
     }
 
-    public void SetInit(SaveLoadControl.ModeType t)
+    public void SetInit(SaveLoadControl.ModeType mode)
     {
-        m_mode = t;
+        m_mode = mode;
     }
 
     public override void SetInitialize(object obj)
