@@ -57,7 +57,7 @@ public class SaveloadButtonHandler : ComponentsBase {
         _SnapImage.color = Color.black;
         _SnapImage.sprite = null;
     }
-    public void DataDraw(int n,GameDatas.SaveLoadAttach md,bool nw ,SaveLoadControl.ModeType t)
+    public void DataDraw(int n,GameDatas.SaveLoadAttach saveData,bool isNew ,SaveLoadControl.ModeType mode)
     {
         bool dspActive = false;
 
@@ -68,10 +68,10 @@ public class SaveloadButtonHandler : ComponentsBase {
             Destroy(_SnapImage.sprite.texture);
             Destroy(_SnapImage.sprite);
         }
-        if (md == null)
+        if (saveData == null)
         {
             DataDrawInit(m_number);
-            switch (t)
+            switch (mode)
             {
                 case SaveLoadControl.ModeType.Load:
                     break;
@@ -84,7 +84,7 @@ public class SaveloadButtonHandler : ComponentsBase {
         }
         else
         {
-            UserSavedataAttach sd = md.datas;
+            UserSavedataAttach sd = saveData.datas;
             DataFlagSet dfs = sd.values;
 
             _TextIndex.text = (m_number == 0) ? "Quick\nSave" : string.Format("No. {0}", m_number);
@@ -96,14 +96,14 @@ public class SaveloadButtonHandler : ComponentsBase {
             _TextTime.gameObject.SetActive(true);
             _TextTitle.color = Color.white;
             _TextTitle.text = string.Format("{0}",sd.name);
-            _NewImage.enabled = nw;
+            _NewImage.enabled = isNew;
             // A missing or empty image leaves a black thumbnail instead of an empty texture.
-            if (md.image != null && md.image.Length > 0)
+            if (saveData.image != null && saveData.image.Length > 0)
             {
                 // LoadImage replaces the size with that of the encoded image; the sprite rect
                 // assumes 320x180.
                 Texture2D texture = new Texture2D(320,180);
-                texture.LoadImage(md.image);
+                texture.LoadImage(saveData.image);
                 _SnapImage.sprite = Sprite.Create(texture, new Rect(0, 0, 320, 180), Vector2.zero);
                 _SnapImage.color = Color.white;
             }
