@@ -52,7 +52,7 @@ public class SaveloadInfoHandler : ComponentsBase {
 	public void Hide(){
 	}
 
-	public void DataDraw(int n, GameDatas.SaveLoadAttach md, bool nw){
+	public void DataDraw(int n, GameDatas.SaveLoadAttach saveData, bool isNew){
 		m_number = n;
 		// The thumbnail made at the last draw goes, with its texture.
 		if(SnapImage.sprite != null){
@@ -64,7 +64,7 @@ public class SaveloadInfoHandler : ComponentsBase {
 		TextIndex.text = (m_number==0)?"Quick Save":string.Format("No. {0}", m_number);
 		// An empty slot blanks every field, greys the title, blacks out the thumbnail and hides
 		// the detail panel.
-		if(md == null){
+		if(saveData == null){
 			TextDate.text = "----/--/-- --:--:--";
 			TextTime.text = "-:--:--";
 			TextMemo.text = "";
@@ -75,7 +75,7 @@ public class SaveloadInfoHandler : ComponentsBase {
 			_panel.SetActive(false);
 		}
 		else{
-			var userdata = md.datas;
+			var userdata = saveData.datas;
 			var values = userdata.values;
 			TextDate.text = string.Format("{0}", userdata.saveTime);
 			// playTime is read as ticks, so hours are rebuilt from whole days: 1 day 2:03:04 shows
@@ -90,7 +90,7 @@ public class SaveloadInfoHandler : ComponentsBase {
 				_Turn.value1 = values.GetValue("turn", 0);
 				// All week markers are cleared first so that exactly one stays lit; a "week" value
 				// outside 0..5 throws.
-				foreach(var i in _week)i.SetActive(false);
+				foreach(var week in _week)week.SetActive(false);
 				_week[values.GetValue("week", 0)].SetActive(true);
 				_Clear.value1 = values.GetValue("clear", 0);
 				_Def.text = values.GetValue("difficulty", "");
@@ -108,10 +108,10 @@ public class SaveloadInfoHandler : ComponentsBase {
 			}
 			// The texture is created at 320x180, but LoadImage resizes it to the decoded image,
 			// while the sprite rect stays 320x180.
-			if(md.image !=null && md.image.Length>0){
-				var sprite = new Texture2D(320, 180);
-				sprite.LoadImage(md.image);
-				SnapImage.sprite = Sprite.Create(sprite, new Rect(0, 0, 320, 180), Vector2.zero);
+			if(saveData.image !=null && saveData.image.Length>0){
+				var texture = new Texture2D(320, 180);
+				texture.LoadImage(saveData.image);
+				SnapImage.sprite = Sprite.Create(texture, new Rect(0, 0, 320, 180), Vector2.zero);
 				SnapImage.color = Color.white;
 			}
 			else{
