@@ -244,13 +244,13 @@ public class SaveLoadControl : ControlBase
                 {
                     break;
                 }
-                string pm = ("保存しますか?");
+                string message = "保存しますか?";
                 // An existing entry switches the prompt to an overwrite question.
                 if (dataList[GetSaveNumber(m_isProcessNumber)] != null)
                 {
-                    pm = "上書きしますか?";
+                    message = "上書きしますか?";
                 }
-                dialogcontrol.QueueDialog(pm, b =>
+                dialogcontrol.QueueDialog(message, b =>
                 {
                     if (b)
                     {
@@ -356,11 +356,11 @@ public class SaveLoadControl : ControlBase
         StartCoroutine(OnQuickSaveShow(true, obj));
     }
 
-    IEnumerator OnQuickSaveShow(bool sp,GameObject obj)
+    IEnumerator OnQuickSaveShow(bool snap,GameObject obj)
     {
         // Captures the screen before the dialog opens, so the thumbnail does not include the
         // dialog.
-        if (sp)
+        if (snap)
         {
             yield return StartCoroutine(_ViewBase.snapScreen());
         }
@@ -452,7 +452,6 @@ public class SaveLoadControl : ControlBase
         }
         GameDatas.Instance.optoinData.currentUserPage = n;
         _ViewBase.OnPageMove(GameDatas.Instance.optoinData.currentUserPage);
-        // Same wrap as OnPageMove; the result is wrapped again there.
         _ViewBase.SetExecButtom(GetSaveNumber(m_targetNumber),GetSaveNumber(m_targetNumber));
         _ViewBase.SetInfoPanel(GetSaveNumber(m_targetNumber));
     }
@@ -460,6 +459,7 @@ public class SaveLoadControl : ControlBase
     public void OnPageMoveCount(int n)
     {
         n = GameDatas.Instance.optoinData.currentUserPage + n;
+        // Same wrap as OnPageMove; the result is wrapped again there.
         if (n <0 )
         {
             n = 10;
@@ -540,8 +540,8 @@ public class SaveLoadControl : ControlBase
     /// Only redraws the view page; the selected slot's buttons and info panel are not refreshed
     /// here.
     /// </summary>
-    public void OnPageMove(coreButtonEventData b)
+    public void OnPageMove(coreButtonEventData ev)
     {
-        _ViewBase.OnPageMove(b.buttonIndex);
+        _ViewBase.OnPageMove(ev.buttonIndex);
     }
 }
