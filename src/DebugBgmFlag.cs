@@ -20,9 +20,9 @@ public class DebugBgmFlag : MonoBehaviour {
 	    _toggle.isOn = GameDatas.Instance.systemData.advDataControl.CheckBgmLog(gameObject.name);
 	}
 	public void OnSet(bool b){
-        CoreSystem.AdvSystem.AdvDataControlSystem s = GameDatas.Instance.systemData.advDataControl;
-        if(b)       s.SetBgmLog(gameObject.name);
-        else        s.RemoveBgmLog(gameObject.name);
+        CoreSystem.AdvSystem.AdvDataControlSystem advData = GameDatas.Instance.systemData.advDataControl;
+        if(b)       advData.SetBgmLog(gameObject.name);
+        else        advData.RemoveBgmLog(gameObject.name);
         // Reads back the stored state so the toggle matches it.
         OnChange();
 	}
