@@ -47,15 +47,15 @@ public class DebugCgFlag : MonoBehaviour,IDebugFlagSet {
 	/// Unlike DebugBgmFlag, the toggle is not refreshed after saving.
 	/// </summary>
 	public void OnSet(bool b){
-		CoreSystem.AdvSystem.AdvDataControlSystem s = GameDatas.Instance.systemData.advDataControl;
+		CoreSystem.AdvSystem.AdvDataControlSystem advData = GameDatas.Instance.systemData.advDataControl;
 		switch(_flagType){
 		case FlagType.image:
-			if(b)	s.SetImageLog(gameObject.name);
-			else	s.RemoveImageLog(gameObject.name);
+			if(b)	advData.SetImageLog(gameObject.name);
+			else	advData.RemoveImageLog(gameObject.name);
 			break;
 		case FlagType.bgm:
-			if(b)	s.SetBgmLog(gameObject.name);
-			else	s.RemoveBgmLog(gameObject.name);
+			if(b)	advData.SetBgmLog(gameObject.name);
+			else	advData.RemoveBgmLog(gameObject.name);
 			break;
 		}
 	}
