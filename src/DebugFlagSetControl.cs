@@ -24,10 +24,10 @@ public class DebugFlagSetControl : MonoBehaviour {
 	    string path = Application.dataPath + "/" + _directory; 
 	    string[] filePath = Directory.GetFiles(path,_files,SearchOption.AllDirectories);
 	    Debug.Log("filePath= "+filePath.Length);
-	    foreach( string t in filePath ){
+	    foreach( string file in filePath ){
     		GameObject o = UnityEngine.Object.Instantiate(_prefab);
             o.transform.parent = transform;
-            o.name = Path.GetFileNameWithoutExtension(t);
+            o.name = Path.GetFileNameWithoutExtension(file);
             Transform child = o.transform.Find("Label");
             if(child!=null)child.GetComponent<Text>().text = o.name;
 	    }
