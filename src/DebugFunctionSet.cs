@@ -55,7 +55,7 @@ public class DebugFunctionSet
 	/// </summary>
 	/// <param name="_userdata">userdata.</param>
 	public void OnDebugLevel(UserDataSet _userdata){
-		// Nothing runs at level 0, which is the default set in OptionDataSet.
+		// Nothing runs at level 0, the default of GameDatas.debugLevel.
 		if(GameDatas.debugLevel > 0){
 		}
 	}
