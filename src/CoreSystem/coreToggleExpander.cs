@@ -78,19 +78,19 @@ namespace CoreSystem
 			if (tg == null)
 				return;
 
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
-			foreach (Toggle nd in a)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
+			foreach (Toggle toggle in toggles)
 			{
 				// Every child with a matching name is turned on, so duplicate names can leave
 				// several on.
-				if (nd.gameObject.name == nm)
+				if (toggle.gameObject.name == nm)
 				{
-					nd.isOn = true;
+					toggle.isOn = true;
 					Debug.Log("SetToggleGroup= " + nm);
 				}
 				else
 				{
-					nd.isOn = false;
+					toggle.isOn = false;
 				}
 			}
 		}
@@ -99,9 +99,9 @@ namespace CoreSystem
 			if (tg == null)
 				return false;
 			
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
 			// The second child toggle stands for true; this needs at least two child toggles.
-			if(a[1].isOn)
+			if(toggles[1].isOn)
 				return true;
 			
 			return false;
@@ -118,18 +118,18 @@ namespace CoreSystem
 			// carry a ToggleGroup.
 			if (tf == null) return;
 			if (string.IsNullOrEmpty(ts)) return;
-			var a = tf.Find(ts);
-			if (a == null) return;
+			var group = tf.Find(ts);
+			if (group == null) return;
 			// All toggles are cleared first so only the first toggle named nm ends up on; with no
 			// match all stay off.
-			a.GetComponent<ToggleGroup>().SetAllTogglesOff();
-			Toggle[] b = a.GetComponentsInChildren<Toggle>();
-			Debug.Log("SetToggleGroup(" + a.name + ").get= " + b.Length);
-			foreach (Toggle nd in b)
+			group.GetComponent<ToggleGroup>().SetAllTogglesOff();
+			Toggle[] toggles = group.GetComponentsInChildren<Toggle>();
+			Debug.Log("SetToggleGroup(" + group.name + ").get= " + toggles.Length);
+			foreach (Toggle toggle in toggles)
 			{
-				if (nd.gameObject.name == nm)
+				if (toggle.gameObject.name == nm)
 				{
-					nd.isOn = true;
+					toggle.isOn = true;
 					return;
 				}
 			}
@@ -144,12 +144,12 @@ namespace CoreSystem
 			if (tg == null)
 				return -1;
 
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
-			for (int i = 0; i < a.Length; i++)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
+			for (int i = 0; i < toggles.Length; i++)
 			{
                 // The index counts child order, including toggles the group does not manage; -1
                 // means none is on.
-                if (a[i].isOn) return i;
+                if (toggles[i].isOn) return i;
 			}
 
 			return -1;
@@ -166,12 +166,12 @@ namespace CoreSystem
 
 			// All toggles are cleared first, so an out-of-range index leaves every toggle off.
 			tg.SetAllTogglesOff();
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
-			Debug.Log("SetToggleGroup(" + tg.name + ").get= " + a.Length);
-            if(a.Length>0)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
+			Debug.Log("SetToggleGroup(" + tg.name + ").get= " + toggles.Length);
+            if(toggles.Length>0)
             {
                 // Only the upper bound is checked; nm must not be negative.
-                if (nm < a.Length) a[nm].isOn = true;
+                if (nm < toggles.Length) toggles[nm].isOn = true;
             }
 		}
         /// <summary>
@@ -184,16 +184,16 @@ namespace CoreSystem
 			if (tg == null)
 				return;
 			tg.SetAllTogglesOff();
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
-			Debug.Log("SetToggleGroup(" + tg.name + ").get= " + a.Length);
-			foreach (Toggle nd in a)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
+			Debug.Log("SetToggleGroup(" + tg.name + ").get= " + toggles.Length);
+			foreach (Toggle toggle in toggles)
 			{
 				// Names must look like "prefix_number", for example "Tab_3" gives 3; other names
 				// fail to parse.
-				string[] splits = nd.name.Split('_');
+				string[] splits = toggle.name.Split('_');
 				if (nm == int.Parse(splits[1]))
 				{
-					nd.isOn = true;
+					toggle.isOn = true;
 					return;
 				}
 			}
@@ -211,10 +211,10 @@ namespace CoreSystem
 			tg.SetAllTogglesOff();
 			// false picks the first child and true the second, counting inactive children too.
 			int n = nm ? 1 : 0;
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>(true);
-            if(a.Length>0)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>(true);
+            if(toggles.Length>0)
             {
-                if (n < a.Length) a[n].isOn = true;
+                if (n < toggles.Length) toggles[n].isOn = true;
             }
 		}
 		/// <summary>
@@ -229,13 +229,13 @@ namespace CoreSystem
 				return;
 
 			tg.SetAllTogglesOff();
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
-			foreach (Toggle nd in a)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
+			foreach (Toggle toggle in toggles)
 			{
 				// str[nm] must exist; the toggle whose name matches it is turned on.
-				if (nd.gameObject.name == str[nm])
+				if (toggle.gameObject.name == str[nm])
 				{
-					nd.isOn = true;
+					toggle.isOn = true;
 					return;
 				}
 			}
@@ -253,13 +253,13 @@ namespace CoreSystem
 
 			tg.SetAllTogglesOff();
 			int n = nm ? 1 : 0;
-			Toggle[] a = tg.GetComponentsInChildren<Toggle>();
-			foreach (Toggle nd in a)
+			Toggle[] toggles = tg.GetComponentsInChildren<Toggle>();
+			foreach (Toggle toggle in toggles)
 			{
 				// str[0] names the toggle for false and str[1] the toggle for true.
-				if (nd.gameObject.name == str[n])
+				if (toggle.gameObject.name == str[n])
 				{
-					nd.isOn = true;
+					toggle.isOn = true;
 					return;
 				}
 			}
