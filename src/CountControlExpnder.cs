@@ -44,7 +44,7 @@ public class CountControlExpnder : ComponentsBase {
   }
   void UpdateDraw()
   {
-    var d = GetNumberParse(value,_count);
+    var digits = GetNumberParse(value,_count);
     for(int i=0 ; i<_count; i++)
     {
       if(_number[i]!=null)
@@ -52,30 +52,30 @@ public class CountControlExpnder : ComponentsBase {
 	if(i==0)
 	{
 	  // The ones digit greys only when the whole value is zero.
-	  _number[i].color = (( d[i] == 0 && value == 0 )?Color.gray:Color.white);
+	  _number[i].color = (( digits[i] == 0 && value == 0 )?Color.gray:Color.white);
 	}else{
 	  // Leading zeros are grey: with value 42, digit 2 (hundreds) is grey because 42 < 100.
-	  _number[i].color = (( d[i] == 0 && value < System.Math.Pow(10,i) )?Color.gray:Color.white);
+	  _number[i].color = (( digits[i] == 0 && value < System.Math.Pow(10,i) )?Color.gray:Color.white);
 	}
-	_number[i].text = d[i].ToString();
+	_number[i].text = digits[i].ToString();
       }
     }
   }
   public void OnUpDown(CoreSystem.coreButtonEventData e)
   {
     // buttonIndex encodes digit and direction: +3 steps the hundreds up, -1 steps the ones down;
-    // zero would give n = -1.
-    int n = System.Math.Abs(e.buttonIndex)-1;
-    var d = GetNumberParse(value,_count);
-    d[n] += (e.buttonIndex>0)?1:-1;
+    // zero would give digit = -1.
+    int digit = System.Math.Abs(e.buttonIndex)-1;
+    var digits = GetNumberParse(value,_count);
+    digits[digit] += (e.buttonIndex>0)?1:-1;
     for(int i=0 ; i<_count; i++)
     {
       // Wraps each digit on its own without carrying, so 9 + 1 in the tens column becomes 0 rather
       // than adding to hundreds.
-      d[i] = (d[i] < 0)?9:d[i];
-      d[i] = (d[i] > 9)?0:d[i];
+      digits[i] = (digits[i] < 0)?9:digits[i];
+      digits[i] = (digits[i] > 9)?0:digits[i];
     } 
-    value = SetNumberParse(d);
+    value = SetNumberParse(digits);
 
     // Caps only the top; the value is clamped to valueLimit after wrapping.
     value = ( value > valueLimit ) ? valueLimit : value;
