@@ -56,29 +56,29 @@ namespace CoreSystem
 		{
 			if( _select.Length > 1)
 			{
-				Selectable e = _loop ? _select[ _select.Length - 1] : null;
-				Selectable s = _loop ? _select[ 0] : null;
+				Selectable last = _loop ? _select[ _select.Length - 1] : null;
+				Selectable first = _loop ? _select[ 0] : null;
 
-				List<Selectable> ss = new List<Selectable>();
+				List<Selectable> actives = new List<Selectable>();
 				foreach( Selectable select in _select)
 				{
 					if( select.gameObject.activeSelf)
 					{
-						ss.Add( select);
+						actives.Add( select);
 					}
 				}
 
 				switch( _selectSide)
 				{
 				case PositionSides.Horizontal:
-					NavigationSetters.HorizontalSetter( ss, e, s);
+					NavigationSetters.HorizontalSetter( actives, last, first);
 					break;
 				case PositionSides.Vertical:
-					NavigationSetters.VerticalSetter( ss, e, s);
+					NavigationSetters.VerticalSetter( actives, last, first);
 					break;
 				case PositionSides.Matrix:
-					NavigationSetters.SetterSelectable( ss, _row);
-					NavigationSetters.SideSetterSelectable( ss, _navigation, false);
+					NavigationSetters.SetterSelectable( actives, _row);
+					NavigationSetters.SideSetterSelectable( actives, _navigation, false);
 					break;
 				}
 			}
