@@ -379,8 +379,7 @@ public abstract class ViewBaseC : ComponentsBase {
     }else if(s[0]=="waitTime")
     {
       // Unlike "wait", this requires a number and throws on a missing or non-numeric value.
-      float f = float.Parse(s[1]);
-      m_waitCounter = f;
+      m_waitCounter = float.Parse(s[1]);
       m_isState = ViewStatus.Wait;
       Debug.Log("ViewBase.waitTime= "+m_callCounter+" time= "+m_waitCounter);
       return true;

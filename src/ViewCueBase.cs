@@ -339,8 +339,7 @@ public abstract class ViewCueBase : ViewBase{
       Debug.Log("ViewBase.waitTime= "+_callCounter+" time= "+_waitCounter);
       return true;
       case "waitTime":
-      float f = float.Parse(s[1]);
-      _waitCounter = f;
+      _waitCounter = float.Parse(s[1]);
       _isState = ViewStatus.Wait;
       Debug.Log("ViewBase.waitTime= "+_callCounter+" time= "+_waitCounter);
       return true;
