@@ -25,12 +25,12 @@ public class SimpleMoveSlider : MonoBehaviour
 	void Update ()
     {
         // A time of zero makes the modulo NaN, and x becomes NaN.
-        float s = Time.realtimeSinceStartup % time;
+        float elapsed = Time.realtimeSinceStartup % time;
 
-        float d = s / time;
-        Vector2 p = GetComponent<RectTransform>().anchoredPosition;
-        p.x = (slide * d);
-        GetComponent<RectTransform>().anchoredPosition = p;
+        float progress = elapsed / time;
+        Vector2 position = GetComponent<RectTransform>().anchoredPosition;
+        position.x = (slide * progress);
+        GetComponent<RectTransform>().anchoredPosition = position;
 
     }
 }
