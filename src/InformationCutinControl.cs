@@ -63,14 +63,14 @@ public class InformationCutinControl: ControlBase {
 	public override void ResetControlComponents()
 	{
 		// The banner views are the ViewBase components on the Stage object itself.
-		ViewBase[] tr = _Stage.GetComponents<ViewBase>();
-		_cutins = new List<ViewBase>(tr);
+		ViewBase[] views = _Stage.GetComponents<ViewBase>();
+		_cutins = new List<ViewBase>(views);
 	}
 
 	public override void SetControlComponents()
 	{
-		ViewBase[] tr = _Stage.GetComponents<ViewBase>();
-		_cutins = new List<ViewBase>(tr);
+		ViewBase[] views = _Stage.GetComponents<ViewBase>();
+		_cutins = new List<ViewBase>(views);
 	}
 	
 	//-----------------------------------------------------------
@@ -109,11 +109,11 @@ public class InformationCutinControl: ControlBase {
 
 	public static bool Quiting = false;
 	
-	public static void QueueInfo(string t, string l, string c)
+	public static void QueueInfo(string text, string log, string className)
 	{
 		isDialog = true;
-		DialogQueue.Add(new InformationCutinQueueData(t, l, c));
-		Debug.Log("QueueDialog( " + isDialog + "," + t + "," + l + "," + c + " )= " + DialogQueue.Count);
+		DialogQueue.Add(new InformationCutinQueueData(text, log, className));
+		Debug.Log("QueueDialog( " + isDialog + "," + text + "," + log + "," + className + " )= " + DialogQueue.Count);
 	}
 
 	public static void ClearQueue()
@@ -124,9 +124,9 @@ public class InformationCutinControl: ControlBase {
 
 	//-----------------------------------------------------------
 	//! ダイアログ表示
-	public void ShowDialog(InformationCutinQueueData eq)
+	public void ShowDialog(InformationCutinQueueData entry)
 	{
-		execQueue = eq;
+		execQueue = entry;
 		Debug.Log("ShowDialog= "+execQueue.text);
 		// The view is chosen by a Token equal to className. If none matches, the entry is
 		// dropped and the queue goes on.
@@ -153,9 +153,9 @@ public class InformationCutinControl: ControlBase {
 		// take another entry.
 		if ((DialogQueue.Count > 0) && isDialog && !SaveLoadControl.enableLoading && CoreModalControl.Instance.IsStandby && !IsShow) {
 			IsShow = true;
-			InformationCutinQueueData eq = DialogQueue[0];
+			InformationCutinQueueData entry = DialogQueue[0];
 			DialogQueue.RemoveAt(0);
-			ShowDialog(eq);
+			ShowDialog(entry);
 		}
 	}
 
