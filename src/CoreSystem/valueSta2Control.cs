@@ -18,8 +18,8 @@ namespace CoreSystem
 
             if (m_TextTarget != null)
             {
-                int n3 = (int)v1;
-                int ud = (int)v2 - n3;
+                int shown = (int)v1;
+                int ud = (int)v2 - shown;
                 string format = "{0,-3}";
                 if(ud>0)
                 {
@@ -29,11 +29,11 @@ namespace CoreSystem
                 {
                     format = "{0,-3} <color=red>↓{1}</color>";
                 }
-                else if(n3==0 && ud==0)
+                else if(shown==0 && ud==0)
                 {
                     format = string.Empty;
                 }
-                m_TextTarget.text = string.Format(format, n3, Mathf.Abs(ud));
+                m_TextTarget.text = string.Format(format, shown, Mathf.Abs(ud));
             }
         }
         #endregion
