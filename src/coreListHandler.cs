@@ -30,9 +30,9 @@ public class coreListHandler : ComponentsBase
 		Vector2 size = m_listPrefab.GetComponent<RectTransform>().sizeDelta ;	// リストのサイズを取る
 		// The panel height is the row height times the count, e.g. 40 × 5 = 200. The (int) cast
 		// applies before the multiply.
-		int x = (int)size.y * m ;
+		int height = (int)size.y * m ;
 		RectTransform rect = m_ListPanel.GetComponent<RectTransform>();
-		rect.sizeDelta = new Vector2( rect.sizeDelta.x , x );
+		rect.sizeDelta = new Vector2( rect.sizeDelta.x , height );
 		
 		for( int i=0; i<m; i++ )
 		{
@@ -43,9 +43,9 @@ public class coreListHandler : ComponentsBase
 			lst.transform.localScale = Vector3.one ;	// ローカルスケールを1にする
 			lst.name = i.ToString();				// なまえを再設定（ネストするとthis.gameObject.nameでリストのインデックスがわからなくなる。）
 
-			RectTransform r = lst.GetComponent<RectTransform>();
+			RectTransform rowRect = lst.GetComponent<RectTransform>();
 			// Rows are stacked downward from the anchor, each one row-height below the last.
-			r.anchoredPosition = new Vector2( 0 , -(size.y*i) );
+			rowRect.anchoredPosition = new Vector2( 0 , -(size.y*i) );
 			ListHandlerEventData data = new ListHandlerEventData();
 			data.index = i;
 			data.obj = lst;
