@@ -313,7 +313,7 @@ namespace CoreSystem
 			{
 				for( int j = 0; j < (int)_ListCounts.x; ++j)
 				{
-					g = GameObject.Instantiate( _Prefab) as GameObject;
+					g = GameObject.Instantiate( _Prefab);
 					g.transform.SetParent( targetRect);
 					g.name = cnt.ToString();
 					RectTransform rt = g.GetComponent<RectTransform>();
