@@ -407,16 +407,16 @@ namespace CoreSystem
 
 				if( _infoList != null)
 				{
-					ICoreSimpleListExpander ii = _infoList.GetComponent<ICoreSimpleListExpander>();
+					ICoreSimpleListExpander info = _infoList.GetComponent<ICoreSimpleListExpander>();
 
-					if( ii != null &&
+					if( info != null &&
 						_viewCount < _List.Count)
 					{
-						ii.OnDrawData( _List[ _viewCount], false, _viewCount);
+						info.OnDrawData( _List[ _viewCount], false, _viewCount);
 					}
-					else if( ii != null)
+					else if( info != null)
 					{
-						ii.OnDrawData( null, false, -1);
+						info.OnDrawData( null, false, -1);
 					}
 				}
 
@@ -542,8 +542,8 @@ namespace CoreSystem
 
 			if( sl != null)
 			{
-				coreSimpleListExpanderReciever sb = sl.GetComponent<coreSimpleListExpanderReciever>();
-				ret = sb.listIndex;
+				coreSimpleListExpanderReciever reciever = sl.GetComponent<coreSimpleListExpanderReciever>();
+				ret = reciever.listIndex;
 			}
 
 			return ret;
