@@ -247,12 +247,12 @@ namespace CoreSystem
 
 			SelectIndex = SelectIndex > max ? 0 : SelectIndex;
 			SelectIndex = SelectIndex < 0 ? max : SelectIndex;
-			foreach( var a in _selectLists)
+			foreach( var selectable in _selectLists)
 			{
-				if( (a != null) &&
-					(a.GetComponent<coreSelectedEventReciever>().recieverIndex == SelectIndex))
+				if( (selectable != null) &&
+					(selectable.GetComponent<coreSelectedEventReciever>().recieverIndex == SelectIndex))
 				{
-					SelectSelectable = a;
+					SelectSelectable = selectable;
 					SelectedEvent( SelectSelectable);
 					return;
 				}
@@ -279,9 +279,9 @@ namespace CoreSystem
 		/// </summary>
 		public void ResetToggleGroup()
 		{
-			foreach( var a in _selectLists)
+			foreach( var selectable in _selectLists)
 			{
-				a.GetComponent<coreSelectedEventReciever>().SetActiveOn( false);
+				selectable.GetComponent<coreSelectedEventReciever>().SetActiveOn( false);
 			}
 		}
 
@@ -294,9 +294,9 @@ namespace CoreSystem
 
 			if( _selectOnce)
 			{
-				foreach( var a in _selectLists)
+				foreach( var selectable in _selectLists)
 				{
-					a.GetComponent<coreSelectedEventReciever>().SetActiveOn( a == SelectToggleGroup);
+					selectable.GetComponent<coreSelectedEventReciever>().SetActiveOn( selectable == SelectToggleGroup);
 				}
 			}
 		}
@@ -308,9 +308,9 @@ namespace CoreSystem
 		{
 			List<GameObject> ret = new List<GameObject>();
 
-			foreach( var a in _selectLists)
+			foreach( var selectable in _selectLists)
 			{
-				ret.Add( a.gameObject);
+				ret.Add( selectable.gameObject);
 			}
 
 			return ret;
@@ -321,9 +321,9 @@ namespace CoreSystem
 		/// </summary>
 		public void ResetButtonGroup()
 		{
-			foreach( var a in _ButtonLists)
+			foreach( var button in _ButtonLists)
 			{
-				a.SetActiveCheck( false);
+				button.SetActiveCheck( false);
 			}
 		}
 
@@ -334,9 +334,9 @@ namespace CoreSystem
 		{
 			SelectButtonIndex = s;
 
-			foreach( var a in _ButtonLists)
+			foreach( var button in _ButtonLists)
 			{
-				a.SetActiveCheck( a.buttonIndex == SelectButtonIndex);
+				button.SetActiveCheck( button.buttonIndex == SelectButtonIndex);
 			}
 		}
 
@@ -346,9 +346,9 @@ namespace CoreSystem
 			{
 				_ButtonLists.Clear();
 
-				foreach( var a in _selectLists)
+				foreach( var selectable in _selectLists)
 				{
-					coreButtonExpander cb = a.GetComponent<coreButtonExpander>();
+					coreButtonExpander cb = selectable.GetComponent<coreButtonExpander>();
 
 					if( cb != null)
 					{
@@ -362,9 +362,9 @@ namespace CoreSystem
 		{
 			List<coreButtonExpander> ret = new List<coreButtonExpander>();
 
-			foreach( var a in _selectLists)
+			foreach( var selectable in _selectLists)
 			{
-				coreButtonExpander cb = a.GetComponent<coreButtonExpander>();
+				coreButtonExpander cb = selectable.GetComponent<coreButtonExpander>();
 
 				if( cb != null)
 				{
@@ -377,9 +377,9 @@ namespace CoreSystem
 
 		public void InvokeButtonGroup( Action<coreButtonExpander> ac)
 		{
-			foreach( var a in _selectLists)
+			foreach( var selectable in _selectLists)
 			{
-				coreButtonExpander cb = a.GetComponent<coreButtonExpander>();
+				coreButtonExpander cb = selectable.GetComponent<coreButtonExpander>();
 
 				if( cb != null)
 				{
@@ -390,9 +390,9 @@ namespace CoreSystem
 
 		public void SetButtonGroupActiveCheck( int s)
 		{
-			foreach( var a in _selectLists)
+			foreach( var selectable in _selectLists)
 			{
-				coreButtonExpander cb = a.GetComponent<coreButtonExpander>();
+				coreButtonExpander cb = selectable.GetComponent<coreButtonExpander>();
 
 				if( cb != null)
 				{
