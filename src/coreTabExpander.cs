@@ -81,9 +81,9 @@ public class coreTabExpander : MonoBehaviour
     public void OnLock(bool b)
     {
         _LockButton = b;
-        foreach(var a in _button)
+        foreach(var tab in _button)
         {
-            a.SetColorLock(_LockButton);
+            tab.SetColorLock(_LockButton);
         }
     }
 
