@@ -22,7 +22,7 @@ public class UnityEventDialog : UnityEvent<bool>
 public class DialogControl : ControlBase
 {
     /// <summary>
-    /// The values are compared as ints in the switches below, so keep the numbers stable.
+    /// Each value keeps its stated number.
     /// </summary>
     public enum Mode
     {
@@ -191,35 +191,34 @@ public class DialogControl : ControlBase
 
         // Reset here so that a Quit prompt answered no leaves Quiting false.
         Quiting = false;
-        var e = execQueue.callback;
-        switch ((int)execQueue.mode)
+        switch (execQueue.mode)
         {
             // Yes shows both buttons, but onButtonEvent passes on only a yes answer.
-            case (int)Mode.Yes:
+            case Mode.Yes:
                 m_yesButton.gameObject.SetActive(true);
                 m_noButton.gameObject.SetActive(true);
                 m_okButton.gameObject.SetActive(false);
                 showTextSetter(execQueue.text);
                 break;
-            case (int)Mode.YesNo:
+            case Mode.YesNo:
                 m_yesButton.gameObject.SetActive(true);
                 m_noButton.gameObject.SetActive(true);
                 m_okButton.gameObject.SetActive(false);
                 showTextSetter(execQueue.text);
                 break;
-            case (int)Mode.Check:
+            case Mode.Check:
                 m_yesButton.gameObject.SetActive(false);
                 m_noButton.gameObject.SetActive(false);
                 m_okButton.gameObject.SetActive(true);
                 showTextSetter(execQueue.text);
                 break;
-            case (int)Mode.Info:
+            case Mode.Info:
                 m_yesButton.gameObject.SetActive(false);
                 m_noButton.gameObject.SetActive(false);
                 m_okButton.gameObject.SetActive(false);
                 showTextSetter(execQueue.text);
                 break;
-            case (int)Mode.Quit:
+            case Mode.Quit:
                 m_yesButton.gameObject.SetActive(true);
                 m_noButton.gameObject.SetActive(true);
                 m_okButton.gameObject.SetActive(false);
@@ -247,20 +246,20 @@ public class DialogControl : ControlBase
     void setFoucs()
     {
         GameObject m_button = null;
-        switch ((int)execQueue.mode)
+        switch (execQueue.mode)
         {
-            case (int)Mode.Yes:
+            case Mode.Yes:
                 m_button = m_yesButton.gameObject;
                 break;
-            case (int)Mode.YesNo:
+            case Mode.YesNo:
                 m_button = m_noButton.gameObject;
                 break;
-            case (int)Mode.Check:
+            case Mode.Check:
                 m_button = m_okButton.gameObject;
                 break;
-            case (int)Mode.Info:
+            case Mode.Info:
                 break;
-            case (int)Mode.Quit:
+            case Mode.Quit:
                 m_button = m_noButton.gameObject;
                 break;
         }
@@ -343,9 +342,9 @@ public class DialogControl : ControlBase
 
     public void onButtonEvent(bool b)
     {
-        switch ((int)execQueue.mode)
+        switch (execQueue.mode)
         {
-            case (int)Mode.Yes:
+            case Mode.Yes:
                 if (b)
                 {
                     callback.Invoke(true);
