@@ -46,13 +46,13 @@ public class DialogControl : ControlBase
         /// This object is passed on to the modal controller when the dialog becomes active.
         /// </summary>
         public GameObject back;
-        public DialogQueueData(string t, UnityAction<bool> c, Mode m, float o, GameObject b)
+        public DialogQueueData(string text, UnityAction<bool> callback, Mode mode, float time, GameObject back)
         {
-            text = t;
-            callback = c;
-            mode = m;
-            time = o;
-            back = b;
+            this.text = text;
+            this.callback = callback;
+            this.mode = mode;
+            this.time = time;
+            this.back = back;
         }
     }
     public UnityEventDialog callback = new UnityEventDialog();
@@ -120,20 +120,20 @@ public class DialogControl : ControlBase
     }
 
     /// <summary>
-    /// When b is false, no dialog is shown. The callback is answered true at once, and cb is
+    /// When show is false, no dialog is shown. The callback is answered true at once, and cb is
     /// reopened.
     /// </summary>
-    public void QueueDialogSwitch(string t, UnityAction<bool> c, Mode m, bool b,ControlBase cb)
+    public void QueueDialogSwitch(string text, UnityAction<bool> onAnswer, Mode mode, bool show,ControlBase cb)
     {
-        if (b)
+        if (show)
         {
             isDialog = true;
-            DialogQueue.Enqueue(new DialogQueueData(t, c, m, 0f,null));
-            Debug.Log("QueueDialog( " + IsShow + "," + t + "," + c + "," + m + " )= " + DialogQueue.Count);
+            DialogQueue.Enqueue(new DialogQueueData(text, onAnswer, mode, 0f,null));
+            Debug.Log("QueueDialog( " + IsShow + "," + text + "," + onAnswer + "," + mode + " )= " + DialogQueue.Count);
         }
         else
         {
-            c(true);
+            onAnswer(true);
             if(cb != null)
             {
                 cb.StartCoroutine(cb.OnOpen());
@@ -142,47 +142,47 @@ public class DialogControl : ControlBase
 
     }
 
-    public void QueueDialog(string t, UnityAction<bool> c, Mode m)
+    public void QueueDialog(string text, UnityAction<bool> onAnswer, Mode mode)
     {
         isDialog = true;
-        DialogQueue.Enqueue(new DialogQueueData(t, c, m, 0f,null));
-        Debug.Log("QueueDialog( " + IsShow + "," + t + "," + c + "," + m + " )= " + DialogQueue.Count);
+        DialogQueue.Enqueue(new DialogQueueData(text, onAnswer, mode, 0f,null));
+        Debug.Log("QueueDialog( " + IsShow + "," + text + "," + onAnswer + "," + mode + " )= " + DialogQueue.Count);
     }
 
-    public void QueueDialog(string t, UnityAction<bool> c, Mode m,GameObject b)
+    public void QueueDialog(string text, UnityAction<bool> onAnswer, Mode mode,GameObject back)
                 {
                     isDialog = true;
-                    DialogQueue.Enqueue(new DialogQueueData(t, c, m, 0f, b));
-                    Debug.Log("QueueDialog( " + IsShow + "," + t + "," + c + "," + m + " )= " + DialogQueue.Count);
+                    DialogQueue.Enqueue(new DialogQueueData(text, onAnswer, mode, 0f, back));
+                    Debug.Log("QueueDialog( " + IsShow + "," + text + "," + onAnswer + "," + mode + " )= " + DialogQueue.Count);
                 }
 
-                public void QueueDialog(string t, UnityAction<bool> c, float o)
+                public void QueueDialog(string text, UnityAction<bool> onAnswer, float time)
     {
         isDialog = true;
-        DialogQueue.Enqueue(new DialogQueueData(t, c, Mode.Info, o,null));
-        Debug.Log("QueueDialog( " + IsShow + "," + t + "," + c + "," + o + " )= " + DialogQueue.Count);
+        DialogQueue.Enqueue(new DialogQueueData(text, onAnswer, Mode.Info, time,null));
+        Debug.Log("QueueDialog( " + IsShow + "," + text + "," + onAnswer + "," + time + " )= " + DialogQueue.Count);
     }
 
 
-    public void QueueDialog(string t, UnityAction<bool> c, float o, GameObject b)
+    public void QueueDialog(string text, UnityAction<bool> onAnswer, float time, GameObject back)
     {
         isDialog = true;
-        DialogQueue.Enqueue(new DialogQueueData(t, c, Mode.Info, o, b));
-        Debug.Log("QueueDialog( " + IsShow + "," + t + "," + c + "," + o + " )= " + DialogQueue.Count);
+        DialogQueue.Enqueue(new DialogQueueData(text, onAnswer, Mode.Info, time, back));
+        Debug.Log("QueueDialog( " + IsShow + "," + text + "," + onAnswer + "," + time + " )= " + DialogQueue.Count);
     }
 
-    public void ShowDialog(string txt, UnityAction<bool> cb, Mode m)
+    public void ShowDialog(string text, UnityAction<bool> onAnswer, Mode mode)
     {
-        ShowDialog(new DialogQueueData(txt, cb, m, 0f,null));
+        ShowDialog(new DialogQueueData(text, onAnswer, mode, 0f,null));
     }
     /// <summary>
     /// Fills in the dialog for one request. Pressing a button calls onButtonEvent, which forwards
     /// the answer to the callback.
     /// </summary>
-    public void ShowDialog(DialogQueueData eq)
+    public void ShowDialog(DialogQueueData request)
     {
         m_Panel.SetActive(true);
-        execQueue = eq;
+        execQueue = request;
         IsShow = true;
 
         m_yesButton.image.overrideSprite = null;
@@ -245,25 +245,25 @@ public class DialogControl : ControlBase
     /// </summary>
     void setFoucs()
     {
-        GameObject m_button = null;
+        GameObject button = null;
         switch (execQueue.mode)
         {
             case Mode.Yes:
-                m_button = m_yesButton.gameObject;
+                button = m_yesButton.gameObject;
                 break;
             case Mode.YesNo:
-                m_button = m_noButton.gameObject;
+                button = m_noButton.gameObject;
                 break;
             case Mode.Check:
-                m_button = m_okButton.gameObject;
+                button = m_okButton.gameObject;
                 break;
             case Mode.Info:
                 break;
             case Mode.Quit:
-                m_button = m_noButton.gameObject;
+                button = m_noButton.gameObject;
                 break;
         }
-        CoreModalControl.Instance.SetLock(true, m_button);
+        CoreModalControl.Instance.SetLock(true, button);
     }
     public void Show()
     {
@@ -316,14 +316,14 @@ public class DialogControl : ControlBase
     /// </summary>
     void showTextSetter(string txt)
     {
-        string[] txtBand = txt.Split(',');
-        m_Text.text = txtBand[0];
-        string tmp = string.Empty;
-        for (int i = 1; i < txtBand.Length; i++)
+        string[] parts = txt.Split(',');
+        m_Text.text = parts[0];
+        string lines = string.Empty;
+        for (int i = 1; i < parts.Length; i++)
         {
-            tmp = tmp + ((txtBand[i].TrimEnd(';')).Replace(';', '\n')) + '\n';
+            lines = lines + ((parts[i].TrimEnd(';')).Replace(';', '\n')) + '\n';
         }
-        m_Text2.text = tmp;
+        m_Text2.text = lines;
     }
 
 
@@ -379,8 +379,8 @@ public class DialogControl : ControlBase
             {
                 // IsShow is set before dequeuing, so only one request is taken per frame.
                 IsShow = true;
-                DialogQueueData eq = DialogQueue.Dequeue();
-                ShowDialog(eq);
+                DialogQueueData request = DialogQueue.Dequeue();
+                ShowDialog(request);
             }
         }
         else
