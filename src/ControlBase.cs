@@ -47,10 +47,10 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
             // access.
             if(!_dialogControl)
             {
-                var dc = CoreModalControl.Instance.GetModal<DialogControl>("Dialog");
-                if(dc != null)
+                var dialog = CoreModalControl.Instance.GetModal<DialogControl>("Dialog");
+                if(dialog != null)
                 {
-                     _dialogControl = dc;
+                     _dialogControl = dialog;
                 }
             }
             return _dialogControl;
@@ -62,10 +62,10 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
     }
     
     private int pixelQuality = 4;
-    public void SetQualityPixel(int n)
+    public void SetQualityPixel(int quality)
     {
     	// 解像度を小さくすると、ピクセルパーフェクトをオフにして、解像度Uｐのためのおまじない
-        switch (n)
+        switch (quality)
         {
             case 0:
             case 1:
@@ -83,38 +83,37 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
         }
     }
     public void findSelectable(){
-        var tcl = GetAllChildren.GetAll(this.gameObject);
+        var children = GetAllChildren.GetAll(this.gameObject);
     	selectableList = new List<Selectable>();
         callUpdareDrawList = new List<ICallUpdareDraw>();
         // Each child returned by GetAll adds at most one ICallUpdareDraw to the list.
-        foreach(var tc in tcl){
-            var s = tc.GetComponent<ICallUpdareDraw>();
-    		if(s != null){
-                callUpdareDrawList.Add(s);
+        foreach(var child in children){
+            var updateDraw = child.GetComponent<ICallUpdareDraw>();
+    		if(updateDraw != null){
+                callUpdareDrawList.Add(updateDraw);
     		}
         }
     }
     public void CallUpdateDrawEvent()
     {
         // The list is built by findSelectable, which has to run before this.
-        foreach(var ccud in callUpdareDrawList)
+        foreach(var updateDraw in callUpdareDrawList)
         {
-            ccud.OnCallUpdareDraw();
+            updateDraw.OnCallUpdareDraw();
         }
     }
     protected void OnUnlockInputFirst()
     {
         OnUnlockInputFirst(firstSelected);
     }
-    protected void OnUnlockInputFirst(GameObject g)
+    protected void OnUnlockInputFirst(GameObject selectTarget)
     {
-        var mc = modalControl;
         // The OnUnlock methods pass true to SetLock and OnlockInput passes false.
-        mc.SetLock(true, g);
-        if(g){
-            // The backup target changes only for a non-null g, so a null keeps the previous
+        modalControl.SetLock(true, selectTarget);
+        if(selectTarget){
+            // The backup target changes only for a non-null selectTarget, so a null keeps the previous
             // backup.
-            CoreSystem.coreExpanderEventBase.backupSelectTarget = g;
+            CoreSystem.coreExpanderEventBase.backupSelectTarget = selectTarget;
         }
     }
     protected void OnUnlockInput()
@@ -125,7 +124,7 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
     {
         modalControl.SetLock(false);
     }
-    public void DialogFunction(string chk, object obj, Action<object> ac, string txt, bool flg, ControlBase cb)
+    public void DialogFunction(string chk, object obj, Action<object> ac, string txt, bool show, ControlBase cb)
     {
         dialogcontrol.QueueDialogSwitch(txt,
         (bool b) =>
@@ -140,9 +139,9 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
                 }
             }
         },
-        DialogControl.Mode.YesNo, flg, cb);
+        DialogControl.Mode.YesNo, show, cb);
     }
-    public void DialogFunction(Action ac, string txt, bool flg, ControlBase cb)
+    public void DialogFunction(Action ac, string txt, bool show, ControlBase cb)
     {
         dialogcontrol.QueueDialogSwitch(txt,
         (bool b) =>
@@ -151,7 +150,7 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
                 ac();
             }
         },
-        DialogControl.Mode.YesNo, flg, cb);
+        DialogControl.Mode.YesNo, show, cb);
     }
 
     public void DialogFunction(string chk, object obj, Action<object> ac, ControlBase cb)
@@ -168,20 +167,20 @@ public abstract class ControlBase : ComponentsBase, IEventSystemHandler
         }
     }
 
-    public Transform SetParentObject(RectTransform tar, Transform obj)
+    public Transform SetParentObject(RectTransform tar, Transform parent)
     {
         // Returns the previous parent so the caller can restore it. Returns null when tar is null.
-        Transform _p = null;
+        Transform previousParent = null;
         if(tar != null)
         {
-            _p = tar.parent;
-            tar.parent = obj;
+            previousParent = tar.parent;
+            tar.parent = parent;
             // Resets position and scale so the element sits on the new parent's anchor at unit
             // scale.
             tar.anchoredPosition = Vector2.zero;
             tar.localScale = Vector3.one;
         }
-        return _p;
+        return previousParent;
     }
 
 }
