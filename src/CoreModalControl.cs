@@ -86,14 +86,14 @@ public class CoreModalControl : MonoBehaviour  {
         public GameObject obj;
         public IEnumerator action;
 
-        public CueModals(GameObject o, IEnumerator a, String i){
-            obj = o;
-            action = a;
+        public CueModals(GameObject obj, IEnumerator action, String id){
+            this.obj = obj;
+            this.action = action;
             // A null or empty id gets a new GUID, so every queue entry has a non-empty id.
-            if (string.IsNullOrEmpty(i)){
-                id = System.Guid.NewGuid().ToString();
+            if (string.IsNullOrEmpty(id)){
+                this.id = System.Guid.NewGuid().ToString();
             } else {
-                id = i;
+                this.id = id;
             }
         }
     }
@@ -149,17 +149,17 @@ public class CoreModalControl : MonoBehaviour  {
     public static void SetfocusActiveSelect(){
         focusActiveSelect = true;
     }
-    public static void SetfocusActiveSelect(string g){
-        GameObject s = GameObject.Find(g);
-        if (s != null){SetfocusActiveSelect(s);}
+    public static void SetfocusActiveSelect(string objectName){
+        GameObject target = GameObject.Find(objectName);
+        if (target != null){SetfocusActiveSelect(target);}
     }
     public static void SetfocusActiveSelect(GameObject g){
         StackSelectTarget = g;
     }
-    public static bool IsCheckSelect(Selectable[] b){
-        GameObject c = EventSystem.current.currentSelectedGameObject;
-        foreach(Selectable a in b){
-            if (c == a.gameObject){return true;}
+    public static bool IsCheckSelect(Selectable[] selectables){
+        GameObject selected = EventSystem.current.currentSelectedGameObject;
+        foreach(Selectable selectable in selectables){
+            if (selected == selectable.gameObject){return true;}
         }
         return false;
     }
@@ -211,28 +211,28 @@ public class CoreModalControl : MonoBehaviour  {
         _modalStack.Clear();
 
         //default
-        GameObject df = (GameObject)Resources.Load("DefaultDialogPrefab");
-        GameObject dd = Instantiate(df);
-        dd.name = "Dialog";
+        GameObject dialogPrefab = (GameObject)Resources.Load("DefaultDialogPrefab");
+        GameObject dialog = Instantiate(dialogPrefab);
+        dialog.name = "Dialog";
 
         //デフォルトコントロール
-        ControlBase[] cbs = GameObject.FindObjectsOfType<ControlBase>(); 
+        ControlBase[] controls = GameObject.FindObjectsOfType<ControlBase>(); 
         _controlList.Clear();      
-        foreach(ControlBase c in cbs){
-            c.findSelectable();
-            _controlList.Add(c.gameObject);
+        foreach(ControlBase control in controls){
+            control.findSelectable();
+            _controlList.Add(control.gameObject);
             //事前のGraphicRaycasterを非活性にする
-            GraphicRaycaster g = c.GetComponent<GraphicRaycaster>();
+            GraphicRaycaster raycaster = control.GetComponent<GraphicRaycaster>();
             // Each window's raycaster starts disabled; only the active window's is driven by the
             // lock flag. A ControlBase without a GraphicRaycaster throws here.
-            g.enabled = false;
+            raycaster.enabled = false;
         }
         //debug
-        GameObject dbg = null;
-        if (UnityEngine.Debug.isDebugBuild) { dbg = (GameObject)Resources.Load("DebugCanvasPrefab") ;}
-        if (dbg != null) { 
-            GameObject ddbg = Instantiate(dbg);
-            ddbg.name = "DebugCanvas";
+        GameObject debugPrefab = null;
+        if (UnityEngine.Debug.isDebugBuild) { debugPrefab = (GameObject)Resources.Load("DebugCanvasPrefab") ;}
+        if (debugPrefab != null) { 
+            GameObject debugCanvas = Instantiate(debugPrefab);
+            debugCanvas.name = "DebugCanvas";
         }
         EventSystemTarget.sendNavigationEvents = false;
         WaitForSecondsCounter = 0;
@@ -251,38 +251,38 @@ public class CoreModalControl : MonoBehaviour  {
         StartCoroutine(LoadSceneTimeOut(5.0f));
     }
 
-    IEnumerator LoadSceneTimeOut(float to)
+    IEnumerator LoadSceneTimeOut(float timeout)
     {               
         _State = State.Setting;
         Debug.Log("--------------------->State.Setting");
         // Each scene that is not already loaded is loaded additively, one frame apart.
-        foreach(String s in addSceneList){
-            if (ContainsScene(s) == false){
-                SceneManager.LoadScene(s,LoadSceneMode.Additive);
+        foreach(String sceneName in addSceneList){
+            if (ContainsScene(sceneName) == false){
+                SceneManager.LoadScene(sceneName,LoadSceneMode.Additive);
                 yield return null;
             }
         }
 
-        float _LoadWait = Time.realtimeSinceStartup + to;
-        ControlBase[] cbs = GameObject.FindObjectsOfType<ControlBase>();
+        float waitEnd = Time.realtimeSinceStartup + timeout;
+        ControlBase[] controls = GameObject.FindObjectsOfType<ControlBase>();
         // Waits up to the timeout for every enabled ControlBase to be registered in _controlList.
-        // Setting _LoadWait to 0 ends the wait early.
-        while (Time.realtimeSinceStartup < _LoadWait)
+        // Setting waitEnd to 0 ends the wait early.
+        while (Time.realtimeSinceStartup < waitEnd)
         {
-            bool ed = true;
-            foreach(ControlBase c in cbs){
-                if (c.enabled && (_controlList.Contains(c.gameObject) == false)){
-                    ed = false;
+            bool allAdded = true;
+            foreach(ControlBase control in controls){
+                if (control.enabled && (_controlList.Contains(control.gameObject) == false)){
+                    allAdded = false;
                 }
             }
-            _LoadWait = (ed) ? 0 : _LoadWait;
+            waitEnd = (allAdded) ? 0 : waitEnd;
             yield return null;
         }
 
 
         // OnAddModal is called once for each registered window before the start window opens.
-        foreach(GameObject m in _controlList){
-            ControlBase control = m.GetComponent<ControlBase>(); 
+        foreach(GameObject modal in _controlList){
+            ControlBase control = modal.GetComponent<ControlBase>(); 
             control.OnAddModal();
         }
         Debug.Log("OnAddModal.call= " + _controlList.Count);   
@@ -380,31 +380,31 @@ public class CoreModalControl : MonoBehaviour  {
         return ExecuteEventClick(s,0);
     }
     public static bool ExecuteEventClick(GameObject g, int n){
-        bool f = false;
+        bool executed = false;
         if (g != null){
-            f = ExecuteEvents.Execute(g, GetPointerEventData(n), ExecuteEvents.pointerClickHandler);
+            executed = ExecuteEvents.Execute(g, GetPointerEventData(n), ExecuteEvents.pointerClickHandler);
         }        
-        return f;
+        return executed;
     }
     public static bool ExecuteEventEnter(GameObject g){
-        bool f = false;
+        bool executed = false;
         if (g != null){
-            f = ExecuteEvents.Execute(g, GetPointerEventData(0), ExecuteEvents.pointerEnterHandler);
+            executed = ExecuteEvents.Execute(g, GetPointerEventData(0), ExecuteEvents.pointerEnterHandler);
         }        
-        return f;
+        return executed;
     }    
     public static bool ExecuteEventSubmit(GameObject g){
-        bool f = false;
+        bool executed = false;
         if (g != null){
             // The submit event is sent with null event data.
-            f = ExecuteEvents.Execute(g, null, ExecuteEvents.submitHandler);
+            executed = ExecuteEvents.Execute(g, null, ExecuteEvents.submitHandler);
         }        
-        return f;
+        return executed;
     }    
     public void SetSelectFind(string s){
-        GameObject fo = GameObject.Find(s);
-        if(fo){
-            SetSelect(fo);
+        GameObject target = GameObject.Find(s);
+        if(target){
+            SetSelect(target);
         }
     }
 
@@ -514,9 +514,8 @@ public class CoreModalControl : MonoBehaviour  {
 
         //右クリック、ESCでの処理 
         if (_LockInput && (_State == State.Standby)){
-            // _paused is true while the application has focus, so right-click and Cancel are
-            // handled only while it is focused.
-            if (_paused){
+            // Right-click and Cancel are handled only while the application has focus.
+            if (_hasFocus){
                 //右クリック
                 if (!Input.GetMouseButton(0) && Input.GetMouseButtonDown(1) && !Input.GetMouseButton(2)){
                     callRightClick();
@@ -542,9 +541,9 @@ public class CoreModalControl : MonoBehaviour  {
     /// 起動中判定
     /// </summary>
     /// <param name="focusStatus"></param>    
-    bool _paused = true;
+    bool _hasFocus = true;
     void OnApplicationFocus(bool focusStatus) {
-        _paused = focusStatus ;
+        _hasFocus = focusStatus ;
     }
     #region Lock
     //グラレイを設定する
@@ -710,9 +709,9 @@ public class CoreModalControl : MonoBehaviour  {
     public void restorModalEvent(System.Action ac){
         restorModal(null, ac);
     }
-    public void restorModalGoScene(string sc){
+    public void restorModalGoScene(string sceneName){
         restorModal(null, new System.Action( () => {
-				UnityEngine.SceneManagement.SceneManager.LoadScene(sc);
+				UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName);
 			})
 		);
     }
@@ -864,8 +863,8 @@ public class CoreModalControl : MonoBehaviour  {
 
     //モーダル入れ替え
     public void switchModal(string s){
-        GameObject fd = GameObject.Find(s);
-        switchModal(fd, null);
+        GameObject modal = GameObject.Find(s);
+        switchModal(modal, null);
     }
 
     //モーダル入れ替え
@@ -927,17 +926,17 @@ public class CoreModalControl : MonoBehaviour  {
     //モーダルを取得
     public GameObject GetModal(string str){
         //コントローラーリストで取得
-        GameObject fd = _controlList.FirstOrDefault(a => a.name.Equals(str));     
-        Debug.Log("GetModal= " + str + "=>" + fd);
-        return fd;
+        GameObject modal = _controlList.FirstOrDefault(a => a.name.Equals(str));     
+        Debug.Log("GetModal= " + str + "=>" + modal);
+        return modal;
     }
     public T GetModal<T>(string str){
         //コントローラーリストで取得
-        GameObject fd = _controlList.FirstOrDefault(a => a.name.Equals(str));     
+        GameObject modal = _controlList.FirstOrDefault(a => a.name.Equals(str));     
         T t = default(T);
-        Debug.Log("GetModal= " + str + "=>" + fd);
-        if (fd != null){
-            t = fd.GetComponent<T>();
+        Debug.Log("GetModal= " + str + "=>" + modal);
+        if (modal != null){
+            t = modal.GetComponent<T>();
         }
 
         return t;
@@ -946,21 +945,21 @@ public class CoreModalControl : MonoBehaviour  {
     //モーダルを開く
     public void callOpen(string str){
         //コントローラーリストで取得
-        GameObject fd = _controlList.FirstOrDefault(a => a.name.Equals(str));     
-        if (fd != null){
-            activeModal(fd);
-            Debug.Log("callOpen= " + fd);
+        GameObject modal = _controlList.FirstOrDefault(a => a.name.Equals(str));     
+        if (modal != null){
+            activeModal(modal);
+            Debug.Log("callOpen= " + modal);
         }
     }
 
     //モーダルを閉じる
     public void callClose(string str){
     
-        GameObject fd = _controlList.FirstOrDefault(a => a.name.Equals(str));     
-        if (fd != null){
+        GameObject modal = _controlList.FirstOrDefault(a => a.name.Equals(str));     
+        if (modal != null){
 
-            restorModal(fd);
-            Debug.Log("callClose= " + fd);
+            restorModal(modal);
+            Debug.Log("callClose= " + modal);
 
         }
 
