@@ -20,39 +20,39 @@ public class textViewCsvDecoder {
 		"-440x0x0x1x1x1"
 	};
 
-	public void setDecode(List<textViewControlData> ar, string fn, string id) {
-		Debug.Log ("setDecode(" + fn + ")= " + id);
+	public void setDecode(List<textViewControlData> pages, string fileName, string id) {
+		Debug.Log ("setDecode(" + fileName + ")= " + id);
 		bool findSection = false;
-		TextAsset csv = Resources.Load(fn) as TextAsset; 
+		TextAsset csv = Resources.Load(fileName) as TextAsset; 
 		char[] splitString = {'\r','\n'};
 		// Splitting on both '\r' and '\n' leaves empty entries between CRLF pairs; they are
 		// skipped below.
-		string[] array = csv.text.Split(splitString);  // 改行ごとに区切り、区切ったものを配列に代入
-		string nou = string.Empty;
-		for (var j = 0; j < array.Length; j++)
+		string[] lines = csv.text.Split(splitString);  // 改行ごとに区切り、区切ったものを配列に代入
+		string sectionId = string.Empty;
+		for (var j = 0; j < lines.Length; j++)
 		{
-			var s = array[j];
-			if (string.IsNullOrEmpty(s))
+			var line = lines[j];
+			if (string.IsNullOrEmpty(line))
 			{
 				continue;
 			}
 			// A line holding "//" anywhere is skipped, even inside a field.
-			if (s.IndexOf("//") != -1) {
+			if (line.IndexOf("//") != -1) {
 				continue;
 			}
-			string[] args = s.Split(',');
+			string[] args = line.Split(',');
 			// Lines with an empty first column continue the current section; a new non-empty id
 			// after the wanted one ends it.
-			string idc = args[0].Replace("\"", string.Empty);
-			if(!string.IsNullOrEmpty(idc)) {
-				Debug.Log ("idc " + idc + " = " + id);
-				if(idc == id) {
+			string lineId = args[0].Replace("\"", string.Empty);
+			if(!string.IsNullOrEmpty(lineId)) {
+				Debug.Log ("idc " + lineId + " = " + id);
+				if(lineId == id) {
 					if(!findSection) {
-						nou = idc;
+						sectionId = lineId;
 						findSection = true;
 					}
 				} else {
-					if(nou != idc) {
+					if(sectionId != lineId) {
 						if(findSection) {
 							// Only the first block with the id is read; later blocks with that id
 							// are ignored.
@@ -64,15 +64,15 @@ public class textViewCsvDecoder {
 			if(!findSection) {
 				continue;
 			}
-			ar.Add(setDecodeLine (s));
+			pages.Add(setDecodeLine (line));
 		}
 	}
 
-	public textViewControlData setDecodeLine(string ln) {
+	public textViewControlData setDecodeLine(string line) {
 		textViewControlData d = new textViewControlData ();
 		// Needs at least ten columns: image, layout for three slots, then sound, name and text. A
 		// comma inside a quoted field stays in it; the quotes themselves are dropped.
-		string[] arg = Regex.Split(ln, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+		string[] arg = Regex.Split(line, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
 		for (int i = 0; i < arg.Length; i++) {
 			arg[i] = arg[i].Replace("\"", string.Empty);
 		}
