@@ -56,15 +56,15 @@ public class textViewControl : ComponentsBase, IPointerClickHandler
 		this.gameObject.SetActive (false);
 	}
 
-	public void setViewData(textViewControlData d) {
-		aData.Add (d);
+	public void setViewData(textViewControlData page) {
+		aData.Add (page);
 	}
 
-	public void setViewDataFile(string fn, string id) {
+	public void setViewDataFile(string fileName, string id) {
 		textViewCsvDecoder csv_decoder = new textViewCsvDecoder ();
 		// The decoder appends to the same queue, so pages set from code and from CSV stay in
 		// order.
-		csv_decoder.setDecode (aData, fn, id);
+		csv_decoder.setDecode (aData, fileName, id);
 	}
 
 	public void showTextData(UnityAction ac) {
@@ -82,43 +82,42 @@ public class textViewControl : ComponentsBase, IPointerClickHandler
 			cData = null;
 		}
 		if(cData!=null) {
-			string rep = cData.text;
 			// Example: "a;b;" gives "a\nb\n\n", as the trailing ';' adds an empty last line.
-			string[] arg = rep.Split (';');
-			string line = string.Empty;
-			for(int i=0; i<arg.Length; i++) {
-				line += arg[i]+"\n";
+			string[] lines = cData.text.Split (';');
+			string text = string.Empty;
+			for(int i=0; i<lines.Length; i++) {
+				text += lines[i]+"\n";
 			}
 			m_textView_backText.text = string.Empty;
 			for(int i=0; i<3; i++) {
 				Image mImage = m_textView_Image[i].GetComponent<Image>();
 				RectTransform mRectTransform = m_textView_Image[i].GetComponent<RectTransform> ();
 
-				textViewControlData.textViewControlDataImage d = cData.image[i];
+				textViewControlData.textViewControlDataImage slot = cData.image[i];
 				// Each slot is hidden first, so an empty image name or failed load leaves it
 				// hidden.
 				mImage.enabled = false;
-				if(!string.IsNullOrEmpty(d.image))
+				if(!string.IsNullOrEmpty(slot.image))
 				{
-					mImage.sprite = BinaryLoad.LoadSprite(d.image);
+					mImage.sprite = BinaryLoad.LoadSprite(slot.image);
 					mImage.SetNativeSize();
-					if(d.posover) {
-						mRectTransform.anchoredPosition = new Vector3(d.pos.x, d.pos.y, 0f);
+					if(slot.posover) {
+						mRectTransform.anchoredPosition = new Vector3(slot.pos.x, slot.pos.y, 0f);
 						// Z scale is set to 0, which flattens the image along Z.
-						mRectTransform.localScale = new Vector3( d.scale.x, d.scale.y, 0f);
-						mRectTransform.localEulerAngles = new Vector3(0, 0, d.rot);
+						mRectTransform.localScale = new Vector3( slot.scale.x, slot.scale.y, 0f);
+						mRectTransform.localEulerAngles = new Vector3(0, 0, slot.rot);
 					}
 					if(mImage.sprite != null)
 					{
 						mImage.enabled	= true;
 					}
-					Debug.Log("cData["+i+":"+d.posover+"]= "+d.pos.x+"x"+d.pos.y+"x"+d.scale.x+"x"+d.scale.y+"x"+d.rot);
+					Debug.Log("cData["+i+":"+slot.posover+"]= "+slot.pos.x+"x"+slot.pos.y+"x"+slot.scale.x+"x"+slot.scale.y+"x"+slot.rot);
 				}
 			}
 			if(soundManager != null && !string.IsNullOrEmpty(cData.sound)) {
 				soundManager.PlaySound("txt", cData.sound, 0f);
 			}
-			m_textView_backText.text = line;
+			m_textView_backText.text = text;
 			this.gameObject.SetActive (true);
 		}
 	}
