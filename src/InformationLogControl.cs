@@ -109,19 +109,19 @@ public class InformationLogControl: ComponentsBase {
 	
 	//-----------------------------------------------------------
 	//! ダイアログ表示
-	public void ShowDialog(DialogQueueData eq)
+	public void ShowDialog(DialogQueueData entry)
 	{
-		GameObject prefab = (GameObject)UnityEngine.GameObject.Instantiate(m_LogLine);
+		GameObject line = (GameObject)UnityEngine.GameObject.Instantiate(m_LogLine);
 		// Lines are children of m_LogLines so the whole block can slide as one.
-		prefab.transform.parent = m_LogLines.transform;    // parentの子として生成
-		prefab.name = "log" + Logs.Count;
-		Logs.Add(prefab);
-		InformationLogHandler h = prefab.GetComponent<InformationLogHandler>();
-		h.isRight = isRight;
-		h.TimeOut = TimeOut;
-		h.control = this;
-		// Logs.Count after adding gives the line a 1-based row, and row c sits at y = c * -24.
-		h.Show(eq, Logs.Count);
+		line.transform.parent = m_LogLines.transform;    // parentの子として生成
+		line.name = "log" + Logs.Count;
+		Logs.Add(line);
+		InformationLogHandler handler = line.GetComponent<InformationLogHandler>();
+		handler.isRight = isRight;
+		handler.TimeOut = TimeOut;
+		handler.control = this;
+		// Logs.Count after adding gives the line a 1-based row, and row r sits at y = r * -24.
+		handler.Show(entry, Logs.Count);
 	}
 
 	/// <summary>
@@ -171,8 +171,8 @@ public class InformationLogControl: ComponentsBase {
 	void Update() {
 		// Expiry is only checked in frames where no new line is added and no removal is running.
 		if ((DialogQueue.Count > 0) && startCue && (coroutine == null)) {
-			DialogQueueData eq = DialogQueue.Dequeue();
-			ShowDialog(eq);
+			DialogQueueData entry = DialogQueue.Dequeue();
+			ShowDialog(entry);
 		} else if (Logs.Count > 0 && moveLogs == 0 && coroutine == null) {
 			LogTimeOut();
 		}
@@ -218,11 +218,11 @@ public class InformationLogHandler: ComponentsBase {
 	void Update() {
 	}
 
-	public void Show(InformationLogControl.DialogQueueData dl, int c)
+	public void Show(InformationLogControl.DialogQueueData entry, int row)
 	{
 		isTimeOut = false;
-		Data = dl;
-		StartCoroutine(ShowExec(c));
+		Data = entry;
+		StartCoroutine(ShowExec(row));
 	}
 
 	public void Hide()
@@ -238,28 +238,28 @@ public class InformationLogHandler: ComponentsBase {
 		GetComponent<RectTransform>().anchoredPosition = pos;
 	}
 
-	private IEnumerator ShowExec(int c)
+	private IEnumerator ShowExec(int row)
 	{
 		control.moveLogs++;
 		m_Text.text = Data.text;
 		yield return new WaitForEndOfFrame();
 		// The width is read one frame later so the text layout has sized itself; 20 is added as
 		// padding.
-		float wh = m_Text.GetComponent<RectTransform>().sizeDelta.x + 20;
-		float ht = c * -24;
+		float width = m_Text.GetComponent<RectTransform>().sizeDelta.x + 20;
+		float y = row * -24;
 		float startPos = 0;
-		float endPos = -wh;
+		float endPos = -width;
 
 		if (isRight) {
-			// From the right, a line slides from -(1280+wh) to -1280. From the left it slides from
-			// 0 to -wh; with wh 200 it ends at -200.
-			startPos = -(1280 + wh);
+			// From the right, a line slides from -(1280+width) to -1280. From the left it slides from
+			// 0 to -width; with width 200 it ends at -200.
+			startPos = -(1280 + width);
 			endPos = -1280;
 		}
 
-		GetComponent<RectTransform>().sizeDelta = new Vector2(wh, 24);
-		GetComponent<RectTransform>().anchoredPosition = new Vector2(startPos, ht);
-		GetComponent<RectTransform>().DOAnchorPos(new Vector2(endPos, ht), 0.3f).SetEase(Ease.OutCubic);
+		GetComponent<RectTransform>().sizeDelta = new Vector2(width, 24);
+		GetComponent<RectTransform>().anchoredPosition = new Vector2(startPos, y);
+		GetComponent<RectTransform>().DOAnchorPos(new Vector2(endPos, y), 0.3f).SetEase(Ease.OutCubic);
 		// The 0.4s wait covers the 0.3s slide before moveLogs is released.
 		yield return new WaitForSecondsSkip(0.4f);
 		control.moveLogs--;
