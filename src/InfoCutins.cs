@@ -32,18 +32,18 @@ public class InfoCut1View: ViewBase,ITnfoCutView {
         return this.StartCoroutine(ShowMotion(token[1], float.Parse(token[2]),token[3]));
     }
 
-	private IEnumerator ShowMotion(string txt, float tm, string snd)
+	private IEnumerator ShowMotion(string txt, float holdTime, string sound)
 	{
 		_Text.text = txt;
-		if (!string.IsNullOrEmpty(snd)) 
+		if (!string.IsNullOrEmpty(sound)) 
 		{
-			SoundManager5.Instance.PlaySystem(snd);
+			SoundManager5.Instance.PlaySystem(sound);
 		}
 		_Panel.SetActive(true);
-		// Grows the banner to 100 high over 0.3s, holds tm seconds after the grow ends, then
-		// shrinks over 0.2s. With tm 2 the banner lasts 2.5s.
+		// Grows the banner to 100 high over 0.3s, holds holdTime seconds after the grow ends, then
+		// shrinks over 0.2s. With holdTime 2 the banner lasts 2.5s.
 		_Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 100), 0.3f);
-		yield return new WaitForSecondsSkip(0.3f + tm);
+		yield return new WaitForSecondsSkip(0.3f + holdTime);
 		_Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 0), 0.2f);
 		yield return new WaitForSecondsSkip(0.2f);
 		// The panel is deactivated only after the shrink wait, so the closing animation stays
@@ -86,23 +86,23 @@ public class InfoCut2View: ViewBase,ITnfoCutView {
         return this.StartCoroutine(ShowMotion(token[1], float.Parse(token[2]), token[3], token[4]));
     }
 
-	private IEnumerator ShowMotion(string txt, float tm, string img, string snd)
+	private IEnumerator ShowMotion(string txt, float holdTime, string image, string sound)
 	{
 		_Text.text = txt;
-		_Image.sprite = BinaryLoad.Load<Sprite>(img);
+		_Image.sprite = BinaryLoad.Load<Sprite>(image);
 		// The image is resized to the sprite's native size here. cut3 keeps its laid-out size.
 		_Image.SetNativeSize();
 		
-		if (!string.IsNullOrEmpty(snd)) 
+		if (!string.IsNullOrEmpty(sound)) 
 		{
-			SoundManager5.Instance.PlaySystem(snd);
+			SoundManager5.Instance.PlaySystem(sound);
 		}
 
 		_Panel.SetActive(true);
 		// The image fade runs alongside the panel growth, so both finish at 0.3s.
 		_Image.DOFade(1, 0.3f);
 		_Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 150), 0.3f);
-		yield return new WaitForSecondsSkip(0.3f + tm);
+		yield return new WaitForSecondsSkip(0.3f + holdTime);
 		_Image.DOFade(0, 0.2f);
 		_Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 0), 0.2f);
 		yield return new WaitForSecondsSkip(0.2f);
@@ -141,19 +141,19 @@ public class InfoCut3View: ViewBase,ITnfoCutView {
         return this.StartCoroutine(ShowMotion(token[1], float.Parse(token[2]),token[3], token[4]));
     }
 
-	private IEnumerator ShowMotion(string txt, float tm, string img, string snd)
+	private IEnumerator ShowMotion(string txt, float holdTime, string image, string sound)
 	{
 		_Text.text = txt;
-		_Image.sprite = BinaryLoad.Load<Sprite>(img);
-		if (!string.IsNullOrEmpty(snd)) 
+		_Image.sprite = BinaryLoad.Load<Sprite>(image);
+		if (!string.IsNullOrEmpty(sound)) 
 		{
-			SoundManager5.Instance.PlaySystem(snd);
+			SoundManager5.Instance.PlaySystem(sound);
 		}
 
 		_Panel.SetActive(true);
 		_Image.DOFade(1, 0.3f);
 		_Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 150), 0.3f);
-		yield return new WaitForSecondsSkip(0.3f + tm);
+		yield return new WaitForSecondsSkip(0.3f + holdTime);
 		_Image.DOFade(0, 0.2f);
 		_Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 0), 0.2f);
 		yield return new WaitForSecondsSkip(0.2f);
