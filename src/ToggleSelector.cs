@@ -59,9 +59,9 @@ public class ToggleSelector : MonoBehaviour
 	{
 		// The event name is the object name plus "_" and the index, e.g. "Opt_3", with the value 1
 		// or 0.
-		string s = this.gameObject.name + "_" + n.ToString();
-		float b = select[n]?1:0 ;
-		_OnChanged.Invoke( s , b );
+		string eventName = this.gameObject.name + "_" + n.ToString();
+		float value = select[n]?1:0 ;
+		_OnChanged.Invoke( eventName , value );
 	}
 
 	public void SetSelect( int n , bool b )
