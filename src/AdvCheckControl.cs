@@ -24,16 +24,16 @@ public class AdvCheckControl : MonoBehaviour {
         }
         for (int i=0; i<allfilePath.Length; i++) {
             // The button's name holds the file name without its extension; OnAvg reads it back.
-            string st = Path.GetFileNameWithoutExtension(allfilePath[i]);
+            string fileName = Path.GetFileNameWithoutExtension(allfilePath[i]);
              
-            GameObject b = Instantiate(btn);
-            b.transform.parent = GameObject.Find("Canvas/Panel").transform;
-            b.name = st;
+            GameObject button = Instantiate(btn);
+            button.transform.parent = GameObject.Find("Canvas/Panel").transform;
+            button.name = fileName;
             
             // The prefab must have a "Text" child with a Text component.
-            Transform child = b.transform.Find("Text");
-            Text name = child.transform.GetComponent<Text>();
-            name.text = st;
+            Transform child = button.transform.Find("Text");
+            Text label = child.transform.GetComponent<Text>();
+            label.text = fileName;
             
         }
     
