@@ -67,14 +67,14 @@ public class HandoverSaveSceneControl : ControlBase
 		yield return StartCoroutine(ShowMotion());
 
 		//セーブ画面を開く
-		var sv = CoreModalControl.Instance.GetModal<SaveLoadControl>("SaveLoad");
-		if (sv != null)
+		var saveLoad = CoreModalControl.Instance.GetModal<SaveLoadControl>("SaveLoad");
+		if (saveLoad != null)
 		{
 			// Mode and the handover flag are set before activation so the dialog opens in save
 			// mode.
-			sv.setMode(SaveLoadControl.ModeType.Save);
-			sv.IsHandOver = true;	// 引継ぎ
-			CoreModalControl.Instance.activeModal(sv.gameObject);
+			saveLoad.setMode(SaveLoadControl.ModeType.Save);
+			saveLoad.IsHandOver = true;	// 引継ぎ
+			CoreModalControl.Instance.activeModal(saveLoad.gameObject);
 		}
 	}
 	
