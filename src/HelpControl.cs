@@ -150,9 +150,9 @@ public class HelpControl : ControlBase {
 	/// Input is a ';'-separated list of page names. A trailing ';' is trimmed first so no empty
 	/// last page appears; "a;b;" gives two pages.
 	/// </summary>
-	public void SetData(string s)
+	public void SetData(string pageNames)
 	{
-		s = s.TrimEnd(';');
-		_files = s.Split(';');
+		pageNames = pageNames.TrimEnd(';');
+		_files = pageNames.Split(';');
 	}
 }
