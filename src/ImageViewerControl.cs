@@ -34,14 +34,14 @@ public class ImageViewerControl : ControlBase
     /// <summary>
     /// Call before opening; ShowMotion loads Images[count], so an empty array throws on open.
     /// </summary>
-    public void Set(string[] s)
+    public void Set(string[] images)
     {
-        Images = s;
+        Images = images;
         count = 0;
     }
-    private void LoadImage(int n)
+    private void LoadImage(int index)
     {
-        string imageName = string.Format("advEvents/{0}.png", Images[n]);
+        string imageName = string.Format("advEvents/{0}.png", Images[index]);
         _viewImage.sprite = AssetLoad.Load<Sprite>(imageName);
     }
     public void OnPointerClick(coreButtonEventData e)
