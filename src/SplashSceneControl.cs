@@ -100,9 +100,9 @@ public class SplashSceneControl : ControlBase {
 		CoreModalControl.Instance.activeModal (gameObject);
 	}
 
-	public void SetData(string nm, string sn, float tm){
-		imageFile = nm;
-		soundFile = sn;
-		duration = tm;
+	public void SetData(string imageName, string soundName, float seconds){
+		imageFile = imageName;
+		soundFile = soundName;
+		duration = seconds;
 	}
 }
