@@ -586,6 +586,16 @@ public class BinaryLoad
         return LoadSprite(path, pw, ph, md, 1f);
     }
 
+    /// <summary>
+    /// Sprites made at runtime by Sprite.Create are destroyed with the texture underneath, instead
+    /// of left for the garbage collector.
+    /// </summary>
+    public static void DestroySprite(Sprite sprite)
+    {
+        UnityEngine.Object.Destroy(sprite.texture);
+        UnityEngine.Object.Destroy(sprite);
+    }
+
     [Obsolete()]
     public static void updatePng2Sprite(SpriteRenderer sr, string image, float pw, float ph, LoadType md)
     {
@@ -600,10 +610,7 @@ public class BinaryLoad
         {
             if (string.IsNullOrEmpty(image) == true)
             {
-                // These sprites were created at runtime by Sprite.Create, so they are destroyed
-                // here, with the texture underneath, instead of left for the garbage collector.
-                UnityEngine.Object.Destroy(sr.sprite.texture);
-                UnityEngine.Object.Destroy(sr.sprite);
+                DestroySprite(sr.sprite);
                 sr.sprite = null;
             }
             else
@@ -611,8 +618,7 @@ public class BinaryLoad
                 string fileName = System.IO.Path.GetFileNameWithoutExtension(image);
                 if (fileName != sr.sprite.name)
                 {
-                    UnityEngine.Object.Destroy(sr.sprite.texture);
-                    UnityEngine.Object.Destroy(sr.sprite);
+                    DestroySprite(sr.sprite);
                     sr.sprite = BinaryLoad.LoadSprite(image, pw, ph, md, 1f);
                 }
             }
@@ -633,8 +639,7 @@ public class BinaryLoad
         {
             if (string.IsNullOrEmpty(image) == true)
             {
-                UnityEngine.Object.Destroy(sr.sprite.texture);
-                UnityEngine.Object.Destroy(sr.sprite);
+                DestroySprite(sr.sprite);
                 sr.sprite = null;
             }
             else
@@ -642,8 +647,7 @@ public class BinaryLoad
                 string fileName = System.IO.Path.GetFileNameWithoutExtension(image);
                 if (fileName != sr.sprite.name)
                 {
-                    UnityEngine.Object.Destroy(sr.sprite.texture);
-                    UnityEngine.Object.Destroy(sr.sprite);
+                    DestroySprite(sr.sprite);
                     sr.sprite = BinaryLoad.LoadSprite(image, pw, ph, md);
                 }
             }

@@ -65,8 +65,7 @@ public class SaveloadButtonHandler : ComponentsBase {
         // The thumbnail made at the last draw goes, with its texture.
         if (_SnapImage.sprite != null)
         {
-            Destroy(_SnapImage.sprite.texture);
-            Destroy(_SnapImage.sprite);
+            BinaryLoad.DestroySprite(_SnapImage.sprite);
         }
         if (saveData == null)
         {

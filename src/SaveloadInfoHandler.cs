@@ -56,8 +56,7 @@ public class SaveloadInfoHandler : ComponentsBase {
 		m_number = n;
 		// The thumbnail made at the last draw goes, with its texture.
 		if(SnapImage.sprite != null){
-			Destroy(SnapImage.sprite.texture);
-			Destroy(SnapImage.sprite);
+			BinaryLoad.DestroySprite(SnapImage.sprite);
 		}
 
 		// Slot 0 is labelled as the quick-save slot; every other number is shown as "No. n".
