@@ -72,15 +72,23 @@ public class InformationLogControl: ComponentsBase {
 	{
 	}
 
-	public void ClearLog()
+	/// <summary>
+	/// Stops a running removal; one stopped halfway leaves its flag set and the block slid up, so
+	/// both are put back.
+	/// </summary>
+	void StopRemoval()
 	{
 		if (coroutine != null)
 			StopCoroutine(coroutine);
 		coroutine = null;
-		// A removal stopped halfway leaves its flag set and the block slid up.
 		isMotion = false;
 		m_LogLines.GetComponent<RectTransform>().DOKill();
 		m_LogLines.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+	}
+
+	public void ClearLog()
+	{
+		StopRemoval();
 		for (int i = 0; i < Logs.Count; i++)
 			Destroy(Logs[i]);
 		Logs.Clear();
@@ -89,15 +97,10 @@ public class InformationLogControl: ComponentsBase {
 
 	public void ClearCue()
 	{
-		if (coroutine != null) {
-			StopCoroutine(coroutine);
-			// The line the stopped removal hid is taken by the next one.
+		// The line a running removal hid is taken by the next one.
+		if (coroutine != null)
 			Logs[0].GetComponent<InformationLogHandler>().isTimeOut = true;
-		}
-		coroutine = null;
-		isMotion = false;
-		m_LogLines.GetComponent<RectTransform>().DOKill();
-		m_LogLines.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+		StopRemoval();
 		DialogQueue.Clear();
 	}
 
